@@ -202,14 +202,6 @@ internal struct ListAcieve
 	public	int		_statusCompl;
 }
 
-internal struct ListNextGoal
-{
-	public	int	_level;
-	public	string	_title;
-	public	Vector2	_uv;
-	public	int		_feature;
-}
-
 //0731 upgrade element
 internal struct UpElement
 {

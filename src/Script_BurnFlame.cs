@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class Script_BurnFlame : MonoBehaviour
 {
+	public enum FeverStatus { None = 0 }
+	public enum FeverType { None = 0 }
+
     private Script_BurnFlamePan panLeft;
     private Script_BurnFlamePan panRight;
 

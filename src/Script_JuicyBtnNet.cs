@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class Script_JuicyBtnNet : MonoBehaviour
 {
+	// Passed as the game level of SetJuiceButton: the three-pan net game.
+	public enum JuicePos { Un_Pressed = 3 }
+
 	Texture[]  txButton = new Texture[2];
 	GUITexture BtnJuicy;
 	GUITexture[]  JuiceGlass = new GUITexture[2];

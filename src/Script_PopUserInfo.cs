@@ -267,7 +267,7 @@ public class Script_PopUserInfo : MonoBehaviour {
 			Graphics.DrawTexture(
 				new Rect( (87 - 27 * numdisRank)*screenDX, 64*screenDY, 28*screenDX, 28*screenDY), 
 				txNumberRank,
-				new Rect(scoreNum/11.0f, 0, 1.0f/11.0f, 1) );
+				new Rect(scoreNum/11.0f, 0, 1.0f/11.0f, 1), 0, 0, 0, 0 );
 			tmpRank /= 10;
 			scoreNum = tmpRank%10;
 			numdisRank++;
@@ -294,7 +294,7 @@ public class Script_PopUserInfo : MonoBehaviour {
 			Graphics.DrawTexture(
 				new Rect( (rectX - 13 * numdis)*screenDX, rectY*screenDY, 13*screenDX, 21*screenDY), 
 				txNumber,
-				new Rect(scoreNum/17.0f, 0, 1.0f/17.0f, 1));
+				new Rect(scoreNum/17.0f, 0, 1.0f/17.0f, 1), 0, 0, 0, 0);
 		}
 		
 		while(tmpScore != 0) {
@@ -307,14 +307,14 @@ public class Script_PopUserInfo : MonoBehaviour {
 				Graphics.DrawTexture(
 					new Rect( (rectX - 13 * (numdis-1))*screenDX, rectY*screenDY, 13*screenDX, 21*screenDY), 
 					txNumber,
-					new Rect(10.0f/17.0f, 0, 1.0f/17.0f, 1) );	
+					new Rect(10.0f/17.0f, 0, 1.0f/17.0f, 1), 0, 0, 0, 0 );	
 				numdis++;			
 			}
 			
 			Graphics.DrawTexture(
 				new Rect( (rectX - 13 * (numdis-1))*screenDX, rectY*screenDY, 13*screenDX, 21*screenDY), 
 				txNumber,
-				new Rect(scoreNum/17.0f, 0, 1.0f/17.0f, 1) );
+				new Rect(scoreNum/17.0f, 0, 1.0f/17.0f, 1), 0, 0, 0, 0 );
 			tmpScore /= 10;
 			scoreNum = tmpScore%10;
 		}
@@ -421,13 +421,13 @@ public class Script_PopUserInfo : MonoBehaviour {
 		Graphics.DrawTexture(
 			new Rect(65*screenDX, 406*screenDY, 116*screenDX, 116*screenDY), 
 			txCharBg,
-			new Rect((float)(indexChar % 3) / 3.0f, 0, 1.0f / 3.0f, 1));
+			new Rect((float)(indexChar % 3) / 3.0f, 0, 1.0f / 3.0f, 1), 0, 0, 0, 0);
 		
 		//Draw character
 		Graphics.DrawTexture(
 			rectChar,
 			txChar,
-			new Rect(uvChar.x, uvChar.y, 0.2f, 0.2f));
+			new Rect(uvChar.x, uvChar.y, 0.2f, 0.2f), 0, 0, 0, 0);
 		
 		//Draw Char Level
 		int tmpCharLv = nCharLevel / 10;
@@ -460,7 +460,7 @@ public class Script_PopUserInfo : MonoBehaviour {
 			Graphics.DrawTexture(
 				new Rect(240*screenDX, (296+(i*59))*screenDY, 162*screenDX, 53*screenDY), 
 				txUpgradeBg,
-				new Rect(0, (float)(nHaveStatType[i]) / 3.0f, 1, 1.0f / 3.0f));
+				new Rect(0, (float)(nHaveStatType[i]) / 3.0f, 1, 1.0f / 3.0f), 0, 0, 0, 0);
 			
 			GUI.Label(
 				new Rect(245*screenDX, (302+(i*59))*screenDY, 86*screenDX, 15*screenDY), 
@@ -472,13 +472,13 @@ public class Script_PopUserInfo : MonoBehaviour {
 				Graphics.DrawTexture(
 					new Rect( (247+(j*15))*screenDX, (322+(i*59))*screenDY, 15*screenDX, 21*screenDY), 
 					txUpgradeGauge,
-					new Rect(0, (float)(nHaveStatType[i]) / 3.0f, 1.0f / 3.0f, 1.0f / 3.0f ) );
+					new Rect(0, (float)(nHaveStatType[i]) / 3.0f, 1.0f / 3.0f, 1.0f / 3.0f ), 0, 0, 0, 0 );
 			}
 			for(int j = 0; j < nHaveStatCurrent[i]; j++) {
 				Graphics.DrawTexture(
 					new Rect( (247+(j*15))*screenDX, (322+(i*59))*screenDY, 15*screenDX, 21*screenDY), 
 					txUpgradeGauge,
-					new Rect(1.0f / 3.0f, (float)(nHaveStatType[i]) / 3.0f, 1.0f / 3.0f, 1.0f / 3.0f ) );
+					new Rect(1.0f / 3.0f, (float)(nHaveStatType[i]) / 3.0f, 1.0f / 3.0f, 1.0f / 3.0f ), 0, 0, 0, 0 );
 			}
 		}
 	}

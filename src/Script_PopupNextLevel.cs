@@ -331,7 +331,7 @@ public class Script_PopupNextLevel : MonoBehaviour
 			nothingBG.bBg = false;
 			
 			//InGame에 해금 알림
-			GameObject.Find("TutorialB").GetComponent<TutorialB>().ShowNewfeatureFromNextLevel((NextFeatureType)NextLevel[num]._feature);
+			GameObject.Find("TutorialB").GetComponent<TutorialB>().ShowNewfeatureFromNextLevel(NextLevel[num]._feature);
 				
 			enabled = false;
 		}

@@ -1,0 +1,99 @@
+// The host: stands in for the Unity player. It sets the screen, seeds the random generator, names the
+// PlayerPrefs file, builds the scenes the scripts expect, runs the fixed-step frame loop and reads the
+// commands of a session (frames N, click X Y, back, screen, quit).
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public class GameHost
+{
+	public const string FirstScene = "SC_Title";
+
+	readonly TextWriter output;
+
+	public GameHost(TextWriter output, string prefsFile, int seed)
+	{
+		this.output = output;
+		Engine.Reset();
+		Screen.SetResolution(960, 640, true);
+		UnityEngine.Random.seed = seed;
+		PlayerPrefs.FilePath = prefsFile;
+		WWW.Requested = (method, url) => output.WriteLine(method + " " + PathOf(url));
+		Engine.UrlOpened = url => output.WriteLine("open " + url);
+		Engine.SceneBuilder = Scenes.Build;
+		Engine.PrefabBuilder = Scenes.BuildPrefab;
+	}
+
+	static string PathOf(string url)
+	{
+		Uri uri;
+		return Uri.TryCreate(url, UriKind.Absolute, out uri) ? uri.PathAndQuery : url;
+	}
+
+	public bool Quit { get; private set; }
+
+	/// <summary>Builds what the title scene holds and loads it.</summary>
+	public void Start()
+	{
+		Engine.LoadScene(FirstScene);
+	}
+
+	public void Frames(int count)
+	{
+		for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Step();
+	}
+
+	public void Screenshot()
+	{
+		output.WriteLine("scene " + Engine.LoadedScene);
+		foreach (DrawnControl c in GUI.LastFrame) output.WriteLine(c.ToString());
+	}
+
+	/// <summary>Carries out one command line; false once the session ends.</summary>
+	public bool Execute(string line)
+	{
+		string[] parts = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) return true;
+		switch (parts[0])
+		{
+		case "frames":
+			Frames(int.Parse(parts[1], CultureInfo.InvariantCulture));
+			break;
+		case "click":
+			Input.Click(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
+			Frames(1);
+			break;
+		case "back":
+			Input.Back();
+			Frames(1);
+			break;
+		case "screen":
+			Screenshot();
+			break;
+		case "quit":
+			Engine.Broadcast("OnApplicationQuit");
+			Quit = true;
+			return false;
+		default:
+			output.WriteLine("unknown command: " + parts[0]);
+			break;
+		}
+		if (Engine.QuitRequested)
+		{
+			output.WriteLine("application quit");
+			Quit = true;
+			return false;
+		}
+		return true;
+	}
+
+	public void Run(TextReader input)
+	{
+		Start();
+		string line;
+		while ((line = input.ReadLine()) != null)
+			if (!Execute(line)) break;
+		output.Flush();
+	}
+}
