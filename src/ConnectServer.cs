@@ -625,7 +625,7 @@ public partial class ConnectServer : MonoBehaviour
                         else
                         {
                             gameManager.instance.bLoadMyProfile = true; // 내 프로파일 가져오기 시작
-                            ConnChangeNick();
+                            StartCoroutine(ConnChangeNick());
                             ConnMain(); // 캐릭터 정보 가져오는 연결 함수 호출
                         }
                     }

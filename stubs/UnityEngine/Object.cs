@@ -133,6 +133,17 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Calls the named method, with the one argument or none, on every script of this object.</summary>
+		public void SendMessage(string methodName, object value)
+		{
+			foreach (Component c in components.ToArray())
+			{
+				MethodInfo m = c is MonoBehaviour ? Engine.FindMethod(c.GetType(), methodName) : null;
+				if (m == null) continue;
+				m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
+			}
+		}
+
 		public T[] GetComponents<T>() where T : class
 		{
 			List<T> list = new List<T>();

@@ -228,7 +228,13 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			Object o = Load(path);
-			return type.IsInstanceOfType(o) ? o : null;
+			if (type.IsInstanceOfType(o)) return o;
+			if (!(o is Texture2D) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+			// Missing art or sound: a blank asset of the asked type, named after the path.
+			o = (Object)Activator.CreateInstance(type);
+			o.name = path;
+			cache[path] = o;
+			return o;
 		}
 
 		static TextAsset LoadText(string path)

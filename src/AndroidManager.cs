@@ -1,0 +1,110 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The bridge to the Android Java side. CallJavaFunc calls a method of the Unity activity; the
+/// Java side answers through UnitySendMessage to this object ("AndroidManager"), on the
+/// receivers below.
+/// </summary>
+public class AndroidManager : MonoBehaviour
+{
+	private static AndroidManager s_instance = null;
+	public static AndroidManager GetInstance()
+	{
+		return s_instance;
+	}
+	
+	AndroidJavaObject	activity;
+	
+	void Awake()
+	{
+		s_instance = this;
+		DontDestroyOnLoad(gameObject);
+		
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+	}
+	
+	public void CallJavaFunc(string func)
+	{
+		activity.Call(func);
+	}
+	
+	public void CallJavaFunc(string func, string arg)
+	{
+		activity.Call(func, arg);
+	}
+	
+	#region [Java receivers]
+	/// <summary>
+	/// Answer to getCurrentUserInfo: "AppCenterID|GoogleID|FacebookID|nick|localeCode|versionCode|versionName".
+	/// The ids are empty when the player is not signed in. The login starts once the terms are accepted.
+	/// </summary>
+	void OnCurrentUserInfo(string info)
+	{
+		string[] s = info.Split('|');
+		gameManager.instance._MyNo = s[0];
+		gameManager.instance._IDForGoogle = s[1];
+		gameManager.instance._IDForFacebook = s[2];
+		gameManager.instance._MyUserID = s[3];
+		gameManager.instance.m_localeCode = s[4];
+		gameManager.instance._verApp = System.Convert.ToInt32(s[5]);
+		gameManager.instance._verName = s[6];
+		gameManager.instance._logInFacebook = false;
+		
+		StartCoroutine(StartAfterPolicy());
+	}
+	
+	IEnumerator StartAfterPolicy()
+	{
+		while(!gameManager.instance.IsPolicyOK)
+			yield return null;
+		ConnectServer.Instance.ConnStart();
+	}
+	
+	/// <summary>
+	/// Answer to signin: "GoogleID|nick", or empty when the sign-in failed or was cancelled.
+	/// </summary>
+	void OnSignIn(string info)
+	{
+		gameManager.instance._isLogInOutStatus = false;
+		if(info == string.Empty)
+			return;
+		string[] s = info.Split('|');
+		gameManager.instance._IDForGoogle = s[0];
+		if(s.Length > 1 && s[1] != string.Empty)
+			gameManager.instance._MyUserID = s[1];
+	}
+	
+	/// <summary>
+	/// Answer to signOut.
+	/// </summary>
+	void OnSignOut(string info)
+	{
+		gameManager.instance._isLogInOutStatus = false;
+		gameManager.instance._IDForGoogle = string.Empty;
+	}
+	
+	/// <summary>
+	/// Answer to selectProduct: "pid|tid|signature|receiptdata" for a completed purchase, empty
+	/// when it was not completed.
+	/// </summary>
+	void OnPurchase(string info)
+	{
+		if(info == string.Empty)
+		{
+			gameManager.instance.bPurchasingJewel = false;
+			GameObject spinner = GameObject.Find("Spinner");
+			if(spinner != null)
+				spinner.GetComponent<Script_Spinner>().ProcessingSpinner(false);
+			return;
+		}
+		string[] s = info.Split('|');
+		gameManager.instance._iAPAndroidPid = s[0];
+		gameManager.instance._iAPAndroidTid = s[1];
+		gameManager.instance._iAPAndroidSignature = s[2];
+		gameManager.instance._iAPAndroidReceiptdata = s[3];
+		ConnectServer.Instance.ConnBuyJewel();
+	}
+	#endregion
+}

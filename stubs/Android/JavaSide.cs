@@ -1,0 +1,62 @@
+// Stand-in for the game's Android Java side (banners, video ads, Google sign-in, achievements,
+// leaderboards, billing, invites). It records every call; sign-in answers with a test player,
+// billing answers unpaid unless a test has set the purchase paid, and ads show nothing. Answers
+// reach the game's AndroidManager through UnitySendMessage, in the next frame.
+using System.Collections.Generic;
+using UnityEngine;
+
+public sealed class JavaSide
+{
+	public const string Receiver = "AndroidManager";
+
+	/// <summary>Every call, as "method(argument)", in order.</summary>
+	public readonly List<string> Calls = new List<string>();
+
+	// The test player on this device.
+	public string AppCenterId = "T-100001";
+	public string GoogleId = "g-100001";
+	public string Nick = "Tester";
+	public string LocaleCode = "1";
+	public int VersionCode = 1;
+	public string VersionName = "1.0.0";
+	/// <summary>Whether the device is signed in to Google when the game asks.</summary>
+	public bool SignedIn = true;
+
+	/// <summary>Set only by a test: the next purchase completes with this receipt.</summary>
+	public string PaidReceipt;
+
+	public object Call(string className, string method, object[] args)
+	{
+		if (args == null) return method == "currentActivity" ? "currentActivity" : null;
+		string arg = args.Length > 0 ? (string)args[0] : "";
+		Calls.Add(method + "(" + arg + ")");
+		switch (method)
+		{
+		case "getCurrentUserInfo":
+			Send("OnCurrentUserInfo", string.Join("|", AppCenterId, SignedIn ? GoogleId : "", "", Nick, LocaleCode, VersionCode.ToString(), VersionName));
+			break;
+		case "signin":
+			SignedIn = true;
+			Send("OnSignIn", GoogleId + "|" + Nick);
+			break;
+		case "signOut":
+			SignedIn = false;
+			Send("OnSignOut", "");
+			break;
+		case "selectProduct":
+			string receipt = PaidReceipt;
+			PaidReceipt = null;
+			Send("OnPurchase", receipt == null ? "" : string.Join("|", arg, "tid-" + Calls.Count, "signature-" + Calls.Count, receipt));
+			break;
+		}
+		return null;
+	}
+
+	static void Send(string receiver, string value)
+	{
+		Engine.Post(() => {
+			GameObject target = GameObject.Find(Receiver);
+			if (target != null) target.SendMessage(receiver, value);
+		});
+	}
+}

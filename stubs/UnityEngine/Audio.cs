@@ -1,0 +1,30 @@
+// Stand-in for Unity's audio: nothing is heard; a source keeps its clip and whether it plays, so the
+// host and the tests can read it back.
+namespace UnityEngine
+{
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioSource() { volume = 1f; pitch = 1f; }
+
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public float volume { get; set; }
+		public float pitch { get; set; }
+		public bool isPlaying { get; private set; }
+		/// <summary>The last clip started on this source, by Play or PlayOneShot.</summary>
+		public AudioClip lastPlayed { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = clip != null;
+			lastPlayed = clip;
+		}
+
+		public void Stop() { isPlaying = false; }
+
+		public void PlayOneShot(AudioClip shot) { lastPlayed = shot; }
+	}
+}
