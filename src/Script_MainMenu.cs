@@ -904,7 +904,7 @@ public class Script_MainMenu : MonoBehaviour {
 		GameObject.Find("DailyCheck").GetComponent<Script_DayCheck>().PopupOff();
 
 		// world rank, apple, notice popup check
-		if(	GameObject.Find("Popup-Worldrank").GetComponent<Script_WorldRank>().PopupOnCheck() ||
+		if(	GameObject.Find("Popup_Worldrank").GetComponent<Script_WorldRank>().PopupOnCheck() ||
 			GameObject.Find("AppleJewelNum").GetComponent<Script_CountAppleJewel>().CheckPopupOnOff() ||
 			GameObject.Find("PopNotice").GetComponent<Script_Notice>().CheckPopupOn() ||
 			GameObject.Find("DailyCheck").GetComponent<Script_DayCheck>().CheckPopOn()
@@ -965,7 +965,7 @@ public class Script_MainMenu : MonoBehaviour {
 	/// </summary>
 	public	void	CheckPopup(){
 		// world rank, apple, notice popup check
-		if(	GameObject.Find("Popup-Worldrank").GetComponent<Script_WorldRank>().PopupOnCheck() ||
+		if(	GameObject.Find("Popup_Worldrank").GetComponent<Script_WorldRank>().PopupOnCheck() ||
 			GameObject.Find("AppleJewelNum").GetComponent<Script_CountAppleJewel>().CheckPopupOnOff() ||
 			GameObject.Find("PopNotice").GetComponent<Script_Notice>().CheckPopupOn() ||
 			GameObject.Find("DailyCheck").GetComponent<Script_DayCheck>().CheckPopOn() ||
