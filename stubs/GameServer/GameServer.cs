@@ -19,7 +19,6 @@ public sealed partial class GameServer : IDisposable
 	readonly Dictionary<string, Func<Request, string>> routes = new Dictionary<string, Func<Request, string>>();
 	HttpListener listener;
 	Thread thread;
-	int nextRoom = 1;
 
 	/// <summary>"127.0.0.1:PORT" once started.</summary>
 	public string Address { get; private set; }
@@ -33,9 +32,13 @@ public sealed partial class GameServer : IDisposable
 	/// <summary>When set, first.php reports version -1 (server maintenance).</summary>
 	public bool Maintenance;
 
+	/// <summary>The clock for the apple refill; tests may replace it.</summary>
+	public Func<DateTime> Clock = () => DateTime.UtcNow;
+
 	public GameServer()
 	{
 		AddStartRoutes();
+		AddShopRoutes();
 	}
 
 	public void Start()

@@ -142,6 +142,10 @@ public sealed class PlayerState
 	public int Apples = 5;
 	public int AppleRefillSeconds = 420;
 	public int MaxApples = 5;
+	// When the running apple refill started (DateTime.MinValue = not running).
+	public System.DateTime AppleTimerStart = System.DateTime.MinValue;
+	// Lucky-seed mixes done so far (picks the next reward).
+	public int LuckyMixes;
 
 	// Item counts by id: Item_1 .. Item_10, MyBuddy, Dew.
 	public Dictionary<string, int> Items = new Dictionary<string, int>();

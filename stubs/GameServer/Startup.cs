@@ -112,6 +112,7 @@ public sealed partial class GameServer
 	{
 		PlayerState p = PlayerOf(request);
 		p.FacebookId = request.Get("FacebookID");
+		RefillApples(p);
 
 		// The daily check: today's reward is paid when the popup is reported.
 		bool showDayCheck = p.ShowDayCheck;
@@ -216,7 +217,7 @@ public sealed partial class GameServer
 
 	/// <summary>main.php 240-262 = item.php 0-22: ticket, gauge, jewel, gold, apple, refill seconds,
 	/// Item_1..Item_10, MyBuddy, Dew, owned and equipped greetings, slots 1-3.</summary>
-	static List<string> MoneyAndItemFields(PlayerState p)
+	List<string> MoneyAndItemFields(PlayerState p)
 	{
 		List<string> f = new List<string>();
 		f.Add(p.Tickets.ToString());
@@ -224,7 +225,7 @@ public sealed partial class GameServer
 		f.Add(p.Jewels.ToString());
 		f.Add(p.Coins.ToString());
 		f.Add(p.Apples.ToString());
-		f.Add(p.Apples >= p.MaxApples ? "0" : p.AppleRefillSeconds.ToString());
+		f.Add(p.Apples >= p.MaxApples ? "0" : AppleSecondsLeft(p).ToString());
 		foreach (string id in PlayerState.ItemIds)
 			f.Add(p.ItemCount(id).ToString());
 		f.Add(string.Join("/", p.Greetings));
