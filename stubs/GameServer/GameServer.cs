@@ -39,6 +39,7 @@ public sealed partial class GameServer : IDisposable
 	{
 		AddStartRoutes();
 		AddShopRoutes();
+		AddFriendRoutes();
 	}
 
 	public void Start()

@@ -189,6 +189,7 @@ public sealed class PlayerState
 
 	// Invites: friends invited, and the invite rewards (3, 5 and 10 invites) already taken.
 	public int InvitedFriends;
+	public HashSet<string> InvitedIds = new HashSet<string>();
 	public bool[] InviteRewardTaken = new bool[3];
 	public bool ReceiveApples = true;
 	public int MovieAdsLeft = 3;
