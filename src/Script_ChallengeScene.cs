@@ -17,7 +17,7 @@ public class Script_ChallengeScene : MonoBehaviour
 
         transform.FindChild("BackChallenge").guiTexture.pixelInset = new Rect(0 * screenDX, 0 * screenDY, 960 * screenDX, 640 * screenDY);
 
-        gameManager.instance.SetStatusScene((int)E_SCENE.E_CHALLENGE);
+        gameManager.instance.SetStatusScene((int)gameManager.StatusScene.STATUS_SCENE_CHALLENGE);
         Script_SoundManager.Instance.StopPlayBGM();
         Script_SoundManager.Instance.Play_BGM_GameSelect();
 

@@ -61,7 +61,7 @@ public class Script_FriendForApp : MonoBehaviour
 	private void Awake()
 	{
 		// Registers this scene with the game manager before Start runs.
-		gameManager.instance.SetStatusScene((int)gameManager.eSceneStatus.SC_FRIENDFORAPP);
+		gameManager.instance.SetStatusScene((int)gameManager.StatusScene.STATUS_SCENE_FRIENDFORAPP);
 		nothingBg = GetComponent<Script_NothingBG>();
 	}
 	

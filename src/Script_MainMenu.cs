@@ -84,7 +84,7 @@ public class Script_MainMenu : MonoBehaviour {
 			IsNewAchieve[a] = gameManager.instance._IsNewAchieve[a];
 		}
 		
-		gameManager.instance.SetStatusScene( (int)STATUSSCENE.MAINMENU );
+		gameManager.instance.SetStatusScene( (int)gameManager.StatusScene.STATUS_SCENE_MAINMENU );
 	}
 	
 	void Destroy() {
@@ -102,7 +102,7 @@ public class Script_MainMenu : MonoBehaviour {
 		if(GUI.Button(new Rect(19*screen_dX, 543*screen_dY, 82*screen_dX, 76*screen_dY), "")
 			&& !gameManager.instance._nowOnPopup){
 			Script_SoundManager.Instance.Effect_MenuBtn();			
-			gameManager.instance.SetStatusOldScene( (int)STATUSSCENE.MAINMENU );
+			gameManager.instance.SetStatusOldScene( (int)gameManager.StatusScene.STATUS_SCENE_MAINMENU );
 			ConnectServer.Instance.ConnFriendBoxForGoogle();
 		}
 		
@@ -111,7 +111,7 @@ public class Script_MainMenu : MonoBehaviour {
 		if(GUI.Button(new Rect(126*screen_dX, 546*screen_dY, 81*screen_dX, 79*screen_dY), "")
 			&& !gameManager.instance._nowOnPopup){
 			Script_SoundManager.Instance.Effect_MenuBtn();			
-			gameManager.instance.SetStatusOldScene( (int)STATUSSCENE.MAINMENU );
+			gameManager.instance.SetStatusOldScene( (int)gameManager.StatusScene.STATUS_SCENE_MAINMENU );
 			ConnectServer.Instance.ConnGiftMenu();
 		}
 		
@@ -120,7 +120,7 @@ public class Script_MainMenu : MonoBehaviour {
 		if(GUI.Button(new Rect(224*screen_dX, 548*screen_dY, 93*screen_dX, 84*screen_dY), "")
 			&& !gameManager.instance._nowOnPopup){
 			Script_SoundManager.Instance.Effect_MenuBtn();			
-			gameManager.instance.SetStatusOldScene( (int)STATUSSCENE.MAINMENU );
+			gameManager.instance.SetStatusOldScene( (int)gameManager.StatusScene.STATUS_SCENE_MAINMENU );
 			ConnectServer.Instance.ConnItemMenu();
 		}
 		
@@ -170,7 +170,7 @@ public class Script_MainMenu : MonoBehaviour {
 			Script_SoundManager.Instance.StopPlayBGM();
 			Script_SoundManager.Instance.Effect_MenuBtn();
 
-			gameManager.instance.SetStatusOldScene( (int)STATUSSCENE.MAINMENU );
+			gameManager.instance.SetStatusOldScene( (int)gameManager.StatusScene.STATUS_SCENE_MAINMENU );
 		
 			// 로드 레벨 했을때 Resource load 다시 하기 위해.
 			gameManager.instance.m_localeRefresh = true;

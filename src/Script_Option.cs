@@ -47,7 +47,7 @@ public class Script_Option : MonoBehaviour
 
     private void Awake()
     {
-        gameManager.instance.SetStatusScene((int)IngameStatus.Option);          //처음 꺼짐이기 때문에 게임상황 체크
+        gameManager.instance.SetStatusScene((int)gameManager.StatusScene.STATUS_SCENE_OPTION);          //처음 꺼짐이기 때문에 게임상황 체크
 
         nothingBg               = this.GetComponent<Script_NothingBG>();
     }

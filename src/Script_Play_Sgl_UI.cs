@@ -218,7 +218,7 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 	
 		scriptMain = GameObject.Find("Camera_PlaySgl").GetComponent<Script_Play_SglLv1>();
 		// 게임 진행 상태 설정
-		gameManager.instance.SetStatusScene((int)BaseScene.SCENE.GAME_SINGLE);
+		gameManager.instance.SetStatusScene((int)gameManager.StatusScene.STATUS_SCENE_SINGLE);
 	}
 	
 	void Destroy()
