@@ -7,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public class Script_FruitsModel : MonoBehaviour
 {
+	// A colour mission's fruit, as _Type_Fruit: 0 berry (red) .. 2 blueberry (blue); -1 none.
+	public enum MatchColor { None = -1, MC_Red = 0, MC_Blue = 2 }
+
 	private MeshFilter _meshFilter;
 	private MeshRenderer _meshRenderer;
 	private Mesh _mesh;

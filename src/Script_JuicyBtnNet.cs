@@ -8,6 +8,8 @@ public class Script_JuicyBtnNet : MonoBehaviour
 {
 	// Passed as the game level of SetJuiceButton: the three-pan net game.
 	public enum JuicePos { Un_Pressed = 3 }
+	// The button colour, as TypeJuicy: 1 red, 2 yellow, 3 blue; 0 none pressed.
+	public enum PressColor { None = 0, Red = 1, Yellow = 2, Blue = 3 }
 
 	Texture[]  txButton = new Texture[2];
 	GUITexture BtnJuicy;

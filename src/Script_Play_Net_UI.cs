@@ -353,16 +353,16 @@ public class Script_Play_Net_UI : MonoBehaviour
 		{
 			switch(pressedJcyColor)
 			{
-			case (int)Script_JuicyButton.PressColor.None :
+			case (int)Script_JuicyBtnNet.PressColor.None :
 				GUI.skin = btnServJuice_nor;
 				break;
-			case (int)Script_JuicyButton.PressColor.Red :
+			case (int)Script_JuicyBtnNet.PressColor.Red :
 				GUI.skin = btnServJuice_red;
 				break;
-			case (int)Script_JuicyButton.PressColor.Yellow :
+			case (int)Script_JuicyBtnNet.PressColor.Yellow :
 				GUI.skin = btnServJuice_yellow;
 				break;
-			case (int)Script_JuicyButton.PressColor.Blue :
+			case (int)Script_JuicyBtnNet.PressColor.Blue :
 				GUI.skin = btnServJuice_blue;
 				break;
 			default :
@@ -376,7 +376,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 			}
 			else if ( GUI.Button( new Rect( 758 * screenDX, 499 * screenDY, 190 * screenDX, 122 * screenDY ), string.Empty ) ) 
 			{
-				if (pressedJcyColor != (int)Script_JuicyButton.PressColor.None)
+				if (pressedJcyColor != (int)Script_JuicyBtnNet.PressColor.None)
 				{
 					Script_SoundManager.Instance.Effect_ServingJuice();
 					// pressedJcyColor is 1-based (0 means none), so it is shifted to the 0-based
@@ -385,7 +385,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 					BtnJcy01.RestorePosition();
 					BtnJcy02.RestorePosition();
 					BtnJcy03.RestorePosition();
-					pressedJcyColor = (int)Script_JuicyButton.PressColor.None;
+					pressedJcyColor = (int)Script_JuicyBtnNet.PressColor.None;
 				}
 				else
 					Script_SoundManager.Instance.Effect_ServBad( 0 );
@@ -593,7 +593,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 						ResetMissionColor();
 					}
 					else if ( fTimeMissionFruit[0] > 3.5f )
-						typeMission[0] = (int)Script_Fruit.MatchColor.None;
+						typeMission[0] = (int)Script_FruitsModel.MatchColor.None;
 				}
 				else if ( statusMissionTimer == 0 ) 
 				{
@@ -731,9 +731,9 @@ public class Script_Play_Net_UI : MonoBehaviour
 			transform.FindChild("JuiceBtn1").gameObject.SetActive(true);
 			transform.FindChild("JuiceBtn2").gameObject.SetActive(true);
 			transform.FindChild("JuiceBtn3").gameObject.SetActive(true);
-			BtnJcy01.SetJuiceButton( true, (int)Script_JuicyButton.PressColor.Red, (int)Script_JuicyBtnNet.JuicePos.Un_Pressed );
-			BtnJcy02.SetJuiceButton( true, (int)Script_JuicyButton.PressColor.Yellow, (int)Script_JuicyBtnNet.JuicePos.Un_Pressed );
-			BtnJcy03.SetJuiceButton( true, (int)Script_JuicyButton.PressColor.Blue, (int)Script_JuicyBtnNet.JuicePos.Un_Pressed );
+			BtnJcy01.SetJuiceButton( true, (int)Script_JuicyBtnNet.PressColor.Red, (int)Script_JuicyBtnNet.JuicePos.Un_Pressed );
+			BtnJcy02.SetJuiceButton( true, (int)Script_JuicyBtnNet.PressColor.Yellow, (int)Script_JuicyBtnNet.JuicePos.Un_Pressed );
+			BtnJcy03.SetJuiceButton( true, (int)Script_JuicyBtnNet.PressColor.Blue, (int)Script_JuicyBtnNet.JuicePos.Un_Pressed );
 		}
 		else
 		{
@@ -1114,7 +1114,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 	//-------------------------------------------
 	void SetMissionColor()
 	{
-		if (typeMission[0] == (int)Script_Fruit.MatchColor.None)
+		if (typeMission[0] == (int)Script_FruitsModel.MatchColor.None)
 			return;
 		
 		if (bFailMission)
@@ -1291,22 +1291,22 @@ public class Script_Play_Net_UI : MonoBehaviour
 		// MC_Red..MC_Blue range, or they never end.
 		for ( int i = 0; i < 3; i++ )
 		{
-			int tmp = UnityEngine.Random.Range( (int)Script_Fruit.MatchColor.MC_Red, 
-												(int)Script_Fruit.MatchColor.MC_Blue+1 );
+			int tmp = UnityEngine.Random.Range( (int)Script_FruitsModel.MatchColor.MC_Red, 
+												(int)Script_FruitsModel.MatchColor.MC_Blue+1 );
 			if ( i == 0)
 				typeMission[i] = tmp;
 			else if ( i == 1 ) 
 			{
 				while ( tmp == typeMission[i-1] )
-					tmp = UnityEngine.Random.Range( (int)Script_Fruit.MatchColor.MC_Red, 
-												(int)Script_Fruit.MatchColor.MC_Blue+1 );
+					tmp = UnityEngine.Random.Range( (int)Script_FruitsModel.MatchColor.MC_Red, 
+												(int)Script_FruitsModel.MatchColor.MC_Blue+1 );
 				typeMission[i] = tmp;
 			}
 			else
 			{
 				while ( tmp == typeMission[i-1] || tmp == typeMission[i-2] )
-					tmp = UnityEngine.Random.Range( (int)Script_Fruit.MatchColor.MC_Red, 
-												(int)Script_Fruit.MatchColor.MC_Blue+1 );
+					tmp = UnityEngine.Random.Range( (int)Script_FruitsModel.MatchColor.MC_Red, 
+												(int)Script_FruitsModel.MatchColor.MC_Blue+1 );
 				typeMission[i] = tmp;
 			}
 		
@@ -1383,7 +1383,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 		// restored.
 		if (pressedType == 0) 
 		{
-			pressedJcyColor = (int)Script_JuicyButton.PressColor.None;
+			pressedJcyColor = (int)Script_JuicyBtnNet.PressColor.None;
 			BtnJcy01.RestorePositionOtherBtn();
 			BtnJcy02.RestorePositionOtherBtn();
 			BtnJcy03.RestorePositionOtherBtn();
