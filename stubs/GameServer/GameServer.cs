@@ -40,6 +40,7 @@ public sealed partial class GameServer : IDisposable
 		AddStartRoutes();
 		AddShopRoutes();
 		AddFriendRoutes();
+		AddGameRoutes();
 	}
 
 	public void Start()
