@@ -41,6 +41,7 @@ public sealed partial class GameServer : IDisposable
 		AddShopRoutes();
 		AddFriendRoutes();
 		AddGameRoutes();
+		AddMiscRoutes();
 	}
 
 	public void Start()

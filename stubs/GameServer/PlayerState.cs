@@ -193,6 +193,9 @@ public sealed class PlayerState
 	public bool[] InviteRewardTaken = new bool[3];
 	public bool ReceiveApples = true;
 	public int MovieAdsLeft = 3;
+	public string GcmToken = string.Empty;
+	public int TutorialStep;
+	public bool Unregistered;
 
 	// Real-money purchases: receipts the billing side marked paid, and receipts already credited.
 	public HashSet<string> PaidReceipts = new HashSet<string>();
