@@ -42,6 +42,7 @@ public sealed partial class GameServer : IDisposable
 		AddFriendRoutes();
 		AddGameRoutes();
 		AddMiscRoutes();
+		AddNetGameRoutes();
 	}
 
 	public void Start()

@@ -3,6 +3,17 @@
 public sealed class NetGameState
 {
 	public int RoomNumber = -1;
-	public string Reward = "Coin";
-	public int Polls;
+	// The reward currency chosen at 1vs1start (Jewel, Coin or Apple) and the reward won so far in this challenge.
+	public string Reward = "Apple";
+	public int PendingReward;
+	// The match: ended once State 5 came; Won is its outcome.
+	public bool Ended;
+	public bool Won;
+	public int GPChange;
+	public int RankChange;
+	public string UsedItem = string.Empty;
+	public System.Collections.Generic.List<MissionState> MissionsDone = new System.Collections.Generic.List<MissionState>();
+	public bool LevelMissionDone;
+	// The stand-in opponent's last numbers: fruit, serving, bonus, total, combo score, combo count, max combo, etc bonus.
+	public int[] Rival = new int[8];
 }

@@ -1,0 +1,247 @@
+// Stand-in for the game's server: the net-game State protocol (1vs1game_android.php, 1vs1game.php, 1vs3game.php) with a stand-in opponent.
+using System;
+using System.Collections.Generic;
+
+public sealed partial class GameServer
+{
+	public const int StateGameRetry = 7;
+	public const int StateGameWinResult = 8;
+
+	/// <summary>The stand-in opponent: nick, GP, greeting, win streak and the game level (server numbering).</summary>
+	public string OpponentNick = "Rival";
+	public int OpponentGP = 1000;
+	public int OpponentGreeting = 0;
+	public int OpponentWins = 0;
+	public int OpponentLevel = 2;
+
+	/// <summary>The opponent makes Skill percent of the player's numbers plus OpponentBonus points:
+	/// with 90 and 100 the player wins with a score above 1000.</summary>
+	public int OpponentSkill = 90;
+	public int OpponentBonus = 100;
+
+	/// <summary>GP and exp for a win and a loss; apples a challenge retry costs.</summary>
+	public int WinGP = 20;
+	public int LoseGP = 10;
+	public int ApplesPerRetry = 1;
+
+	int nextRoom = 1;
+
+	void AddNetGameRoutes()
+	{
+		routes["1vs1game_android.php"] = NetGame;
+		routes["1vs1game.php"] = NetGame;
+		routes["1vs3game.php"] = NetGame;
+	}
+
+	/// <summary>The reward of the n-th win in a row in the player's reward currency.</summary>
+	static int RewardForWin(string currency, int streak)
+	{
+		int n = Math.Max(1, streak);
+		return currency == "Coin" ? 100 * n : n;
+	}
+
+	string NetGame(Request request)
+	{
+		PlayerState p = PlayerOf(request);
+		int state = request.GetInt("State", 0);
+		switch (state)
+		{
+			case 1: return NetEnter(p);
+			case 2: return NetHello(p, request.FileName == "1vs3game.php");
+			case -1: return NetLeave(p, request.Get("RoomNum") != string.Empty);
+			case 3: return "4";
+			case 4: return NetPlaying(p, request);
+			case 5: return NetEnding(p, request);
+			case 6: return NetResult(p);
+			case StateGameRetry: return NetRetry(p);
+			case StateGameWinResult: return NetStop(p);
+			default: return "-1";
+		}
+	}
+
+	// State 1: a room; status 2 = the room is kept.
+	string NetEnter(PlayerState p)
+	{
+		NetGameState g = p.NetGame;
+		g.RoomNumber = nextRoom++;
+		g.Ended = false;
+		g.Won = false;
+		g.Rival = new int[8];
+		return "2:" + g.RoomNumber;
+	}
+
+	// State 2: the opponent is in the room at once: 1vs1 status:room:nick:GP:greeting:wins:level;
+	// 1vs3 status:room:3 x {nick, GP, greeting, wins}:level.
+	string NetHello(PlayerState p, bool fourPlayers)
+	{
+		string nick = NickCode.Encode(OpponentNick, NickCode.NetKey);
+		List<string> f = new List<string> { "0", p.NetGame.RoomNumber.ToString() };
+		int seats = fourPlayers ? 3 : 1;
+		for (int i = 0; i < seats; i++)
+		{
+			f.Add(fourPlayers ? NickCode.Encode(OpponentNick + (i + 1), NickCode.NetKey) : nick);
+			f.Add(OpponentGP.ToString());
+			f.Add(OpponentGreeting.ToString());
+			f.Add(OpponentWins.ToString());
+		}
+		f.Add(OpponentLevel.ToString());
+		return Join(f);
+	}
+
+	// State -1: with RoomNum the player leaves the waiting room; without it the player quits a game (a loss).
+	string NetLeave(PlayerState p, bool waitingRoom)
+	{
+		NetGameState g = p.NetGame;
+		if (!waitingRoom && g.RoomNumber >= 0 && !g.Ended)
+		{
+			p.Losses++;
+			p.WinStreak = 0;
+			g.PendingReward = 0;
+		}
+		g.RoomNumber = -1;
+		return "0";
+	}
+
+	int RivalOf(int mine)
+	{
+		return Math.Max(0, mine) * OpponentSkill / 100;
+	}
+
+	// State 4: the opponent's fruit, serving and pineapple attack.
+	string NetPlaying(PlayerState p, Request request)
+	{
+		NetGameState g = p.NetGame;
+		g.Rival[0] = RivalOf(request.GetInt("Fruit", 0));
+		g.Rival[1] = RivalOf(request.GetInt("Serving", 0));
+		return "0:" + g.Rival[0] + ":" + g.Rival[1] + ":0";
+	}
+
+	// State 5: the player's final numbers; the match is decided and booked once. Any status but 5 lets the client finish.
+	string NetEnding(PlayerState p, Request request)
+	{
+		NetGameState g = p.NetGame;
+		if (!g.Ended)
+		{
+			int score = Math.Max(0, request.GetInt("Score", 0));
+			g.Rival[0] = RivalOf(request.GetInt("Fruit", 0));
+			g.Rival[1] = RivalOf(request.GetInt("Serving", 0));
+			g.Rival[2] = RivalOf(request.GetInt("Bonus", 0));
+			g.Rival[3] = RivalOf(score) + OpponentBonus;
+			g.Rival[4] = RivalOf(request.GetInt("ComboScore", 0));
+			g.Rival[5] = RivalOf(request.GetInt("Combo", 0));
+			g.Rival[6] = RivalOf(request.GetInt("BestCombo", 0));
+			g.Rival[7] = RivalOf(request.GetInt("ETCBonus", 0)) + OpponentBonus;
+			g.Won = score > g.Rival[3];
+			g.Ended = true;
+			BookNetGame(p, request.Get("UseItem"), Math.Max(0, request.GetInt("BestCombo", 0)));
+		}
+		return "0:" + g.Rival[0] + ":" + g.Rival[1] + ":0";
+	}
+
+	void BookNetGame(PlayerState p, string usedItem, int bestCombo)
+	{
+		NetGameState g = p.NetGame;
+		int oldRank = p.WorldRank;
+		int oldGP = p.GP;
+		p.BestCombo = Math.Max(p.BestCombo, bestCombo);
+		if (g.Won)
+		{
+			p.Wins++;
+			p.WinStreak++;
+			p.GP += WinGP;
+			g.PendingReward += RewardForWin(g.Reward, p.WinStreak);
+			AddExp(p, 20);
+		}
+		else
+		{
+			p.Losses++;
+			p.WinStreak = 0;
+			p.GP = Math.Max(0, p.GP - LoseGP);
+			g.PendingReward = 0;
+			AddExp(p, 10);
+		}
+		g.GPChange = p.GP - oldGP;
+		List<string> used = UseItems(p, usedItem);
+		g.UsedItem = used.Count > 0 ? used[0] : string.Empty;
+		g.MissionsDone = CheckMissions(p, 0);
+		g.LevelMissionDone = CheckLevelMission(p);
+		p.OldWorldRank = oldRank;
+		UpdateWorldRanks();
+		g.RankChange = oldRank - p.WorldRank;
+	}
+
+	// State 6: "6" until the match is booked, then 7 and the result in the layout of ConnectNetplay.GameEndResult.
+	string NetResult(PlayerState p)
+	{
+		NetGameState g = p.NetGame;
+		if (!g.Ended)
+			return "6";
+		List<string> f = new List<string> { "7", p.WorldRank.ToString(), g.RankChange.ToString() };
+		foreach (int n in g.Rival)
+			f.Add(n.ToString());
+		f.Add(p.GP.ToString());
+		f.Add(g.GPChange.ToString());
+		f.Add(p.Jewels.ToString());
+		f.Add(string.Empty);
+		f.Add(p.Level.ToString());
+		f.Add(p.Exp.ToString());
+		f.Add(p.WinStreak.ToString());
+		// 18: reward currency, 19-31: the rewards of the next three wins in a row {money, item, count, GP}.
+		f.Add(g.Reward);
+		f.Add(RewardForWin(g.Reward, p.WinStreak + 1).ToString());
+		f.Add(RewardForWin(g.Reward, p.WinStreak + 2).ToString());
+		f.Add(string.Empty);
+		f.Add("0");
+		f.Add(WinGP.ToString());
+		f.Add(string.Empty);
+		f.Add("0");
+		f.Add(WinGP.ToString());
+		f.Add(p.WinStreak.ToString());
+		f.Add(RewardForWin(g.Reward, p.WinStreak + 3).ToString());
+		f.Add(string.Empty);
+		f.Add("0");
+		f.Add(WinGP.ToString());
+		// 32, 33: the item used and its count left.
+		f.Add(g.UsedItem);
+		f.Add(g.UsedItem == string.Empty ? "0" : p.ItemCount(g.UsedItem).ToString());
+		// Missions completed by this game {title, type, count}, then the level-mission flag.
+		f.Add(g.MissionsDone.Count.ToString());
+		foreach (MissionState m in g.MissionsDone)
+		{
+			f.Add(m.Title);
+			f.Add(m.RewardType);
+			f.Add(m.RewardCount.ToString());
+		}
+		if (g.LevelMissionDone)
+		{
+			f.Add("1");
+			f.AddRange(LevelMissionFields(p).GetRange(1, 4));
+		}
+		else
+			f.Add("0");
+		return Join(f);
+	}
+
+	// STATE_GAME_RETRY (7): pays the next challenge game: status:apples left; apples -1 when there are too few.
+	string NetRetry(PlayerState p)
+	{
+		RefillApples(p);
+		if (p.Apples < ApplesPerRetry)
+			return "0:-1";
+		p.Apples -= ApplesPerRetry;
+		RefillApples(p);
+		p.NetGame.RoomNumber = -1;
+		p.NetGame.Ended = false;
+		return "0:" + p.Apples;
+	}
+
+	// STATE_GAME_WIN_RESULT (8): ends the challenge and pays the reward won: currency:new total.
+	string NetStop(PlayerState p)
+	{
+		NetGameState g = p.NetGame;
+		p.Add(g.Reward, g.PendingReward);
+		g.PendingReward = 0;
+		g.RoomNumber = -1;
+		return g.Reward + ":" + p.Amount(g.Reward);
+	}
+}
