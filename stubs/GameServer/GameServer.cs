@@ -40,6 +40,9 @@ public sealed partial class GameServer : IDisposable
 		AddStartRoutes();
 		AddShopRoutes();
 		AddFriendRoutes();
+		AddGameRoutes();
+		AddMiscRoutes();
+		AddNetGameRoutes();
 	}
 
 	public void Start()
