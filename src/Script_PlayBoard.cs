@@ -327,6 +327,8 @@ public abstract class Script_PlayBoard : MonoBehaviour
 	private List<Script_FruitsModel> AllFruits()
 	{
 		List<Script_FruitsModel> all = new List<Script_FruitsModel>();
+		if (lanes == null) return all;
+		
 		for (int i = 0; i < nLanes; i++)
 		{
 			all.AddRange(lanes[i]);
