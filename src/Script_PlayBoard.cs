@@ -903,6 +903,15 @@ public abstract class Script_PlayBoard : MonoBehaviour
 	protected void LiftTutorFruit(Script_FruitsModel fruit)
 	{
 		tutorFruit = fruit;
+		
+		// A move still under way would carry it back.
+		iTween[] tweens = fruit.gameObject.GetComponents<iTween>();
+		for (int i = 0; i < tweens.Length; i++)
+		{
+			tweens[i].enabled = false;
+			Destroy(tweens[i]);
+		}
+		
 		Vector3 pos = fruit.targetPos;
 		fruit.transform.localPosition = new Vector3(pos.x, pos.y, 2f);
 	}
