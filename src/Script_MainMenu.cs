@@ -360,11 +360,11 @@ public class Script_MainMenu : MonoBehaviour {
 	}
 		               
 	void Update () {
-		// The badge frame counter runs at 10 frames per second. When it passes 9 it resets to -2,
+		// The badge frame counter runs at 10 frames per second. When it reaches 9 it resets to -2,
 		// and for about 0.2 s indexNewBadge holds at its last value, a short pause before the
 		// wobble repeats. The index never goes above 8, matching the 9-entry rect arrays.
 		fTimeNewBadge += 10.0f*Time.deltaTime;
-		if(fTimeNewBadge > 9.0f){
+		if(fTimeNewBadge >= 9.0f){
 			fTimeNewBadge = -2.0f;
 		}
 		if(fTimeNewBadge > 0){

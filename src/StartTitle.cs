@@ -101,6 +101,7 @@ public class StartTitle : MonoBehaviour {
 
 		SetSoundOnOff();
 		Script_SoundManager.Instance.Play_BGM01();
+		GameObject.Find("PopPolicy").GetComponent<Script_PopPolicy>().PopStart();
 		
 		Time.timeScale = 1f;
 

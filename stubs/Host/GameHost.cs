@@ -12,31 +12,43 @@ public class GameHost
 
 	readonly TextWriter output;
 
+	/// <summary>The game server's stand-in, on this machine.</summary>
+	public readonly GameServer Server = new GameServer();
+	/// <summary>The Android Java side's stand-in.</summary>
+	public readonly JavaSide Java = new JavaSide();
+
 	public GameHost(TextWriter output, string prefsFile, int seed)
 	{
 		this.output = output;
 		Engine.Reset();
+		Server.Requested = request => { lock (output) output.WriteLine(request); };
+		Server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER", Server.Address);
+		AndroidJavaObject.JavaSide = Java.Call;
+		FB.Logout();
 		Screen.SetResolution(960, 640, true);
 		UnityEngine.Random.seed = seed;
 		PlayerPrefs.FilePath = prefsFile;
-		WWW.Requested = (method, url) => output.WriteLine(method + " " + PathOf(url));
 		Engine.UrlOpened = url => output.WriteLine("open " + url);
 		Engine.SceneBuilder = Scenes.Build;
 		Engine.PrefabBuilder = Scenes.BuildPrefab;
 	}
 
-	static string PathOf(string url)
-	{
-		Uri uri;
-		return Uri.TryCreate(url, UriKind.Absolute, out uri) ? uri.PathAndQuery : url;
-	}
-
 	public bool Quit { get; private set; }
 
-	/// <summary>Builds what the title scene holds and loads it.</summary>
+	/// <summary>Creates the persistent objects, then builds what the title scene holds and loads it.</summary>
 	public void Start()
 	{
+		Engine.BeginLoading();
+		Scenes.BuildPersistent();
+		Engine.EndLoading();
 		Engine.LoadScene(FirstScene);
+	}
+
+	/// <summary>Stops the stand-in server.</summary>
+	public void Stop()
+	{
+		Server.Dispose();
 	}
 
 	public void Frames(int count)
@@ -94,6 +106,7 @@ public class GameHost
 		string line;
 		while ((line = input.ReadLine()) != null)
 			if (!Execute(line)) break;
+		Stop();
 		output.Flush();
 	}
 }

@@ -21,15 +21,11 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-		/// <summary>Told of each request as it is sent (method and the URL as the code wrote it).</summary>
-		public static Action<string, string> Requested;
-
 		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
-			if (Requested != null) Requested(form == null ? "GET" : "POST", url);
 			try
 			{
 				string server = Environment.GetEnvironmentVariable("GAME_SERVER");
