@@ -19,15 +19,55 @@ public sealed class Run : IDisposable
 	public Run() : this(null) { }
 
 	/// <summary>A second start of the same device: the PlayerPrefs of an earlier run.</summary>
-	public Run(Run earlier)
+	public Run(Run earlier, params object[] prefsBefore)
 	{
 		if (earlier != null) prefs = earlier.prefs;
+		// PlayerPrefs the device holds before the start: pairs of key and int or string.
+		PlayerPrefs.FilePath = prefs;
+		for (int i = 0; i + 1 < prefsBefore.Length; i += 2)
+		{
+			if (prefsBefore[i + 1] is int) PlayerPrefs.SetInt((string)prefsBefore[i], (int)prefsBefore[i + 1]);
+			else PlayerPrefs.SetString((string)prefsBefore[i], (string)prefsBefore[i + 1]);
+		}
 		Host = new GameHost(Output, prefs, 1);
-		UnityEngine.Debug.ExceptionRaised = Errors.Add;
+		UnityEngine.Debug.ExceptionRaised = e => Errors.Add(e);
 		Host.Start();
 	}
 
 	public void Frames(int n) { Host.Frames(n); }
+
+	/// <summary>A player who accepted the terms and finished the tutorials, at the given level on the server.</summary>
+	public static Run Veteran(int level = 10)
+	{
+		Run run = new Run(null, "PolicyOK", 1, "TutorStep", 920, "stopTutorStep", 100);
+		run.Server.Player(run.Host.Java.AppCenterId).Level = level;
+		return run;
+	}
+
+	public GameServer Server { get { return Host.Server; } }
+
+	/// <summary>The player's state on the stand-in server.</summary>
+	public PlayerState Player { get { return Host.Server.Player(Host.Java.AppCenterId); } }
+
+	/// <summary>Runs frames until the scene loads (at most the given number); true if it did.</summary>
+	public bool Until(string scene, int maxFrames = 300)
+	{
+		for (int i = 0; i < maxFrames && Engine.LoadedScene != scene; i++) Host.Frames(1);
+		return Engine.LoadedScene == scene;
+	}
+
+	/// <summary>From the start to the main menu: the terms are accepted if asked, then the login runs.</summary>
+	public void LogIn()
+	{
+		Frames(40);
+		if (Screen().Contains("I agree to the terms of service"))
+		{
+			Click(480, 300);
+			Click(480, 570);
+		}
+		Assert.True(Until("SC_Mainmenu"), "the login did not reach the main menu");
+		Frames(5);
+	}
 
 	public void Click(float x, float y) { Host.Execute("click " + x + " " + y); }
 
