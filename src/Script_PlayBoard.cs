@@ -5,8 +5,9 @@ using System.Collections.Generic;
 /// <summary>
 /// The play board shared by the four play controllers (Script_Play_SglLv1/SglLv24 and
 /// Script_Play_NetLv13/NetLv24): lanes of fruits, picking and dropping, matches, juice, guests,
-/// burn, bombs, ribbon boxes, ice, grey events and pineapple attacks. Each controller only names its
-/// UI, combo, juice buttons and pans and says how many lanes it has.
+/// burn, bombs, ribbon boxes, ice, grey events and pineapple attacks. Script_PlayBoardSgl and
+/// Script_PlayBoardNet add what the single and the net game do differently; each controller then
+/// names its UI, juice buttons and pans and says how many lanes it has.
 ///
 /// A lane holds up to 8 fruits in columns 1 (far) to 8 (near); its front fruit is the nearest. A
 /// touch on a lane picks its front fruit, a touch on another lane drops it there in front of that
@@ -94,6 +95,8 @@ public abstract class Script_PlayBoard : MonoBehaviour
 	//---what each controller names
 	protected abstract int LaneCount();
 	protected abstract string PanName(int lane);
+	protected abstract string UIName();
+	protected abstract string JuiceBtnName(int type);	// the juice button of fruit kind type
 	protected abstract void ComboFruit(int num, bool bBreakIce);
 	protected abstract void FillJuice(int type, bool bDouble);
 	protected abstract void ReportMissionColor(int type);
@@ -1158,46 +1161,6 @@ public abstract class Script_PlayBoard : MonoBehaviour
 	}
 	
 	//---helpers for the controllers
-	
-	/// <summary>
-	/// A matched fruit for the single game's combo; a fruit freed from ice by the match scores the
-	/// ice bonus.
-	/// </summary>
-	protected void ComboSingle(int num, bool bBreakIce)
-	{
-		Script_ComboPlus combo = FindComponent<Script_ComboPlus>("ComboPlus");
-		if (combo == null) return;
-		
-		if (bBreakIce) combo.SetComboForBreakIce(num, true, true);
-		else combo.SetCombo(num, true);
-	}
-	
-	protected void ComboNet(int num, bool bBreakIce)
-	{
-		Script_ComboPlus_Net combo = FindComponent<Script_ComboPlus_Net>("ComboPlus");
-		if (combo == null) return;
-		
-		if (bBreakIce) combo.SetComboForBreakIce(num, true, true);
-		else combo.SetCombo(num, true);
-	}
-	
-	protected void FillJuiceSingle(string uiName, string btnName, bool bDouble)
-	{
-		Script_JuicyBtn btn = FindUIChild<Script_JuicyBtn>(uiName, btnName);
-		if (btn == null) return;
-		
-		if (bDouble) btn.AniStartDoubleFill();
-		else btn.AniStartFill();
-	}
-	
-	protected void FillJuiceNet(string uiName, string btnName, bool bDouble)
-	{
-		Script_JuicyBtnNet btn = FindUIChild<Script_JuicyBtnNet>(uiName, btnName);
-		if (btn == null) return;
-		
-		if (bDouble) btn.AniStartDoubleFill();
-		else btn.AniStartFill();
-	}
 	
 	protected T FindComponent<T>(string name) where T : class
 	{

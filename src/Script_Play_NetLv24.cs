@@ -2,23 +2,22 @@ using UnityEngine;
 
 /// <summary>
 /// The net game's board for game levels 2, 4, 5, 6 and 7 (on "Camera_Play24"): four lanes on the
-/// pans "Pan4_sel_1..4", juice buttons "JuiceBtn01..04" under "Camera_UI24" in levels 4 and 5. A
-/// net game is never paused and has no tutorial; pineapples also come from the rival. The rules
-/// are in Script_PlayBoard.
+/// pans "Pan4_sel_1..4", juice buttons "JuiceBtn01..04" under "Camera_UI24" in levels 4 and 5. The
+/// rules are in Script_PlayBoard and Script_PlayBoardNet.
 /// </summary>
-public class Script_Play_NetLv24 : Script_PlayBoard
+public class Script_Play_NetLv24 : Script_PlayBoardNet
 {
 	protected override int LaneCount() { return 4; }
 	
 	protected override string PanName(int lane) { return "Pan4_sel_" + (lane + 1).ToString(); }
 	
-	protected override void ComboFruit(int num, bool bBreakIce) { ComboNet(num, bBreakIce); }
+	protected override string UIName() { return "Camera_UI24"; }
 	
-	protected override void FillJuice(int type, bool bDouble) { FillJuiceNet("Camera_UI24", "JuiceBtn0" + (type + 1).ToString(), bDouble); }
+	protected override string JuiceBtnName(int type) { return "JuiceBtn0" + (type + 1).ToString(); }
 	
 	private Script_Play_Net_UI24 UI()
 	{
-		return FindComponent<Script_Play_Net_UI24>("Camera_UI24");
+		return FindComponent<Script_Play_Net_UI24>(UIName());
 	}
 	
 	protected override void ReportMissionColor(int type) { UI().CheckMissionColor(type); }
@@ -26,17 +25,6 @@ public class Script_Play_NetLv24 : Script_PlayBoard
 	protected override void ReportBombExploded() { UI().ExplodeFruitBombTime(); }
 	
 	protected override void ReportEarnRibbonBox() { UI().EarnRibbonBox(); }
-	
-	protected override void OnReleasePine()
-	{
-		Script_Play_NetCompetition netComp = FindComponent<Script_Play_NetCompetition>("NetComp");
-		if (netComp != null) netComp.ReleasePineView();
-	}
-	
-	public void BombOn(int pos, int place, int cnt, bool bstart)
-	{
-		ArmBomb(pos, place, cnt, bstart);
-	}
 	
 	public void UsingItemShuffle(int fill1, int fill2, int fill3, int fill4)
 	{
