@@ -114,14 +114,15 @@ public sealed partial class GameServer
 		p.FacebookId = request.Get("FacebookID");
 		RefillApples(p);
 
-		// The daily check: today's reward is paid when the popup is reported.
+		// The daily check: when the popup is reported, today's reward goes to the gift box (its texts
+		// say so, and closing the board shows the gift slide when gifts wait).
 		bool showDayCheck = p.ShowDayCheck;
 		int today = Math.Max(0, Math.Min(p.DaysChecked, p.DayRewardTypes.Count) - 1);
 		string todayType = p.DayRewardTypes.Count > 0 ? p.DayRewardTypes[today] : string.Empty;
 		int todayCount = p.DayRewardCounts.Count > today ? p.DayRewardCounts[today] : 0;
 		if (showDayCheck)
 		{
-			p.Add(todayType, todayCount);
+			p.Gifts.Add(new GiftState("2001", todayType, todayCount));
 			p.ShowDayCheck = false;
 		}
 
