@@ -99,6 +99,26 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void APurchaseTheServerRefusesShowsTheNetworkErrorAndChangesNothing()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			// Spent elsewhere since the login: the client still counts 10 jewels.
+			run.Player.Jewels = 3;
+			run.Click(480, 30);
+			run.Click(140, 250);
+			run.Click(600, 530);
+			run.Frames(3);
+			Assert.Contains("moneybuying.php", run.Output.ToString());
+			Assert.Contains("Network connection failed.", run.Screen());
+			Assert.Equal(1000, run.Player.Coins);
+			Assert.Equal(new[] { 5, 1, 10, 1000 }, run.Numbers("cntNum").ToArray());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
 	public void BuyingJewelsGoesToBillingWhichAnswersUnpaidSoNothingIsCredited()
 	{
 		using (Run run = Run.Veteran())
