@@ -39,6 +39,7 @@ public class AndroidManager : MonoBehaviour
 	/// <summary>
 	/// Answer to getCurrentUserInfo: "AppCenterID|GoogleID|FacebookID|nick|localeCode|versionCode|versionName".
 	/// The ids are empty when the player is not signed in. The login starts once the terms are accepted.
+	/// The locale code is left to the game's own locale (SetInitLocale), which the option screen may have changed.
 	/// </summary>
 	void OnCurrentUserInfo(string info)
 	{
@@ -46,8 +47,9 @@ public class AndroidManager : MonoBehaviour
 		gameManager.instance._MyNo = s[0];
 		gameManager.instance._IDForGoogle = s[1];
 		gameManager.instance._IDForFacebook = s[2];
-		gameManager.instance._MyUserID = s[3];
-		gameManager.instance.m_localeCode = s[4];
+		// The nickname kept on the device (the option screen's) wins over the account's name.
+		if(gameManager.instance._MyUserID == string.Empty)
+			gameManager.instance._MyUserID = s[3];
 		gameManager.instance._verApp = System.Convert.ToInt32(s[5]);
 		gameManager.instance._verName = s[6];
 		gameManager.instance._logInFacebook = false;
