@@ -80,6 +80,11 @@ public class GameHost
 			Input.Back();
 			Frames(1);
 			break;
+		case "type":
+			// The rest of the line, typed into the text field last clicked; \b is a backspace.
+			Input.Type(line.Trim().Substring(4).TrimStart().Replace("\\b", "\b"));
+			Frames(1);
+			break;
 		case "screen":
 			Screenshot();
 			break;

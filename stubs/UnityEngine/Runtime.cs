@@ -48,18 +48,23 @@ namespace UnityEngine
 	{
 		static bool nextDown, nextUp, nextHeld, nextEscape, held;
 		static Vector3 nextPosition;
+		static string nextTyped;
 		static bool down, up, escape;
 		static readonly List<Touch> touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return touches.Count; } }
 		public static int accelerationEventCount { get { return 0; } }
+		/// <summary>The characters typed in this frame; '\b' is a backspace.</summary>
+		public static string inputString { get; private set; }
 
 		internal static void Reset()
 		{
 			nextDown = nextUp = nextHeld = nextEscape = held = down = up = escape = false;
 			touches.Clear();
 			mousePosition = Vector3.zero;
+			nextTyped = null;
+			inputString = "";
 		}
 
 		/// <summary>A tap at a GUI point (y down) in the next frame: pressed in that frame, released in the one after.</summary>
@@ -73,6 +78,9 @@ namespace UnityEngine
 		/// <summary>Presses the device's back key (Escape) in the next frame.</summary>
 		public static void Back() { nextEscape = true; }
 
+		/// <summary>Types the text on the keyboard in the next frame ('\b' deletes a character).</summary>
+		public static void Type(string text) { nextTyped = text; }
+
 		/// <summary>The GUI point (y down) of this frame's click, if there is one.</summary>
 		public static Vector2? ClickPoint { get; private set; }
 
@@ -82,6 +90,8 @@ namespace UnityEngine
 			down = false;
 			escape = nextEscape;
 			nextEscape = false;
+			inputString = nextTyped ?? "";
+			nextTyped = null;
 			ClickPoint = null;
 			up = false;
 			if (nextDown)

@@ -93,4 +93,63 @@ public class OptionTests
 			Assert.Empty(second.Errors);
 		}
 	}
+
+	// Clears the nickname field ("Tester", the device's name) and types the text into it.
+	static void TypeNick(Run run, string text)
+	{
+		run.Click(470, 467);
+		run.Host.Execute("type \\b\\b\\b\\b\\b\\b" + text);
+		run.Frames(1);
+	}
+
+	[Fact]
+	public void NicknameChangedIsCutToEightLettersSentToTheServerAndKept()
+	{
+		Run first = Run.Veteran();
+		using (first)
+		{
+			first.LogIn();
+			OpenOptions(first);
+			// The field takes twelve letters; the change keeps eight.
+			TypeNick(first, "JuiceMaster99");
+			Assert.Contains("TextArea (370,449,202,37) JuiceMaster9", first.Screen());
+			first.Click(669, 467);
+			first.Frames(3);
+			Assert.Contains("TextArea (370,449,202,37) JuiceMas", first.Screen());
+			Assert.Contains("GET /google/nickname.php?AppCenterID=T-100001&GoogleID=g-100001&NickName=SnVpY2VNYXM=&Lang=1", first.Output.ToString());
+			Assert.Equal("JuiceMas", first.Player.NickName);
+			Assert.Empty(first.Errors);
+			first.KeepPrefs = true;
+		}
+		using (Run second = new Run(first))
+		{
+			second.LogIn();
+			Assert.Contains("NickName=SnVpY2VNYXM=", second.Output.ToString());
+			OpenOptions(second);
+			Assert.Contains("TextArea (370,449,202,37) JuiceMas", second.Screen());
+		}
+	}
+
+	[Fact]
+	public void EmptyNicknameIsRefusedByTheServerAndANameLeftByCloseIsNotSent()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			OpenOptions(run);
+			TypeNick(run, "");
+			run.Click(669, 467);
+			run.Frames(3);
+			Assert.Contains("NickName=&Lang=1", run.Output.ToString());
+			Assert.Equal("Tester", run.Player.NickName);
+			// A name typed and left by the close button is kept on the device only.
+			TypeNick(run, "Kiwi");
+			run.Click(816, 520);
+			Assert.True(run.Until("SC_MainMenu"));
+			Assert.Equal("Kiwi", gameManager.instance._MyUserID);
+			Assert.Equal("Kiwi", PlayerPrefs.GetString("UserNick"));
+			Assert.DoesNotContain("S2l3aQ==", run.Output.ToString());
+			Assert.Equal("Tester", run.Player.NickName);
+		}
+	}
 }
