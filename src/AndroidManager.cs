@@ -66,16 +66,36 @@ public class AndroidManager : MonoBehaviour
 	
 	/// <summary>
 	/// Answer to signin: "GoogleID|nick", or empty when the sign-in failed or was cancelled.
+	/// A sign-in goes on to what the button that asked for it (_statusViewForGoogle) opens once signed in.
 	/// </summary>
 	void OnSignIn(string info)
 	{
 		gameManager.instance._isLogInOutStatus = false;
+		int view = gameManager.instance._statusViewForGoogle;
+		gameManager.instance._statusViewForGoogle = 0;
 		if(info == string.Empty)
 			return;
 		string[] s = info.Split('|');
 		gameManager.instance._IDForGoogle = s[0];
-		if(s.Length > 1 && s[1] != string.Empty)
+		if(s.Length > 1 && s[1] != string.Empty && gameManager.instance._MyUserID == string.Empty)
 			gameManager.instance._MyUserID = s[1];
+		
+		switch(view)
+		{
+		case 1:
+			CallJavaFunc("showLeaderboardWithId", "YOUR_BEST_SCORE_LEADERBOARD_ID");
+			break;
+		case 2:
+			CallJavaFunc("showLeaderboardWithId", "YOUR_PVP_LEADERBOARD_ID");
+			break;
+		case (int)VIEWSTATUS_GOOGLEPLAYGAME.ACHIEVE:
+			CallJavaFunc("showAchievements");
+			break;
+		case (int)gameManager.eStatusView.STATUSFORFRIENDAPP:
+			// The friend box again, now with the Google friends.
+			ConnectServer.Instance.ConnFriendBoxForGoogle();
+			break;
+		}
 	}
 	
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -150,6 +151,63 @@ public class OptionTests
 			Assert.Equal("Kiwi", PlayerPrefs.GetString("UserNick"));
 			Assert.DoesNotContain("S2l3aQ==", run.Output.ToString());
 			Assert.Equal("Tester", run.Player.NickName);
+		}
+	}
+
+	[Fact]
+	public void AccountsWindowSignsOutOfGoogleAndInAndOutOfFacebook()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			OpenOptions(run);
+			run.Click(669, 361);
+			string screen = run.Screen();
+			Assert.Contains("Button (362,206,197,60) Sign Out", screen);
+			Assert.Contains("Button (362,366,197,60) Sign In", screen);
+
+			run.Click(460, 236);
+			run.Frames(2);
+			Assert.Contains("signOut()", run.Host.Java.Calls);
+			Assert.Contains("Button (362,206,197,60) Sign In", run.Screen());
+			Assert.Equal("", gameManager.instance._IDForGoogle);
+
+			// Facebook: the id is tied to the account through first.php, and the menu is not reloaded.
+			run.Click(460, 396);
+			run.Frames(5);
+			Assert.Contains("GET /google/common/first.php?AppCenterID=T-100001&GoogleID=&FacebookID=100000000000001", run.Output.ToString());
+			Assert.Equal("100000000000001", run.Player.FacebookId);
+			Assert.Equal("SC_Option", Engine.LoadedScene);
+			Assert.Contains("Button (362,366,197,60) Sign Out", run.Screen());
+			run.Click(460, 396);
+			run.Frames(1);
+			Assert.Contains("Button (362,366,197,60) Sign In", run.Screen());
+			Assert.Equal("", gameManager.instance._IDForFacebook);
+
+			run.Click(460, 236);
+			run.Frames(2);
+			Assert.Contains("Button (362,206,197,60) Sign Out", run.Screen());
+			Assert.Equal("g-100001", gameManager.instance._IDForGoogle);
+			Assert.DoesNotContain("showAchievements()", run.Host.Java.Calls);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void SignInFromTheMainMenusAchievementsButtonGoesOnToTheAchievements()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Host.Java.SignedIn = false;
+			run.LogIn();
+			Assert.Contains("Button (753,67,76,77)", run.Screen());
+			run.Click(790, 100);
+			run.Frames(2);
+			List<string> calls = run.Host.Java.Calls;
+			Assert.Equal("showAchievements()", calls[calls.Count - 1]);
+			Assert.Equal("signin()", calls[calls.Count - 2]);
+			Assert.Contains("Box (753,67,76,77)", run.Screen());
+			Assert.Equal(0, gameManager.instance._statusViewForGoogle);
 		}
 	}
 }
