@@ -210,4 +210,106 @@ public class OptionTests
 			Assert.Equal(0, gameManager.instance._statusViewForGoogle);
 		}
 	}
+
+	[Fact]
+	public void SupportOpensTheSupportPageForThePlayerInTheChosenLanguage()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			OpenOptions(run);
+			run.Click(669, 267);
+			Assert.Contains("open http://203.0.113.10:4000/google/cs/main.php?AppCenterID=T-100001&GoogleID=g-100001&Lang=1", run.Output.ToString());
+			// After a language change the page is asked for in that language.
+			run.Click(356, 361);
+			run.Click(460, 216);
+			run.Frames(2);
+			run.Click(669, 267);
+			Assert.Contains("open http://203.0.113.10:4000/google/cs/main.php?AppCenterID=T-100001&GoogleID=g-100001&Lang=0", run.Output.ToString());
+			Assert.Equal("SC_Option", Engine.LoadedScene);
+		}
+	}
+
+	const string HelpLeft = "Button (27,247,64,161)";
+	const string HelpRight = "Button (868,247,64,161)";
+
+	[Fact]
+	public void HelpFromTheOptionsPagesThroughItsPagesAndClosesBackToTheOptions()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			OpenOptions(run);
+			run.Click(356, 267);
+			Assert.True(run.Until("SC_HelpPage"));
+			run.Frames(1);
+			string screen = run.Screen();
+			Assert.Contains("Label (285,100,620,48) How to Play", screen);
+			Assert.Contains("Label (100,270,340,40) Serve Guests", screen);
+			Assert.Contains("Label (94,440,780,80) Match again before the gauge runs out to build a combo.", screen);
+			Assert.DoesNotContain(HelpLeft, screen);
+			for (int i = 0; i < 9; i++)
+				run.Click(900, 320);
+			run.Frames(1);
+			screen = run.Screen();
+			Assert.Contains("Label (255,100,650,48) Lucky Mixer", screen);
+			Assert.DoesNotContain(HelpRight, screen);
+			run.Click(59, 320);
+			run.Frames(1);
+			screen = run.Screen();
+			Assert.Contains("Label (255,100,650,48) Rewards", screen);
+			Assert.Contains(HelpRight, screen);
+			run.Click(910, 590);
+			Assert.True(run.Until("SC_Option"));
+			// The back key goes the same way.
+			run.Frames(3);
+			run.Click(356, 267);
+			Assert.True(run.Until("SC_HelpPage"));
+			run.Host.Execute("back");
+			Assert.True(run.Until("SC_Option"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void HelpFromTheShopsCharacterOpensTheCharacterPageAndClosesBackToTheCharacters()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			run.Click(270, 590);
+			Assert.True(run.Until("SC_Shop"));
+			run.Frames(3);
+			run.Click(46, 330);
+			run.Frames(2);
+			run.Click(900, 255);
+			Assert.True(run.Until("SC_HelpPage"));
+			run.Frames(1);
+			Assert.Contains("Label (255,100,650,48) Characters", run.Screen());
+			run.Click(910, 590);
+			Assert.True(run.Until("SC_Shop"));
+			run.Frames(3);
+			Assert.Contains("Label (473,182,200,35) Berry", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void HelpFromTheMainMenusMixerShowsTheMixerPageAndReturnsToTheOptions()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			run.Click(80, 30);
+			run.Frames(2);
+			run.Click(150, 200);
+			Assert.True(run.Until("SC_HelpPage"));
+			run.Frames(1);
+			Assert.Contains("Label (255,100,650,48) Lucky Mixer", run.Screen());
+			// Only the help codes 4, 5, 7 and 17 lead elsewhere; the mixer's 9 goes to the options.
+			run.Host.Execute("back");
+			Assert.True(run.Until("SC_Option"));
+			Assert.Empty(run.Errors);
+		}
+	}
 }
