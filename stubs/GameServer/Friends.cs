@@ -55,6 +55,12 @@ public sealed partial class GameServer
 		return f;
 	}
 
+	/// <summary>The apple a friend sent, waiting in the gift box, or null.</summary>
+	static GiftState AppleFrom(PlayerState p, string id)
+	{
+		return p.Gifts.Find(x => x.Sender == id && x.ItemType == "Apple");
+	}
+
 	// friendbox.php: of the Google and Facebook ids sent, those who play: n, then n x {id, "1" can send today,
 	// "1" has an apple to take, Google|Facebook}.
 	string FriendBox(Request request)
@@ -78,7 +84,7 @@ public sealed partial class GameServer
 		{
 			fields.Add(f.Id);
 			fields.Add(f.SentToday ? "0" : "1");
-			fields.Add(f.HasApple ? "1" : "0");
+			fields.Add(AppleFrom(p, f.Id) != null ? "1" : "0");
 			fields.Add(f.Network == "Facebook" ? "Facebook" : "Google");
 		}
 		return Join(fields);
@@ -207,19 +213,21 @@ public sealed partial class GameServer
 		return Join(fields);
 	}
 
-	// friendappleget.php: takes the apple a friend sent: the new apple total; -1 if there is none.
+	// friendappleget.php: takes the apple a friend sent (the gift from that friend): the new apple total; -1 if there is none.
 	string FriendAppleGet(Request request)
 	{
 		PlayerState p = PlayerOf(request);
 		FriendState f = FriendOf(p, request.Get("FriendID"), request.Get("GoogleOrFacebook"));
-		if (f == null || !f.HasApple)
+		GiftState g = f == null ? null : AppleFrom(p, f.Id);
+		if (g == null)
 			return "-1";
-		f.HasApple = false;
-		p.Apples++;
+		p.Gifts.Remove(g);
+		p.Apples += g.Count;
 		return p.Apples.ToString();
 	}
 
-	// friendapplesend.php: sends a friend an apple once a day: 1 sent; -2 not a friend or already sent today.
+	// friendapplesend.php: sends a friend an apple once a day; it arrives in the friend's gift box from this
+	// player's id on that network: 1 sent; -2 not a friend or already sent today.
 	string FriendAppleSend(Request request)
 	{
 		PlayerState p = PlayerOf(request);
@@ -229,12 +237,9 @@ public sealed partial class GameServer
 			return "-2";
 		f.SentToday = true;
 		PlayerState other = PlayerWithId(id);
-		if (other != null && other.ReceiveApples && p.GoogleId != string.Empty)
-		{
-			FriendState back = FriendOf(other, p.GoogleId, f.Network);
-			if (back != null)
-				back.HasApple = true;
-		}
+		string from = f.Network == "Facebook" ? p.FacebookId : p.GoogleId;
+		if (other != null && other.ReceiveApples && from != string.Empty)
+			other.Gifts.Add(new GiftState(from, "Apple", 1));
 		return "1";
 	}
 }

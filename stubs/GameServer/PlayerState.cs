@@ -100,13 +100,12 @@ public sealed class NoticeState
 	}
 }
 
-/// <summary>A friend who also plays: apples sent today and apples waiting to be taken.</summary>
+/// <summary>A friend who also plays: whether an apple went to them today (an apple from them waits in the gift box).</summary>
 public sealed class FriendState
 {
 	public string Id;
 	public string Network = "Google";
 	public bool SentToday;
-	public bool HasApple;
 	public string NickName;
 	public int Level = 1;
 	public int GP;
