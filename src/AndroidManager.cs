@@ -77,6 +77,25 @@ public class AndroidManager : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// The Google friends, sent after the user info and the sign-in: "id,name|id,name..", empty for none.
+	/// </summary>
+	void OnGoogleFriends(string info)
+	{
+		gameManager.instance._friendsGoogle.Clear();
+		if(info == string.Empty)
+			return;
+		foreach(string entry in info.Split('|'))
+		{
+			string[] s = entry.Split(',');
+			_InfoFriend friend = new _InfoFriend();
+			friend._friendID = s[0];
+			friend._nameFriend = s[1];
+			friend._urlProfile = string.Empty;
+			gameManager.instance._friendsGoogle.Add(friend);
+		}
+	}
+	
+	/// <summary>
 	/// Answer to signOut.
 	/// </summary>
 	void OnSignOut(string info)

@@ -21,6 +21,11 @@ public sealed class JavaSide
 	public string VersionName = "1.0.0";
 	/// <summary>Whether the device is signed in to Google when the game asks.</summary>
 	public bool SignedIn = true;
+	/// <summary>The signed-in player's Google friends, each {id, name}; sent with the sign-in's answers.</summary>
+	public readonly List<string[]> GoogleFriends = new List<string[]> {
+		new[] { "g-100002", "Minsu" },
+		new[] { "g-100003", "Hana" },
+	};
 
 	/// <summary>Set only by a test: the next purchase completes with this receipt.</summary>
 	public string PaidReceipt;
@@ -34,10 +39,12 @@ public sealed class JavaSide
 		{
 		case "getCurrentUserInfo":
 			Send("OnCurrentUserInfo", string.Join("|", AppCenterId, SignedIn ? GoogleId : "", "", Nick, LocaleCode, VersionCode.ToString(), VersionName));
+			if (SignedIn) SendFriends();
 			break;
 		case "signin":
 			SignedIn = true;
 			Send("OnSignIn", GoogleId + "|" + Nick);
+			SendFriends();
 			break;
 		case "signOut":
 			SignedIn = false;
@@ -50,6 +57,14 @@ public sealed class JavaSide
 			break;
 		}
 		return null;
+	}
+
+	// The Google friends: "id,name" entries joined with '|'.
+	void SendFriends()
+	{
+		List<string> list = new List<string>();
+		foreach (string[] f in GoogleFriends) list.Add(f[0] + "," + f[1]);
+		Send("OnGoogleFriends", string.Join("|", list));
 	}
 
 	static void Send(string receiver, string value)
