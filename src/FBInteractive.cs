@@ -1,4 +1,5 @@
 using UnityEngine;
+using LitJson;
 
 /// <summary>
 /// The game's use of the Facebook SDK: init, login, logout and invites.
@@ -36,8 +37,9 @@ public class FBInteractive : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A login from the friends screen goes on to the Facebook friends; any other one ties the
-	/// Facebook id to the account through first.php, without reloading the main menu.
+	/// After the login the friend list is read first. A login from the friends screen goes on to the
+	/// Facebook friends; any other one ties the Facebook id to the account through first.php, without
+	/// reloading the main menu.
 	/// </summary>
 	void OnLogin(FBResult result)
 	{
@@ -48,6 +50,30 @@ public class FBInteractive : MonoBehaviour
 			return;
 		}
 		gameManager.instance._IDForFacebook = FB.UserId;
+		FB.API("/me/friends?fields=id,name,devices", HttpMethod.GET, OnFriends);
+	}
+	
+	/// <summary>
+	/// The friend list fills _friendsFacebook: id, name and the first device's os.
+	/// </summary>
+	void OnFriends(FBResult result)
+	{
+		gameManager.instance._friendsFacebook.Clear();
+		if(result.Error == null)
+		{
+			JsonData data = JsonMapper.ToObject(result.Text)["data"];
+			for(int i = 0; i < data.Count; i++)
+			{
+				_InfoFriend friend = new _InfoFriend();
+				friend._friendID = (string)data[i]["id"];
+				friend._nameFriend = (string)data[i]["name"];
+				friend._urlProfile = string.Empty;
+				friend._os = string.Empty;
+				if(data[i].Keys.Contains("devices") && data[i]["devices"].Count > 0)
+					friend._os = (string)data[i]["devices"][0]["os"];
+				gameManager.instance._friendsFacebook.Add(friend);
+			}
+		}
 		if(gameManager.instance._logInFacebookAtFriendApp)
 		{
 			gameManager.instance._logInFacebookAtFriendApp = false;
