@@ -76,7 +76,7 @@ public static partial class Scenes
 		Add<Script_NothingBG>(camera);
 		Add<Script_Friends>(camera, "txAvatar", 1, "rowSize", new Vector2(800, 110), "strInvite", new[] {
 			"Invite", "Invite ", " to the game?", "You both get a reward.",
-			"Invite reward", "You have taken this reward.", "Take the reward?", " apples" });
+			"Invite reward", "Invitation sent.", "Take the reward?", " apples" });
 		CurrencyBar();
 		Common();
 	}
