@@ -68,4 +68,88 @@ public class FriendsAndGiftsTests
 			Assert.Empty(run.Errors);
 		}
 	}
+
+	// From the main menu: the friends screen's Facebook button logs in (friends.php, SC_Friends, still
+	// without the Facebook friends the last friendbox.php did not have); back twice to the main menu, then
+	// the friends screen again and its Facebook button, now logged in, straight to SC_Friends.
+	static void FacebookFriends(Run run)
+	{
+		OpenFriends(run);
+		run.Click(266, 455);
+		Assert.True(run.Until("SC_Friends"));
+		run.Frames(3);
+		Assert.DoesNotContain("Invite", run.Screen());
+		run.Click(789, 561);
+		Assert.True(run.Until("SC_FriendsForApp"));
+		run.Frames(3);
+		run.Click(745, 485);
+		Assert.True(run.Until("SC_MainMenu"));
+		run.Frames(3);
+		OpenFriends(run);
+		run.Click(266, 455);
+		Assert.True(run.Until("SC_Friends"));
+		run.Frames(3);
+	}
+
+	[Fact]
+	public void FacebookFriendsWhoDoNotPlayAreListedAfterTheLogin()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Server.Player("T-100003").FacebookId = "100000000000002";
+			run.LogIn();
+			FacebookFriends(run);
+			string log = run.Output.ToString();
+			Assert.Contains("friends.php?AppCenterID=T-100001&GoogleID=g-100001", log);
+			Assert.Contains("FriendNumFacebook=3&FriendIDFacebook=100000000000002:100000000000003:100000000000004:", log);
+			// Mina plays, Yuki's device is no Android one: only Joon is left to invite.
+			string screen = run.Screen();
+			Assert.Contains("Label (353,98,256,45) Joon", screen);
+			Assert.Contains("Button (548,83,148,60) Invite", screen);
+			Assert.DoesNotContain("Mina", screen);
+			Assert.DoesNotContain("Yuki", screen);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void InvitingAFacebookFriendCountsTheInviteOnTheServer()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			FacebookFriends(run);
+			// Mina, the first one (she does not play here).
+			run.Click(620, 110);
+			run.Frames(5);
+			Assert.Contains("invite.php?AppCenterID=T-100001&GooglrID=g-100001&HashID=" + NickCode.Encode("100000000000002", NickCode.HashKey), run.Output.ToString());
+			Assert.Equal(1, run.Player.InvitedFriends);
+			Assert.Equal(1, gameManager.instance._cntInviteFriends);
+			Assert.Contains("Invitation sent.", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void GoogleInviteAsksToSignInFirst()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Host.Java.SignedIn = false;
+			run.LogIn();
+			OpenFriends(run);
+			// Not signed in: the plus is a box, the Google button signs in.
+			Assert.Contains("Box (60,423,77,66)", run.Screen());
+			run.Click(179, 455);
+			run.Frames(2);
+			Assert.Contains("signin()", run.Host.Java.Calls);
+			Assert.DoesNotContain(run.Host.Java.Calls, c => c.StartsWith("inviteGoogle"));
+			Assert.Equal("g-100001", gameManager.instance._IDForGoogle);
+			Assert.Equal(2, gameManager.instance._friendsGoogle.Count);
+
+			run.Click(98, 456);
+			Assert.Contains("inviteGoogle(Let's make juice together!|http://market.android.com/details?id=com.lanvitra.ftt.google)", run.Host.Java.Calls);
+			Assert.Empty(run.Errors);
+		}
+	}
 }
