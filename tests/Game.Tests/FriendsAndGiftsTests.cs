@@ -152,4 +152,93 @@ public class FriendsAndGiftsTests
 			Assert.Empty(run.Errors);
 		}
 	}
+
+	static void OpenGifts(Run run)
+	{
+		run.Click(166, 585);
+		Assert.True(run.Until("SC_Gifts"));
+		run.Frames(3);
+	}
+
+	// The first row's Receive button, then the popup's OK.
+	static void ReceiveFirst(Run run)
+	{
+		run.Click(646, 235);
+		run.Click(484, 512);
+		run.Frames(3);
+	}
+
+	[Fact]
+	public void GiftsAreReceivedIntoTheCurrencyBarAndTheItemsUntilTheBoxIsEmpty()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Player.Gifts.Clear();
+			run.Player.Gifts.Add(new GiftState("2001", "Jewel", 3));
+			run.Player.Gifts.Add(new GiftState("1004", "Item_3", 2));
+			run.LogIn();
+			OpenGifts(run);
+			Assert.Contains("giftbox.php?AppCenterID=T-100001", run.Output.ToString());
+			string screen = run.Screen();
+			Assert.Contains("Label (354,209,220,35) Bonus Reward", screen);
+			Assert.Contains("Label (354,319,220,35) Game Team", screen);
+
+			run.Click(646, 235);
+			Assert.Contains("You received Jewel x3.", run.Screen());
+			run.Click(484, 512);
+			run.Frames(3);
+			Assert.Contains("giftget.php?AppCenterID=T-100001&GoogleID=g-100001&FromFriend=2001&GiftKind=Jewel&GiftNum=3", run.Output.ToString());
+			Assert.Contains(13, run.Numbers("cntNum"));
+			Assert.DoesNotContain("Bonus Reward", run.Screen());
+
+			ReceiveFirst(run);
+			Assert.Equal(2, run.Player.ItemCount("Item_3"));
+			Assert.Empty(run.Player.Gifts);
+			Assert.Contains("No gifts yet.", run.Screen());
+			Assert.False(gameManager.instance._IsNewAchieve[1]);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void FriendsAppleInTheGiftBoxCarriesTheFriendsNameAndCodedId()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Minsu(run);
+			run.Player.Gifts.Clear();
+			run.Player.Gifts.Add(new GiftState("g-100002", "Apple", 1));
+			run.LogIn();
+			OpenFriends(run);
+			run.Click(745, 485);
+			Assert.True(run.Until("SC_MainMenu"));
+			run.Frames(3);
+			OpenGifts(run);
+			Assert.Contains("Label (354,209,220,35) Minsu", run.Screen());
+
+			ReceiveFirst(run);
+			Assert.Contains("giftget.php?AppCenterID=T-100001&GoogleID=g-100001&FromFriend=" + NickCode.Encode("g-100002", NickCode.GiftKey) + "&GiftKind=Apple&GiftNum=1", run.Output.ToString());
+			Assert.Equal(6, run.Player.Apples);
+			Assert.Equal(6, gameManager.instance._MyAppleCnt);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void GiftGoneFromTheServerStaysListedAndGivesNothing()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			OpenGifts(run);
+			// Taken meanwhile on another device.
+			run.Player.Gifts.Clear();
+			ReceiveFirst(run);
+			Assert.Contains("giftget.php", run.Output.ToString());
+			Assert.Contains("Label (354,209,220,35) Event Reward", run.Screen());
+			Assert.Equal(5, gameManager.instance._MyAppleCnt);
+			Assert.Equal(5, run.Player.Apples);
+			Assert.Empty(run.Errors);
+		}
+	}
 }
