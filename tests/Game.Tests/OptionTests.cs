@@ -289,7 +289,7 @@ public class OptionTests
 			run.Click(910, 590);
 			Assert.True(run.Until("SC_Shop"));
 			run.Frames(3);
-			Assert.Contains("Label (473,182,200,35) Berry", run.Screen());
+			Assert.Contains("Label (419,120,200,35) Berry", run.Screen());
 			Assert.Empty(run.Errors);
 		}
 	}
