@@ -62,6 +62,22 @@ public class GameHost
 		foreach (DrawnControl c in GUI.LastFrame) output.WriteLine(c.ToString());
 	}
 
+	static float Float(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	/// <summary>Presses at (x1, y1), moves to (x2, y2) in even steps over n frames and releases there.</summary>
+	public void Drag(float x1, float y1, float x2, float y2, int n)
+	{
+		Input.Press(x1, y1);
+		Frames(1);
+		for (int i = 1; i <= n; i++)
+		{
+			Input.Move(x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n);
+			Frames(1);
+		}
+		Input.Release();
+		Frames(1);
+	}
+
 	/// <summary>Carries out one command line; false once the session ends.</summary>
 	public bool Execute(string line)
 	{
@@ -75,6 +91,9 @@ public class GameHost
 		case "click":
 			Input.Click(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
 			Frames(1);
+			break;
+		case "drag":
+			Drag(Float(parts[1]), Float(parts[2]), Float(parts[3]), Float(parts[4]), int.Parse(parts[5], CultureInfo.InvariantCulture));
 			break;
 		case "back":
 			Input.Back();

@@ -46,7 +46,7 @@ namespace UnityEngine
 	/// <summary>The host sets what the player does: a click (a tap on the device), a held drag, the back key.</summary>
 	public static class Input
 	{
-		static bool nextDown, nextUp, nextHeld, nextEscape, held;
+		static bool nextDown, nextUp, nextHeld, nextEscape, held, nextDrag, nextMove;
 		static Vector3 nextPosition;
 		static bool down, up, escape;
 		static readonly List<Touch> touches = new List<Touch>();
@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			nextDown = nextUp = nextHeld = nextEscape = held = down = up = escape = false;
+			nextDown = nextUp = nextHeld = nextEscape = held = nextDrag = nextMove = down = up = escape = false;
 			touches.Clear();
 			mousePosition = Vector3.zero;
 		}
@@ -69,6 +69,24 @@ namespace UnityEngine
 			nextDown = true;
 			nextUp = true;
 		}
+
+		/// <summary>The start of a drag: pressed at a GUI point (y down) in the next frame, with no click.</summary>
+		public static void Press(float x, float y)
+		{
+			nextPosition = new Vector3(x, Screen.height - y, 0);
+			nextDown = true;
+			nextDrag = true;
+		}
+
+		/// <summary>Moves the held press to a GUI point (y down) in the next frame.</summary>
+		public static void Move(float x, float y)
+		{
+			nextPosition = new Vector3(x, Screen.height - y, 0);
+			nextMove = true;
+		}
+
+		/// <summary>Releases the held press in the next frame.</summary>
+		public static void Release() { nextUp = true; }
 
 		/// <summary>Presses the device's back key (Escape) in the next frame.</summary>
 		public static void Back() { nextEscape = true; }
@@ -90,10 +108,20 @@ namespace UnityEngine
 				down = true;
 				held = true;
 				nextDown = false;
-				ClickPoint = new Vector2(nextPosition.x, Screen.height - nextPosition.y);
+				if (!nextDrag) ClickPoint = new Vector2(nextPosition.x, Screen.height - nextPosition.y);
+				nextDrag = false;
 				Touch t = new Touch();
 				t.position = new Vector2(nextPosition.x, nextPosition.y);
 				t.phase = TouchPhase.Began;
+				touches.Add(t);
+			}
+			else if (nextMove)
+			{
+				nextMove = false;
+				mousePosition = nextPosition;
+				Touch t = new Touch();
+				t.position = new Vector2(nextPosition.x, nextPosition.y);
+				t.phase = TouchPhase.Moved;
 				touches.Add(t);
 			}
 			else if (nextUp)

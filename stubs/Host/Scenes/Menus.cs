@@ -85,7 +85,7 @@ public static partial class Scenes
 	{
 		GameObject camera = MenuCamera("Camera_Achieve");
 		Add<Script_NothingBG>(camera);
-		Add<Script_Achievement>(camera, "listBg", 3, "rowSize", new Vector2(760, 120));
+		Add<Script_Achievement>(camera, "listBg", 3, "rowSize", new Vector2(485, 90));
 		CurrencyBar();
 		Common();
 	}

@@ -1,0 +1,77 @@
+using System;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The main menu's Achievement button: the mission list, taking a finished mission's reward, and a
+/// mission that a game finished.</summary>
+public class AchievementTests
+{
+	// SC_Achievement on a 960x640 screen: the list's rows (485x90 from y 113), the detail panel's Claim
+	// button, the reward popup's OK and close buttons.
+	static float RowY(int row) { return 113 + 45 + 90 * row; }
+	const float RowX = 280;
+	const float ClaimX = 753, ClaimY = 536;
+	const float OkX = 486, OkY = 478;
+
+	static Run AtAchievements(Action<PlayerState> before)
+	{
+		Run run = Run.Veteran();
+		before(run.Player);
+		run.LogIn();
+		// The main menu's Achievement button.
+		run.Click(890, 105);
+		Assert.True(run.Until("SC_Achievement"), "the Achievement button did not open the missions");
+		run.Frames(2);
+		return run;
+	}
+
+	static void Done(PlayerState p, int index, int status) { p.Missions[index].Status = status; }
+
+	// A tap, and the frame that draws what it changed.
+	static void Tap(Run run, float x, float y)
+	{
+		run.Click(x, y);
+		run.Frames(1);
+	}
+
+	[Fact]
+	public void MissionListShowsEachMissionItsRewardAndWhetherItIsDone()
+	{
+		using (Run run = AtAchievements(p => { Done(p, 0, 1); Done(p, 2, 2); }))
+		{
+			Assert.Contains("GET /google/normalmission.php?AppCenterID=T-100001", run.Output.ToString());
+			string screen = run.Screen();
+			// Finished ones first, then open ones, then those whose reward was taken.
+			Assert.Contains("Toggle[ ] (43,113,485,90) First game", screen);
+			Assert.Contains("Toggle[ ] (43,203,485,90) Fruit lover", screen);
+			Assert.Contains("Toggle[ ] (43,293,485,90) First win", screen);
+			Assert.Contains("Label (238,544,92,36) 2 / 3", screen);
+
+			// A finished mission: its description, reward and the Claim button.
+			Tap(run, RowX, RowY(0));
+			screen = run.Screen();
+			Assert.Contains("Toggle[x] (43,113,485,90) First game", screen);
+			Assert.Contains("Label (606,136,300,45) First game", screen);
+			Assert.Contains("Label (606,193,300,120) Play a single game", screen);
+			Assert.Contains("Texture (773,410,60,60) [Items/Items]#1,2", screen);
+			Assert.Contains("Label (833,420,100,50) 100", screen);
+			Assert.Contains("Button (679,506,148,61) Claim", screen);
+
+			// An open one offers nothing to take.
+			Tap(run, RowX, RowY(1));
+			screen = run.Screen();
+			Assert.Contains("Label (606,193,300,120) Score 1000 points in one game", screen);
+			Assert.DoesNotContain("Claim", screen);
+			Assert.DoesNotContain("Box (818,123,85,45)", screen);
+
+			// A taken one shows the taken mark.
+			Tap(run, RowX, RowY(2));
+			screen = run.Screen();
+			Assert.Contains("Label (606,193,300,120) Win a net game", screen);
+			Assert.Contains("Box (818,123,85,45)", screen);
+			Assert.DoesNotContain("Claim", screen);
+			Assert.Empty(run.Errors);
+		}
+	}
+}
