@@ -74,4 +74,35 @@ public class AchievementTests
 			Assert.Empty(run.Errors);
 		}
 	}
+
+	[Fact]
+	public void DraggingTheRowsScrollsTheListNoFurtherThanItsEnd()
+	{
+		using (Run run = AtAchievements(p =>
+		{
+			p.Missions.Add(new MissionState("Combo 30", "Make a 30 combo", "Coin", 300, "Combo", 30));
+			p.Missions.Add(new MissionState("Ten games", "Play 10 games", "Apple", 3, "Games", 10));
+			p.Missions.Add(new MissionState("Five wins", "Win 5 net games", "Item_1", 2, "Wins", 5));
+		}))
+		{
+			// Six rows of 90 in a window of 414: the list scrolls by 126 at most.
+			Assert.Contains("Toggle[ ] (43,563,485,90) Five wins", run.Screen());
+			run.Host.Drag(RowX, 450, RowX, 350, 5);
+			string screen = run.Screen();
+			Assert.Contains("Toggle[ ] (43,13,485,90) First game", screen);
+			Assert.Contains("Toggle[ ] (43,463,485,90) Five wins", screen);
+			// A drag is no tap: nothing was chosen.
+			Assert.DoesNotContain("Toggle[x]", screen);
+
+			run.Host.Drag(RowX, 450, RowX, 250, 5);
+			Assert.Contains("Toggle[ ] (43,437,485,90) Five wins", run.Screen());
+			// The row scrolled into view can be chosen.
+			Tap(run, RowX, 480);
+			Assert.Contains("Label (606,193,300,120) Win 5 net games", run.Screen());
+
+			run.Host.Drag(RowX, 150, RowX, 500, 5);
+			Assert.Contains("Toggle[ ] (43,113,485,90) First game", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
 }
