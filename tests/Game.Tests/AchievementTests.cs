@@ -105,4 +105,34 @@ public class AchievementTests
 			Assert.Empty(run.Errors);
 		}
 	}
+
+	[Fact]
+	public void TakingAFinishedMissionsRewardPaysItAndMarksTheRowTaken()
+	{
+		using (Run run = AtAchievements(p => Done(p, 0, 1)))
+		{
+			Tap(run, RowX, RowY(0));
+			Tap(run, ClaimX, ClaimY);
+			string screen = run.Screen();
+			Assert.Contains("Reward Received!", screen);
+			Assert.Contains("Coin x100", screen);
+
+			run.Click(OkX, OkY);
+			run.Frames(60);
+			Assert.Contains("GET /google/missionget.php?AppCenterID=T-100001&GoogleID=g-100001&Title=" + Convert.ToBase64String(Encoding.UTF8.GetBytes("First game")), run.Output.ToString());
+			Assert.Equal(2, run.Player.Missions[0].Status);
+			Assert.Equal(1100, run.Player.Coins);
+			Assert.Equal(1100, gameManager.instance._MyGoldCnt);
+			screen = run.Screen();
+			Assert.DoesNotContain("Reward Received!", screen);
+			Assert.Contains(1100, run.Numbers("cntNum"));
+			// The row moved to the taken ones, at the end.
+			Assert.Contains("(43,293,485,90) First game", screen);
+			Tap(run, RowX, RowY(2));
+			screen = run.Screen();
+			Assert.Contains("Box (818,123,85,45)", screen);
+			Assert.DoesNotContain("Claim", screen);
+			Assert.Empty(run.Errors);
+		}
+	}
 }
