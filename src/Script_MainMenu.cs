@@ -917,8 +917,8 @@ public class Script_MainMenu : MonoBehaviour {
 			AndroidManager.GetInstance().CallJavaFunc("showBanner");
 		}
 		
-		// TutorStart may be absent from the scene, so it is found before its component is used.
-		if(GameObject.Find("TutorStart") != null && GameObject.Find("TutorStart").GetComponent<TutorStart>().CheckOnOff())
+		// TutorStart removes its component when the tutorial is not needed, so the component is checked before it is used.
+		if(GameObject.Find("TutorStart").GetComponent<TutorStart>() != null && GameObject.Find("TutorStart").GetComponent<TutorStart>().CheckOnOff())
 		{	// hide
 			AndroidManager.GetInstance().CallJavaFunc("hideBanner");	
 
