@@ -26,6 +26,9 @@ public class AchievementTests
 		return run;
 	}
 
+	// The main menu's new badge on the Achievement button, which squashes and settles at (832,67).
+	const string Badge = @"Box \(8[23][0-9],6[3-7],";
+
 	static void Done(PlayerState p, int index, int status) { p.Missions[index].Status = status; }
 
 	// A tap, and the frame that draws what it changed.
@@ -132,6 +135,135 @@ public class AchievementTests
 			screen = run.Screen();
 			Assert.Contains("Box (818,123,85,45)", screen);
 			Assert.DoesNotContain("Claim", screen);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public async System.Threading.Tasks.Task MissionFinishedByAGameShowsOnTheNextMainMenu()
+	{
+		using (Run run = Run.Veteran())
+		{
+			// The end of a single game of 1500 points, as the game's result sends it: the server counts the
+			// game and the score, which finishes "First game" and "Fruit lover".
+			string reply = await new System.Net.Http.HttpClient().GetStringAsync("http://" + run.Server.Address
+				+ "/google/singleend.php?AppCenterID=T-100001&GoogleID=g-100001&GameMode=2&GameScore=1500&Combo=12&Fruit=40"
+				+ "&Serving=6&UseItem=&BonusScore=0&ServingScore=0&SpecialServing=0&CountMatch=0&Lang=1");
+			Assert.Contains(":2:First game:Coin:100:Fruit lover:Jewel:1:", reply);
+
+			run.LogIn();
+			// The Achievement button carries the new badge.
+			Assert.Matches(Badge, run.Screen());
+			run.Click(890, 105);
+			Assert.True(run.Until("SC_Achievement"));
+			run.Frames(2);
+			string screen = run.Screen();
+			Assert.Contains("Label (238,544,92,36) 2 / 3", screen);
+			Tap(run, RowX, RowY(1));
+			Assert.Contains("Button (679,506,148,61) Claim", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void BadgeStaysWhileAFinishedMissionIsUnclaimedAndGoesOnceTaken()
+	{
+		using (Run run = AtAchievements(p => Done(p, 0, 1)))
+		{
+			// Closed without taking: the badge stays.
+			run.Click(906, 600);
+			Assert.True(run.Until("SC_MainMenu"));
+			run.Frames(20);
+			Assert.Matches(Badge, run.Screen());
+
+			run.Click(890, 105);
+			Assert.True(run.Until("SC_Achievement"));
+			run.Frames(2);
+			Tap(run, RowX, RowY(0));
+			Tap(run, ClaimX, ClaimY);
+			run.Click(OkX, OkY);
+			run.Frames(10);
+			run.Click(906, 600);
+			Assert.True(run.Until("SC_MainMenu"));
+			run.Frames(20);
+			Assert.DoesNotMatch(Badge, run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ItemRewardIsPaidByTheServerAndLeavesTheMoneyAlone()
+	{
+		using (Run run = AtAchievements(p => p.Missions.Add(new MissionState("Combo 30", "Make a 30 combo", "Item_1", 2, "Combo", 30) { Status = 1 })))
+		{
+			Tap(run, RowX, RowY(0));
+			Tap(run, ClaimX, ClaimY);
+			Assert.Contains("Label (457,318,200,50)  x2", run.Screen());
+			run.Click(OkX, OkY);
+			run.Frames(30);
+			Assert.Equal(2, run.Player.ItemCount("Item_1"));
+			Assert.Equal(2, run.Player.Missions[3].Status);
+			Assert.Equal(10, gameManager.instance._MyJewelCnt);
+			Assert.Equal(1000, gameManager.instance._MyGoldCnt);
+			Assert.Equal(5, gameManager.instance._MyAppleCnt);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ClaimTheServerRefusesShowsTheNetworkErrorAndPaysNothing()
+	{
+		using (Run run = AtAchievements(p => Done(p, 0, 1)))
+		{
+			Tap(run, RowX, RowY(0));
+			Tap(run, ClaimX, ClaimY);
+			// Taken meanwhile on another device.
+			run.Player.Missions[0].Status = 2;
+			run.Click(OkX, OkY);
+			run.Frames(30);
+			Assert.Contains("missionget.php", run.Output.ToString());
+			Assert.Contains("Network connection failed. Please check your network.", run.Screen());
+			Assert.Equal(1000, run.Player.Coins);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void RewardPopupsCloseAndTheBackKeyTakeNothing()
+	{
+		using (Run run = AtAchievements(p => Done(p, 0, 1)))
+		{
+			Tap(run, RowX, RowY(0));
+			Tap(run, ClaimX, ClaimY);
+			Tap(run, 762, 115);
+			Assert.DoesNotContain("Reward Received!", run.Screen());
+
+			Tap(run, ClaimX, ClaimY);
+			// The back key closes the popup first, then leaves for the main menu.
+			run.Host.Execute("back");
+			run.Frames(1);
+			Assert.DoesNotContain("Reward Received!", run.Screen());
+			Assert.Equal("SC_Achievement", Engine.LoadedScene);
+			run.Host.Execute("back");
+			Assert.True(run.Until("SC_MainMenu"));
+			Assert.DoesNotContain("missionget.php", run.Output.ToString());
+			Assert.Equal(1, run.Player.Missions[0].Status);
+			Assert.Equal(1000, gameManager.instance._MyGoldCnt);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void NoServerKeepsTheMainMenuWithTheNetworkError()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			run.Server.Dispose();
+			run.Click(890, 105);
+			run.Frames(60);
+			Assert.Equal("SC_Mainmenu", Engine.LoadedScene);
+			Assert.Contains("Network connection failed. Please check your network.", run.Screen());
 			Assert.Empty(run.Errors);
 		}
 	}
