@@ -46,9 +46,10 @@ namespace UnityEngine
 	/// <summary>The host sets what the player does: a click (a tap on the device), a held drag, the back key.</summary>
 	public static class Input
 	{
-		static bool nextDown, nextUp, nextHeld, nextEscape, held, nextDrag, nextMove;
+		static bool nextDown, nextUp, nextHeld, nextEscape, held;
 		static Vector3 nextPosition;
 		static bool down, up, escape;
+		static bool nextDrag, nextMove;
 		static readonly List<Touch> touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get; private set; }
@@ -57,8 +58,9 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			nextDown = nextUp = nextHeld = nextEscape = held = nextDrag = nextMove = down = up = escape = false;
+			nextDown = nextUp = nextHeld = nextEscape = held = down = up = escape = false;
 			touches.Clear();
+			nextDrag = nextMove = false;
 			mousePosition = Vector3.zero;
 		}
 
