@@ -235,10 +235,12 @@ public class AchievementTests
 		{
 			Tap(run, RowX, RowY(0));
 			Tap(run, ClaimX, ClaimY);
+			Assert.Contains("Reward Received!", run.Screen());
 			Tap(run, 762, 115);
 			Assert.DoesNotContain("Reward Received!", run.Screen());
 
 			Tap(run, ClaimX, ClaimY);
+			Assert.Contains("Reward Received!", run.Screen());
 			// The back key closes the popup first, then leaves for the main menu.
 			run.Host.Execute("back");
 			run.Frames(1);
