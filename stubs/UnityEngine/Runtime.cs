@@ -50,6 +50,7 @@ namespace UnityEngine
 		static Vector3 nextPosition;
 		static string nextTyped;
 		static bool down, up, escape;
+		static bool nextDrag, nextMove;
 		static readonly List<Touch> touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get; private set; }
@@ -62,6 +63,7 @@ namespace UnityEngine
 		{
 			nextDown = nextUp = nextHeld = nextEscape = held = down = up = escape = false;
 			touches.Clear();
+			nextDrag = nextMove = false;
 			mousePosition = Vector3.zero;
 			nextTyped = null;
 			inputString = "";
@@ -74,6 +76,24 @@ namespace UnityEngine
 			nextDown = true;
 			nextUp = true;
 		}
+
+		/// <summary>The start of a drag: pressed at a GUI point (y down) in the next frame, with no click.</summary>
+		public static void Press(float x, float y)
+		{
+			nextPosition = new Vector3(x, Screen.height - y, 0);
+			nextDown = true;
+			nextDrag = true;
+		}
+
+		/// <summary>Moves the held press to a GUI point (y down) in the next frame.</summary>
+		public static void Move(float x, float y)
+		{
+			nextPosition = new Vector3(x, Screen.height - y, 0);
+			nextMove = true;
+		}
+
+		/// <summary>Releases the held press in the next frame.</summary>
+		public static void Release() { nextUp = true; }
 
 		/// <summary>Presses the device's back key (Escape) in the next frame.</summary>
 		public static void Back() { nextEscape = true; }
@@ -100,10 +120,20 @@ namespace UnityEngine
 				down = true;
 				held = true;
 				nextDown = false;
-				ClickPoint = new Vector2(nextPosition.x, Screen.height - nextPosition.y);
+				if (!nextDrag) ClickPoint = new Vector2(nextPosition.x, Screen.height - nextPosition.y);
+				nextDrag = false;
 				Touch t = new Touch();
 				t.position = new Vector2(nextPosition.x, nextPosition.y);
 				t.phase = TouchPhase.Began;
+				touches.Add(t);
+			}
+			else if (nextMove)
+			{
+				nextMove = false;
+				mousePosition = nextPosition;
+				Touch t = new Touch();
+				t.position = new Vector2(nextPosition.x, nextPosition.y);
+				t.phase = TouchPhase.Moved;
 				touches.Add(t);
 			}
 			else if (nextUp)
