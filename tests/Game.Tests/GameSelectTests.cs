@@ -1,0 +1,217 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Game select: the single and net tabs, the level choice, the ready popup, items, the character and starting a game.</summary>
+public class GameSelectTests
+{
+	// Points on a 960x640 screen, from Script_GameSelect's OnGUI rects (the tab pages sit in a group at 91,79).
+	const float SingleTabX = 50, SingleTabY = 150, NetTabX = 50, NetTabY = 400;
+	const float ReadyX = 770, ReadyY = 510, StartX = 883, StartY = 568;
+
+	/// <summary>From the start through the main menu's Game button into game select, on the given tab;
+	/// the level mission popup that opens on entry is closed.</summary>
+	static void Open(Run run, bool net = false)
+	{
+		run.LogIn();
+		run.Click(800, 450);
+		Assert.True(run.Until("SC_GameSelect"), "the Game button did not reach game select");
+		run.Frames(5);
+		if (run.Screen().Contains("Special Mission"))
+			run.Click(780, 160);
+		// The tab is kept in a static field across scene loads, so each test picks its own.
+		if (net) run.Click(NetTabX, NetTabY);
+		else run.Click(SingleTabX, SingleTabY);
+		run.Frames(2);
+	}
+
+	// Taps a level arrow (x 200 down, 850 up); the big star then shows the star count less one.
+	static void Step(Run run, float x, string stars)
+	{
+		run.Click(x, 290);
+		run.Frames(1);
+		Assert.Contains("[Common/num_innerstar]" + stars, run.Screen());
+	}
+
+	static int Count(string screen, string text)
+	{
+		return Regex.Matches(screen, Regex.Escape(text)).Count;
+	}
+
+	[Fact]
+	public void ReadyPopupStartsASingleGameOnTheServerAndLoadsItsPlayScene()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Open(run);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			string ready = run.Screen();
+			Assert.Contains("[Gamemenu/GameReadyBg]", ready);
+			Assert.Contains("Button (813,498,141,141) Start", ready);
+			Assert.Equal(41, gameManager.instance.GetStatusScene());
+
+			run.Click(StartX, StartY);
+			Assert.True(run.Until("SC_Play_Single"));
+			Assert.Contains("GET /google/singlestart.php?AppCenterID=T-100001", run.Output.ToString());
+			Assert.Equal(4, run.Player.Apples);
+			Assert.Equal(1, gameManager.instance._GameLevel);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void LevelArrowsSkipLevelsNotYetOpenAndTheLevelPicksThePlayScene()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Open(run);
+			Assert.Contains("[Common/num_innerstar]#1", run.Screen());
+			// Three stars open above level 16: up from two gives four at level 10, and down gives two again.
+			Step(run, 850, "#3");
+			Step(run, 200, "#1");
+			// Down from one star rounds past eight, seven and six (above 41, 31, 16) to five; up from five back to one.
+			Step(run, 200, "#0");
+			Step(run, 200, "#4");
+			Step(run, 850, "#0");
+
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			run.Click(StartX, StartY);
+			Assert.True(run.Until("SC_Play_Single24"));
+			Assert.Equal(6, gameManager.instance._GameLevel);
+		}
+	}
+
+	[Fact]
+	public void BelowLevelThreeTheBigButtonStartsAtOnceWithoutTheReadyPopup()
+	{
+		using (Run run = Run.Veteran(2))
+		{
+			Open(run);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(5);
+			Assert.DoesNotContain("[Gamemenu/GameReadyBg]", run.Screen());
+			Assert.True(run.Until("SC_Play_Single"));
+			Assert.Contains("singlestart.php", run.Output.ToString());
+		}
+	}
+
+	[Fact]
+	public void NetGameNeedsARewardChoiceThenStartsOneVsOne()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Open(run, true);
+			PlayerPrefs.SetInt("TypeAwardNet", 0);
+			string screen = run.Screen();
+			Assert.Contains("[Gamemenu/Net_RankBg]", screen);
+			// No reward chosen yet: the ready button is only a box.
+			Assert.Contains("Box (648,450,247,124) Ready", screen);
+
+			run.Click(700, 330);
+			run.Frames(2);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			Assert.Contains("[Gamemenu/GameReadyMulBg]", run.Screen());
+			run.Click(StartX, StartY);
+			Assert.True(run.Until("SC_Game_Net_WaitingRoom"));
+			Assert.Contains("GET /google/1vs1start.php?AppCenterID=T-100001&GoogleID=g-100001&Lang=1&Currency=Coin", run.Output.ToString());
+			Assert.Equal(2, PlayerPrefs.GetInt("TypeAwardNet"));
+		}
+	}
+
+	[Fact]
+	public void AboveLevel101OneVsThreeCanBeChosenAndStartsItsOwnWait()
+	{
+		using (Run run = Run.Veteran(102))
+		{
+			Open(run, true);
+			// 1 vs 1 has not been played: 1 vs 3 is the choice at hand; a tap on 1 vs 1 picks it instead.
+			Assert.Contains("Toggle[x] (337,166,177,203)", run.Screen());
+			run.Click(225, 268);
+			run.Frames(1);
+			Assert.Contains("Toggle[x] (137,166,177,203)", run.Screen());
+			run.Click(425, 268);
+			run.Frames(1);
+			Assert.Contains("Toggle[x] (337,166,177,203)", run.Screen());
+
+			run.Click(850, 330);
+			run.Frames(2);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			run.Click(StartX, StartY);
+			Assert.True(run.Until("SC_Game_Net_WaitingRoom"));
+			string log = run.Output.ToString();
+			Assert.Contains("GET /google/1vs3start.php?AppCenterID=T-100001&GoogleID=g-100001&Lang=1&Currency=Apple", log);
+			Assert.DoesNotContain("1vs1start.php", log);
+		}
+	}
+
+	[Fact]
+	public void LockedChoicesShowWhenTheyOpenAndChangeNothing()
+	{
+		using (Run run = Run.Veteran(1))
+		{
+			Open(run, true);
+			// Level 1: the 1 vs 1 toggle snaps back and tells the level it opens at.
+			run.Click(225, 268);
+			run.Frames(2);
+			string screen = run.Screen();
+			Assert.Contains("Toggle[ ] (137,166,177,203)", screen);
+			Assert.Contains(string.Format(OpensAtLevel, 2), screen);
+		}
+		using (Run run = Run.Veteran(10))
+		{
+			Open(run, true);
+			// 1 vs 3 is not open below level 102: a "coming soon" message, and 1 vs 1 stays chosen.
+			run.Click(425, 268);
+			run.Frames(2);
+			string screen = run.Screen();
+			Assert.Contains("Toggle[x] (137,166,177,203)", screen);
+			Assert.Contains(ComingSoon, screen);
+		}
+	}
+
+	[Fact]
+	public void BackReturnsToTheMainMenuAndTheReadyPopupsCloseStaysInGameSelect()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Open(run);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			run.Click(865, 117);
+			run.Frames(2);
+			Assert.DoesNotContain("[Gamemenu/GameReadyBg]", run.Screen());
+			Assert.Equal(7, gameManager.instance.GetStatusScene());
+
+			run.Click(927, 600);
+			Assert.True(run.Until("SC_MainMenu"));
+			Assert.DoesNotContain("singlestart.php", run.Output.ToString());
+		}
+	}
+
+	[Fact]
+	public void TheCharacterShowsItsLevelAndItsHPFromTheCharactersText()
+	{
+		Run run = Run.Veteran();
+		run.Player.Characters[0].Level = 11;
+		run.Player.Characters[0].CurrentHP = 3;
+		using (run)
+		{
+			Open(run);
+			string screen = run.Screen();
+			// Characters_en level 11 of character 1: full HP 7 (the server says 5), 3 of them left.
+			Assert.Equal(7, Count(screen, "[Character/char_hppoint]#0"));
+			Assert.Equal(3, Count(screen, "[Character/char_hppoint]#1"));
+			Assert.Equal(2, Count(screen, "[Common/number_charlv]#1"));
+			Assert.Contains("[Character/char_orange]#0,2", screen);
+			Assert.Equal(4, gameManager.instance._MyCurrentChar._combotime);
+		}
+	}
+
+	// PopXML_en / Message_en texts the scene shows.
+	const string OpensAtLevel = "Unlocks at level {0}.";
+	const string ComingSoon = "Not available yet.";
+}
