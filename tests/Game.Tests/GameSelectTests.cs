@@ -211,6 +211,187 @@ public class GameSelectTests
 		}
 	}
 
+	[Fact]
+	public void TooFewApplesShowTheLackApplePopupAndNoGameStarts()
+	{
+		Run run = Run.Veteran();
+		run.Player.Apples = 0;
+		using (run)
+		{
+			Open(run);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(3);
+			string screen = run.Screen();
+			Assert.Contains("Not Enough Apples", screen);
+			Assert.DoesNotContain("[Gamemenu/GameReadyBg]", screen);
+			Assert.DoesNotContain("singlestart.php", run.Output.ToString());
+		}
+	}
+
+	[Fact]
+	public void TheReadyPopupShowsTheEquippedItemAndLocksSlotsByLevel()
+	{
+		Run run = Run.Veteran(3);
+		run.Player.Items["Item_2"] = 2;
+		run.Player.Slots[0] = "Item_2";
+		using (run)
+		{
+			Open(run);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			string screen = run.Screen();
+			// Level 3 opens the first slot only: the item from the server with its count and its ItemDescriptXML text.
+			Assert.Contains("Label (184,282,155,35) Color Drop", screen);
+			Assert.Contains("[Common/number_apple]#2", screen);
+			Assert.Equal(2, Count(screen, "[Items/item_lock]"));
+			// The second slot tells the level it opens at.
+			run.Click(495, 200);
+			run.Frames(2);
+			Assert.Contains(string.Format(OpensAtLevel, 6), run.Screen());
+			// An open slot goes to the shop; the shop's back button brings the ready popup back.
+			run.Click(324, 200);
+			Assert.True(run.Until("SC_Shop"));
+			run.Frames(5);
+			run.Click(927, 600);
+			Assert.True(run.Until("SC_GameSelect"));
+			run.Frames(30);
+			Assert.Contains("[Gamemenu/GameReadyBg]", run.Screen());
+		}
+	}
+
+	[Fact]
+	public void ATicketLuckyMixShowsThePrizeAndTheTicketSpent()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Open(run);
+			run.Click(80, 30);
+			run.Frames(2);
+			run.Click(720, 340);
+			run.Frames(300);
+			Assert.Contains("GET /google/lucky.php?AppCenterID=T-100001&GoogleID=g-100001&Currency=Ticket", run.Output.ToString());
+			Assert.Equal(0, run.Player.Tickets);
+			Assert.Equal(0, gameManager.instance._MyDayTicketCnt);
+			Assert.Contains("Label (415,318,210,40) 0", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ACharacterOutOfHPGetsAnHPItemThroughItemUse()
+	{
+		Run run = Run.Veteran();
+		run.Player.Characters[0].CurrentHP = 0;
+		run.Player.Items["Item_9"] = 2;
+		using (run)
+		{
+			Open(run);
+			Assert.Contains("[Character/char_HPplusBtn_warning]", run.Screen());
+			run.Click(190, 500);
+			run.Frames(2);
+			Assert.Contains("Restore HP", run.Screen());
+			run.Click(385, 330);
+			run.Frames(1);
+			run.Click(478, 429);
+			run.Frames(10);
+			Assert.Contains("GET /google/itemuse.php?AppCenterID=T-100001&GoogleID=g-100001&CharNum=1&ItemID=Item_9", run.Output.ToString());
+			string screen = run.Screen();
+			Assert.DoesNotContain("Restore HP", screen);
+			Assert.Equal(1, Count(screen, "[Character/char_hppoint]#1"));
+			Assert.Equal(1, run.Player.ItemCount("Item_9"));
+			Assert.Equal(1, run.Player.Characters[0].CurrentHP);
+		}
+	}
+
+	[Fact]
+	public void HPItemsAreRefusedWhenTheyCannotHelp()
+	{
+		Run run = Run.Veteran();
+		run.Player.Items["Item_9"] = 2;
+		using (run)
+		{
+			Open(run);
+			// Full HP: the first item is refused on the client.
+			run.Click(190, 500);
+			run.Frames(2);
+			run.Click(385, 330);
+			run.Frames(1);
+			run.Click(478, 429);
+			run.Frames(3);
+			Assert.Contains("HP is already full.", run.Screen());
+			Assert.DoesNotContain("itemuse.php", run.Output.ToString());
+		}
+		Run none = Run.Veteran();
+		none.Player.CurrentCharacter = string.Empty;
+		using (none)
+		{
+			Open(none);
+			// No character in use: the HP button asks for one.
+			none.Click(190, 500);
+			none.Frames(2);
+			Assert.Contains("Equip a character first.", none.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheOpenLevelMissionPopsUpOnEntryWithTheServersMission()
+	{
+		Run run = Run.Veteran(1);
+		using (run)
+		{
+			run.LogIn();
+			run.Click(800, 450);
+			Assert.True(run.Until("SC_GameSelect"));
+			run.Frames(5);
+			string screen = run.Screen();
+			Assert.Contains("GET /google/lvmission.php?", run.Output.ToString());
+			Assert.Contains("Special Mission", screen);
+			Assert.Contains("Reach level 2", screen);
+			Assert.Contains("X 3", screen);
+			run.Click(780, 160);
+			run.Frames(2);
+			Assert.DoesNotContain("Special Mission", run.Screen());
+		}
+	}
+
+	[Fact]
+	public void TheNetTabsRankButtonShowsTheWorldRanking()
+	{
+		using (Run run = Run.Veteran())
+		{
+			Open(run, true);
+			run.Click(300, 120);
+			run.Frames(10);
+			string screen = run.Screen();
+			Assert.Contains("globalranking.php", run.Output.ToString());
+			Assert.Contains("[Gamemenu/Rankingboard]", screen);
+			Assert.Contains("Tester", screen);
+		}
+	}
+
+	[Fact]
+	public void AGameTipForThePlayersLevelShowsWhileTheGameLoads()
+	{
+		using (Run run = Run.Veteran(7))
+		{
+			Open(run);
+			run.Click(ReadyX, ReadyY);
+			run.Frames(30);
+			run.Click(StartX, StartY);
+			string tip = null;
+			for (int i = 0; i < 200 && tip == null; i++)
+			{
+				run.Frames(1);
+				string screen = run.Screen();
+				if (screen.Contains("Loading ...")) tip = screen;
+			}
+			Assert.NotNull(tip);
+			// TipGameXML_en: level 7 is in 1:99, 1:10 and 6:30, not in 9:99 nor 2:5:23:99.
+			Assert.Matches("Label \\([^)]*\\) (Tip|Guests|Bombs)\n", tip);
+			Assert.DoesNotMatch("Label \\([^)]*\\) (Fever|Characters)\n", tip);
+		}
+	}
+
 	// PopXML_en / Message_en texts the scene shows.
 	const string OpensAtLevel = "Unlocks at level {0}.";
 	const string ComingSoon = "Not available yet.";
