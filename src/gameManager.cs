@@ -297,6 +297,15 @@ public class gameManager : MonoBehaviour
 		{
 			_MyEquipItem[i]._IDItem = string.Empty;
 		}
+
+		// The greetings on sale: _No is the index the server's greeting numbers refer to.
+		for(int i = 0; i < 20; i++)
+		{
+			_InfoHello hello = new _InfoHello();
+			hello._No = i;
+			hello._strPath = "Hello/Hello_" + (i + 1).ToString();
+			_HelloNoBuy.Add(hello);
+		}
 	}
 
 	void InitCharacter()
@@ -307,6 +316,8 @@ public class gameManager : MonoBehaviour
 		for(int i = 0; i < typeChar.Length; i++)
 		{
 			_MyHaveCharacter[i]._type = typeChar[i];
+			// A character not owned is bought at level 1 (the shop's price and sprite cell).
+			_MyHaveCharacter[i]._level = 1;
 		}
 		_MyCurrentChar._type = "0";
 		_selectedCharacterForBuy._type = "0";
