@@ -170,7 +170,8 @@ public sealed partial class GameServer
 		return Join(f);
 	}
 
-	// greetwear.php: GreetWearID is "n:n:" (raw); the reply echoes the equipped set in that form.
+	// greetwear.php: GreetWearID is "n:n:" (raw); the reply echoes the equipped set in that form, then
+	// an empty field and title:desc:rewardType:count when the level mission is completed now.
 	string GreetWear(Request request)
 	{
 		PlayerState p = PlayerOf(request);
@@ -184,6 +185,9 @@ public sealed partial class GameServer
 		string reply = string.Empty;
 		foreach (int n in p.EquippedGreetings)
 			reply += n + ":";
+		// A level mission completed now follows the set after an empty field.
+		if (CheckLevelMission(p))
+			reply += ":" + Join(LevelMissionFields(p).GetRange(1, 4));
 		return reply;
 	}
 
