@@ -18,6 +18,8 @@ public static partial class Scenes
 		{
 			if (m.Name.StartsWith("SC_") && m.GetParameters().Length == 0) builders[m.Name] = (Action)Delegate.CreateDelegate(typeof(Action), m);
 		}
+		prefabs["Prefabs/ResultPage_Sgl"] = ResultPageSglPrefab;
+		prefabs["Prefabs/TipGame"] = TipGamePrefab;
 	}
 
 	/// <summary>Builds the named scene (names match ignoring case); a scene with no builder is empty.</summary>
