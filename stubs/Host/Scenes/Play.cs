@@ -15,11 +15,11 @@ public static partial class Scenes
 		finally { Engine.EndAssets(); }
 	}
 
-	/// <summary>A part drawn by its own renderer (a quad of the prefab).</summary>
+	/// <summary>A part drawn by its own renderer (a quad of the prefab) with a blank material.</summary>
 	static GameObject Part(string name, Transform parent)
 	{
 		GameObject go = Obj(name, parent);
-		go.AddComponent<MeshRenderer>();
+		go.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = name };
 		return go;
 	}
 
@@ -200,5 +200,88 @@ public static partial class Scenes
 		return new object[] {
 			"_fruit1", FruitPrefab(), "_guest1", GuestPrefab(), "_guest2", FrogGuestPrefab(), "_guest3", PuddingGuestPrefab(),
 			"_effectFruit", FruitEffectPrefab(), "_iceEffect", IcePrefab(), "_pineAttack", PineapplePrefab(), "_itemBreakIce", ItemBreakPrefab() };
+	}
+}
+
+// The single play scenes: SC_Play_Single (three pans; game levels 1, 3, 8) and SC_Play_Single24
+// (four pans; levels 2, 4, 5, 6, 7).
+public static partial class Scenes
+{
+	/// <summary>A juice button (Script_JuicyBtn, inactive from its Awake on) at the screen's bottom
+	/// left, where its pictures' insets start.</summary>
+	static void JuiceButton(string name, Transform ui)
+	{
+		GameObject btn = Obj(name, new Vector3(0, -1, 0), ui);
+		foreach (string part in new[] { "JuiceBtnBase", "JuiceFullAni", "JuiceCup1", "JuiceCup2", "JuiceBase_Empty1", "JuiceBase_Empty2" })
+			Picture(part, btn.transform, new Vector3(0, 0, 1));
+		Add<Script_JuicyBtn>(btn);
+	}
+
+	/// <summary>The play UI's camera with its pictures; the pictures sit at the screen's centre, from
+	/// where their insets count.</summary>
+	static GameObject PlayUI(string name, string bottom, int juiceButtons)
+	{
+		GameObject camera = Obj(name, new Vector3(0, 1, 0));
+		Vector3 centre = new Vector3(0.5f, -0.5f, 1);
+		foreach (string part in new[] { "UI_UPside", "UI_UPsideTime", bottom, "UI_Itm00", "UI_Itm01", "UI_Itm02", "TimeGauge", "TimeIcon" })
+			Picture(part, camera.transform, centre);
+		Add<Script_StartBend>(Obj("StartBend", camera.transform), "boxEquipItem", 3);
+		GameObject more = Picture("item_MoreSec", camera.transform, centre);
+		Add<Script_ItemAddSec>(more);
+		for (int i = 1; i <= juiceButtons; i++) JuiceButton("JuiceBtn0" + i, camera.transform);
+		return camera;
+	}
+
+	/// <summary>What both single boards share besides the UI and the board: the combo and score, the
+	/// tutorial stops, the event alarm, the burn flames, the background and its camera.</summary>
+	static void PlayCommon()
+	{
+		Add<Script_ComboPlus>(Obj("ComboPlus"));
+		Add<Script_GameScore>(Obj("BP"));
+		GameObject stop = Obj("stopTutor");
+		stop.AddComponent<MeshRenderer>();
+		Add<TutorStop>(stop);
+		Add<Script_AlarmEvent>(Obj("EventAlarm"), "GreyFruit", 2, "GreyGuest", 2, "GreyIce", 2);
+		GameObject flame = Obj("BurnFlame");
+		Add<Script_BurnFlamePan>(Obj("FlameLeft", flame.transform), "whichDir", 0);
+		Add<Script_BurnFlamePan>(Obj("FlameRight", flame.transform), "whichDir", 1);
+		Add<Script_BurnFlame>(flame);
+		GameObject back = Obj("Background", new Vector3(0, 0, 20));
+		back.AddComponent<MeshRenderer>().material = new Material { name = "Background" };
+		Obj("Camera_BACK").AddComponent<Camera>();
+		Common();
+	}
+
+	static void PlayBoard(string camera, string ui, string bottom, int lanes)
+	{
+		GameObject[] banners = {
+			Picture("PlayReady", null, Vector3.zero), Picture("PlayGo", null, Vector3.zero), Picture("PlayEnd", null, Vector3.zero) };
+		GameObject uiCamera = PlayUI(ui, bottom, lanes);
+		object[] fields = {
+			"PlayReady", banners[0].guiTexture, "PlayGo", banners[1].guiTexture, "PlayEnd", banners[2].guiTexture,
+			"TimeGauge", uiCamera.transform.Find("TimeGauge").guiTexture, "TimeIcon", uiCamera.transform.Find("TimeIcon").guiTexture,
+			"_useItemColor", ItemColorPrefab(), "_useItemBreakIce", ItemBreakPrefab() };
+		if (lanes == 3) Add<Script_Play_Sgl_UI>(uiCamera, fields);
+		else Add<Script_Play_Sgl_UI24>(uiCamera, fields);
+
+		GameObject board = Obj(camera);
+		if (lanes == 3) Add<Script_Play_SglLv1>(board, BoardPrefabs());
+		else Add<Script_Play_SglLv24>(board, BoardPrefabs());
+		for (int i = 1; i <= lanes; i++)
+		{
+			if (lanes == 3) Add<Script_PLAY_Pan2>(Obj("PAN3_sel_" + i));
+			else Add<Script_PLAY2_Pan2>(Obj("PAN4_sel_" + i));
+		}
+		PlayCommon();
+	}
+
+	static void SC_Play_Single()
+	{
+		PlayBoard("Camera_PlaySgl", "Camera_UI", "UI_BottomUI_3zul", 3);
+	}
+
+	static void SC_Play_Single24()
+	{
+		PlayBoard("Camera_PlaySgl24", "Camera_UI24", "UI_BottomUI_4zul", 4);
 	}
 }
