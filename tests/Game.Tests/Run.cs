@@ -92,6 +92,8 @@ public sealed class Run : IDisposable
 		{
 			int digit = int.Parse(d.Text.Substring(strip.Length + 3));
 			bool joined = last != null && last.Rect.y == d.Rect.y && Math.Abs(last.Rect.x + last.Rect.width - d.Rect.x) < 1f;
+			// Cell 10 of a score strip is the thousands comma: it joins the digits on either side.
+			if (digit > 9) { if (joined) last = d; continue; }
 			if (joined) numbers[numbers.Count - 1] = numbers[numbers.Count - 1] * 10 + digit;
 			else numbers.Add(digit);
 			last = d;

@@ -1,0 +1,282 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Single play on three pans (SC_Play_Single) and on four (SC_Play_Single24), from the
+/// program's start through game select.</summary>
+public class SinglePlayTests
+{
+	// Each lane's screen x at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
+	static readonly float[] Lanes3 = { 265.5f, 468.3f, 667.6f };
+	static readonly float[] Lanes4 = { 265.5f, 399.7f, 533.4f, 667.6f };
+	// Game select's arrows: up steps 1 -> 4 -> 5 (game levels 1, 5, 3), down 1 -> 6 -> 4 at player level 17.
+	const float Up = 849, Down = 199;
+	const float LaneY = 400;
+
+	static List<Script_FruitsModel>[] Board(int lanes)
+	{
+		List<Script_FruitsModel>[] board = new List<Script_FruitsModel>[lanes];
+		for (int i = 0; i < lanes; i++) board[i] = new List<Script_FruitsModel>();
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			Script_FruitsModel f = go.activeInHierarchy ? go.GetComponent<Script_FruitsModel>() : null;
+			if (f != null && f.iRow >= 1) board[f.iRow - 1].Add(f);
+		}
+		foreach (List<Script_FruitsModel> lane in board) lane.Sort((a, b) => a.iColumn.CompareTo(b.iColumn));
+		return board;
+	}
+
+	static int Front(List<Script_FruitsModel> lane, int k = 0) { return lane.Count > k ? lane[lane.Count - 1 - k]._Type_Fruit : -1; }
+
+	/// <summary>A move (from, to): a match of the wanted kind, any match, a pair of the wanted kind,
+	/// any pair that breaks none, else a move that changes with step.</summary>
+	static int[] NextMove(List<Script_FruitsModel>[] board, int want = -1, int step = 0)
+	{
+		int n = board.Length;
+		for (int pass = 0; pass < 5; pass++)
+			for (int to = 0; to < n; to++)
+				for (int from = 0; from < n; from++)
+				{
+					if (from == to || board[to].Count >= 8) continue;
+					int t = Front(board[from]);
+					bool wanted = want < 0 || t == want;
+					bool pair = Front(board[to]) == t, triple = pair && Front(board[to], 1) == t;
+					if (pass == 0 && triple && wanted) return new[] { from, to };
+					if (pass == 1 && triple) return new[] { from, to };
+					if (pass == 2 && pair && wanted && Front(board[from], 1) != t) return new[] { from, to };
+					if (pass == 3 && pair && Front(board[from], 1) != t) return new[] { from, to };
+					if (pass == 4 && (from + 2 * to + step) % n == 0 && Front(board[from], 1) != t) return new[] { from, to };
+				}
+		return null;
+	}
+
+	/// <summary>The front guest (nearest the counter) and the colours it waits for: a guest its one,
+	/// a pudding its two; none while it is served or leaving, none for a frog.</summary>
+	static int[] Wants()
+	{
+		GameObject front = null;
+		foreach (GameObject go in Engine.AllObjects)
+			if (go.activeInHierarchy && go.name.StartsWith("Guest") && go.transform.parent == null && (front == null || go.transform.position.y < front.transform.position.y)) front = go;
+		if (front == null) return new int[0];
+		Script_Guest guest = front.GetComponent<Script_Guest>();
+		if (guest != null) return guest.iStatus == 0 ? new[] { guest._GuestStartColor } : new int[0];
+		Script_Guest2 pudding = front.GetComponent<Script_Guest2>();
+		if (pudding != null && pudding.iStatus == 0) return pudding._GuestStartColor;
+		return new int[0];
+	}
+
+	static Script_JuicyBtn Juice(int colour)
+	{
+		GameObject btn = GameObject.Find("JuiceBtn0" + (colour + 1));
+		return btn == null ? null : btn.GetComponent<Script_JuicyBtn>();
+	}
+
+	/// <summary>Taps a juice button, then the serve button.</summary>
+	static void Serve(Run run, int colour)
+	{
+		Rect face = Juice(colour).transform.Find("JuiceBtnBase").guiTexture.pixelInset;
+		run.Click(face.x + face.width / 2, 640 - face.y - face.height / 2);
+		run.Click(853, 560);
+		run.Frames(10);
+	}
+
+	static void Move(Run run, float[] lanes, int from, int to)
+	{
+		run.Click(lanes[from], LaneY);
+		run.Click(lanes[to], LaneY);
+		run.Frames(2);
+	}
+
+	/// <summary>Plays until done (or the result page): serves the front guest when its juice is
+	/// ready, else moves fruits to match; the colours served are kept in served.</summary>
+	static void Play(Run run, float[] lanes, System.Func<bool> done = null, List<int> served = null)
+	{
+		for (int i = 0; i < 2000 && GameObject.Find("ResultPage_Sgl(Clone)") == null && (done == null || !done()); i++)
+		{
+			int[] wants = Wants();
+			int ready = -1;
+			foreach (int c in wants) if (ready < 0 && Juice(c) != null && Juice(c).GetFillJuice() > 0) ready = c;
+			if (ready >= 0)
+			{
+				Serve(run, ready);
+				if (served != null) served.Add(ready);
+				continue;
+			}
+			int[] m = NextMove(Board(lanes.Length), wants.Length > 0 ? wants[0] : -1, i);
+			if (m == null) run.Frames(5);
+			else Move(run, lanes, m[0], m[1]);
+		}
+	}
+
+	/// <summary>From the start to the first frame of play: main menu Game, game select (the level
+	/// mission's popup closed, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
+	static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
+	{
+		run.LogIn();
+		run.Click(830, 470);
+		Assert.True(run.Until("SC_GameSelect"));
+		run.Frames(60);
+		run.Click(783, 160);
+		run.Frames(30);
+		for (int i = 0; i < clicks; i++) { run.Click(arrow, 292); run.Frames(2); }
+		run.Click(771, 512);
+		run.Frames(30);
+		run.Click(883, 568);
+		Assert.True(run.Until(scene, 600));
+		run.Frames(220);
+	}
+
+	static int Field(string request, string name)
+	{
+		return int.Parse(Regex.Match(request, "[?&]" + name + "=([0-9]+)").Groups[1].Value);
+	}
+
+	static string Request(Run run, string path)
+	{
+		Match m = Regex.Match(run.Output.ToString(), "GET /google/" + path + @"\?\S*");
+		Assert.True(m.Success, path + " was not requested");
+		return m.Value;
+	}
+
+	/// <summary>The result page's Next, back to game select.</summary>
+	static void Next(Run run)
+	{
+		run.Frames(200);
+		run.Click(813, 565);
+		Assert.True(run.Until("SC_GameSelect"));
+		run.Frames(60);
+	}
+
+	// ---- issue 6: three pans ----
+
+	[Fact]
+	public void WholeGameOnThreePansServesGuestsAndSendsTheScoreTheResultPageShows()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single", Up, 2);
+			Assert.Equal(3, gameManager.instance._GameLevel);
+			Play(run, Lanes3);
+			run.Frames(200);
+			string end = Request(run, "singleend.php");
+			int score = Field(end, "GameScore");
+			// Mode 5 is game level 3; every match is three fruits; guests were served and combos counted.
+			Assert.Equal(5, Field(end, "GameMode"));
+			Assert.Equal(0, Field(end, "Fruit") % 3);
+			Assert.True(Field(end, "Serving") > 0 && Field(end, "ServingScore") > 0 && Field(end, "Combo") > 0, end);
+			// The total is the fruits', the guests' and the bonus.
+			List<int> page = run.Numbers("Common/number_resultscore");
+			Assert.Contains(score, page);
+			Assert.Contains(score - Field(end, "ServingScore") - Field(end, "BonusScore"), page);
+			Assert.Contains(Field(end, "Serving"), page);
+			Assert.Contains(score, run.Player.LevelScores);
+
+			// Game select reads the new best from userscore.php and shows it.
+			Next(run);
+			Assert.Equal(score, gameManager.instance._MySglLevelScore[2]);
+			Assert.Equal(score.ToString(), Strip("Common/number_ranklist"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void BackKeyGiveUpStopsTheGameAndReturnsToGameSelect()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single");
+			Move(run, Lanes3, 0, 2);
+			run.Host.Execute("back");
+			run.Frames(5);
+			Assert.Contains("Give Up", run.Screen());
+			run.Click(516, 418);
+			Assert.True(run.Until("SC_GameSelect"));
+			Request(run, "singlestop.php");
+			Assert.DoesNotContain("singleend.php", run.Output.ToString());
+			Assert.Equal(0, run.Player.GamesPlayed);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ShuffleItemGivesEveryWaitingGuestTheColourWithJuiceReady()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Player.Items["Item_3"] = 2;
+			run.Player.Slots[0] = "Item_3";
+			StartLevel(run, "SC_Play_Single", Up, 2);
+			// One red match: only the red button holds juice.
+			Move(run, Lanes3, 0, 2);
+			Assert.Equal(new[] { 1, 0, 0 }, new[] { Juice(0).GetFillJuice(), Juice(1).GetFillJuice(), Juice(2).GetFillJuice() });
+			List<int> before = GuestColours();
+			Assert.Contains(2, before);
+
+			run.Click(57, 387);
+			run.Frames(5);
+			Assert.All(GuestColours(), c => Assert.Equal(0, c));
+			Play(run, Lanes3);
+			run.Frames(100);
+			Assert.Contains("UseItem=Item_3:1:", Request(run, "singleend.php"));
+			Assert.Equal(1, run.Player.ItemCount("Item_3"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	/// <summary>The digits of a strip drawn with overlapping cells, left to right, commas left out.</summary>
+	static string Strip(string strip)
+	{
+		List<DrawnControl> cells = new List<DrawnControl>(GUI.LastFrame).FindAll(c => c.Text != null && c.Text.StartsWith("[" + strip + "]#") && !c.Text.EndsWith("#10"));
+		cells.Sort((a, b) => a.Rect.x.CompareTo(b.Rect.x));
+		return string.Concat(cells.ConvertAll(c => c.Text.Substring(strip.Length + 3)));
+	}
+
+	static List<int> GuestColours()
+	{
+		List<int> colours = new List<int>();
+		foreach (GameObject go in Engine.AllObjects)
+			if (go.activeInHierarchy && go.GetComponent<Script_Guest>() != null) colours.Add(go.GetComponent<Script_Guest>()._GuestStartColor);
+		return colours;
+	}
+
+	// ---- issue 7: four pans ----
+
+	[Fact]
+	public void WholeGameOnFourPansSendsItsScoreAndReturnsToGameSelect()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single24", Down, 1);
+			Assert.Equal(6, gameManager.instance._GameLevel);
+			Play(run, Lanes4);
+			run.Frames(200);
+			string end = Request(run, "singleend.php");
+			int score = Field(end, "GameScore");
+			Assert.Equal(1, Field(end, "GameMode"));
+			Assert.True(Field(end, "Fruit") >= 9, end);
+			Assert.Contains(score, run.Numbers("Common/number_resultscore"));
+			Next(run);
+			Assert.Contains(score, run.Player.LevelScores);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void GreenMatchFillsTheFourthJuiceButtonAndServesAGuestWhoWantsGreen()
+	{
+		using (Run run = Run.Veteran(17))
+		{
+			StartLevel(run, "SC_Play_Single24", Down, 2);
+			Assert.Equal(4, gameManager.instance._GameLevel);
+			List<int> served = new List<int>();
+			Play(run, Lanes4, () => served.Contains(3), served);
+			// The green juice went to the front guest, who waited for green: the serve scores.
+			Assert.Contains(3, served);
+			Play(run, Lanes4);
+			run.Frames(100);
+			Assert.True(Field(Request(run, "singleend.php"), "ServingScore") > 0);
+			Assert.Empty(run.Errors);
+		}
+	}
+}
