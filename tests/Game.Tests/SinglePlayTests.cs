@@ -279,4 +279,47 @@ public class SinglePlayTests
 			Assert.Empty(run.Errors);
 		}
 	}
+
+	// ---- the rules the jobs rest on ----
+
+	[Fact]
+	public void WrongColourServeSendsTheGuestAwayAndTheQueueStepsForward()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single", Up, 2);
+			Move(run, Lanes3, 0, 2);
+			Assert.Equal(1, Juice(0).GetFillJuice());
+			int[] wants = Wants();
+			Assert.DoesNotContain(0, wants);
+			Serve(run, 0);
+			run.Frames(30);
+			// The cup is spent and the next guest waits at the front.
+			Assert.Equal(0, Juice(0).GetFillJuice());
+			Assert.NotEqual(wants, Wants());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ChainOfMatchesLightsThePansUntilTheComboGaugeRunsOut()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single");
+			Renderer pan = GameObject.Find("PAN3_sel_1").GetComponent<Renderer>();
+			for (int i = 0; i < 60 && !pan.enabled; i++)
+			{
+				int[] m = NextMove(Board(3), -1, i);
+				Move(run, Lanes3, m[0], m[1]);
+			}
+			Assert.True(pan.enabled, "no chain began");
+			Assert.Contains("[Common/number_combo]", run.Screen());
+			// No match for five seconds: the chain breaks.
+			run.Frames(150);
+			Assert.False(pan.enabled);
+			Assert.DoesNotContain("[Common/number_combo]", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
 }
