@@ -246,8 +246,7 @@ public static partial class Scenes
 		Add<Script_BurnFlamePan>(Obj("FlameLeft", flame.transform), "whichDir", 0);
 		Add<Script_BurnFlamePan>(Obj("FlameRight", flame.transform), "whichDir", 1);
 		Add<Script_BurnFlame>(flame);
-		GameObject back = Obj("Background", new Vector3(0, 0, 20));
-		back.AddComponent<MeshRenderer>().material = new Material { name = "Background" };
+		Add<Script_BackgroundPlane>(Obj("Background", new Vector3(0, 0, 20)));
 		Obj("Camera_BACK").AddComponent<Camera>();
 		Common();
 	}
