@@ -10,7 +10,8 @@ using System.Threading;
 /// <summary>
 /// Listens on 127.0.0.1 on a free port. Requests are routed by the file name of their path
 /// (first.php, main.php ...) whatever the folder, and answered from the player state of their
-/// AppCenterID. Replies are HTTP 200, text/plain, UTF-8 without BOM, without a trailing newline.
+/// AppCenterID. Replies are HTTP 200 (404 for a net-game room that is gone), text/plain, UTF-8
+/// without BOM, without a trailing newline.
 /// </summary>
 public sealed partial class GameServer : IDisposable
 {
@@ -127,6 +128,7 @@ public sealed partial class GameServer : IDisposable
 	void Serve(HttpListenerContext context)
 	{
 		string reply;
+		int status = 200;
 		try
 		{
 			Request request = Request.From(context.Request);
@@ -142,6 +144,11 @@ public sealed partial class GameServer : IDisposable
 					reply = "-1";
 			}
 		}
+		catch (RoomGone)
+		{
+			reply = string.Empty;
+			status = 404;
+		}
 		catch (Exception e)
 		{
 			Console.Error.WriteLine("GameServer: " + e);
@@ -151,7 +158,7 @@ public sealed partial class GameServer : IDisposable
 		try
 		{
 			byte[] body = new UTF8Encoding(false).GetBytes(reply);
-			context.Response.StatusCode = 200;
+			context.Response.StatusCode = status;
 			context.Response.ContentType = "text/plain; charset=utf-8";
 			context.Response.ContentLength64 = body.Length;
 			context.Response.OutputStream.Write(body, 0, body.Length);

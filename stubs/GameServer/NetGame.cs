@@ -14,10 +14,15 @@ public sealed partial class GameServer
 	public int OpponentWins = 0;
 	public int OpponentLevel = 2;
 
-	/// <summary>The opponent makes Skill percent of the player's numbers plus OpponentBonus points:
-	/// with 90 and 100 the player wins with a score above 1000.</summary>
-	public int OpponentSkill = 90;
-	public int OpponentBonus = 100;
+	/// <summary>The opponent's pace: each State 4 step (a second of the match) it matches this many
+	/// fruits and serves this many guests; each counts the points below. Its total against the
+	/// player's own score decides the match. With LeavesAfterSteps above 0 it leaves the room after
+	/// that many steps, and the room answers no more.</summary>
+	public int OpponentFruitsPerStep = 1;
+	public int OpponentServesPerStep = 0;
+	public int OpponentFruitPoints = 100;
+	public int OpponentServePoints = 500;
+	public int OpponentLeavesAfterSteps = 0;
 
 	/// <summary>GP and exp for a win and a loss; apples a challenge retry costs.</summary>
 	public int WinGP = 20;
@@ -46,7 +51,7 @@ public sealed partial class GameServer
 		int state = request.GetInt("State", 0);
 		switch (state)
 		{
-			case 1: return NetEnter(p);
+			case 1: return NetEnter(p, request.FileName == "1vs3game.php");
 			case 2: return NetHello(p, request.FileName == "1vs3game.php");
 			case -1: return NetLeave(p, request.Get("RoomNum") != string.Empty);
 			case 3: return "4";
@@ -59,15 +64,28 @@ public sealed partial class GameServer
 		}
 	}
 
-	// State 1: a room; status 2 = the room is kept.
-	string NetEnter(PlayerState p)
+	// State 1: a room; status 2 = the room is kept, then the reward table that Script_NetStartView
+	// shows: the reward currency, then for each final rank {rank points, reward, currency} (two ranks
+	// in 1vs1, four in 1vs3).
+	string NetEnter(PlayerState p, bool fourPlayers)
 	{
 		NetGameState g = p.NetGame;
 		g.RoomNumber = nextRoom++;
 		g.Ended = false;
 		g.Won = false;
 		g.Rival = new int[8];
-		return "2:" + g.RoomNumber;
+		g.RivalFruits = 0;
+		g.RivalServes = 0;
+		g.Steps = 0;
+		List<string> f = new List<string> { "2", g.RoomNumber.ToString(), g.Reward };
+		int[] points = fourPlayers ? new[] { WinGP, WinGP / 2, -LoseGP / 2, -LoseGP } : new[] { WinGP, -LoseGP };
+		for (int rank = 0; rank < points.Length; rank++)
+		{
+			f.Add(points[rank].ToString());
+			f.Add(rank == 0 ? RewardForWin(g.Reward, p.WinStreak + 1).ToString() : "0");
+			f.Add(g.Reward);
+		}
+		return Join(f);
 	}
 
 	// State 2: the opponent is in the room at once: 1vs1 status:room:nick:GP:greeting:wins:level;
@@ -102,40 +120,42 @@ public sealed partial class GameServer
 		return "0";
 	}
 
-	int RivalOf(int mine)
+	/// <summary>A room whose opponent has left answers no more (HTTP 404).</summary>
+	void CheckRival(NetGameState g)
 	{
-		return Math.Max(0, mine) * OpponentSkill / 100;
+		if (OpponentLeavesAfterSteps > 0 && g.Steps >= OpponentLeavesAfterSteps)
+			throw new RoomGone();
 	}
 
-	// State 4: the opponent's fruit, serving and pineapple attack.
+	// State 4: the opponent plays a step; its fruit and serving counts, no pineapple attack.
 	string NetPlaying(PlayerState p, Request request)
 	{
 		NetGameState g = p.NetGame;
-		g.Rival[0] = RivalOf(request.GetInt("Fruit", 0));
-		g.Rival[1] = RivalOf(request.GetInt("Serving", 0));
-		return "0:" + g.Rival[0] + ":" + g.Rival[1] + ":0";
+		CheckRival(g);
+		g.Steps++;
+		g.RivalFruits += OpponentFruitsPerStep;
+		g.RivalServes += OpponentServesPerStep;
+		return "0:" + g.RivalFruits + ":" + g.RivalServes + ":0";
 	}
 
-	// State 5: the player's final numbers; the match is decided and booked once. Any status but 5 lets the client finish.
+	// State 5: the player's final numbers; the match is decided and booked once, the opponent's score
+	// from its counts. Any status but 5 lets the client finish.
 	string NetEnding(PlayerState p, Request request)
 	{
 		NetGameState g = p.NetGame;
+		CheckRival(g);
 		if (!g.Ended)
 		{
 			int score = Math.Max(0, request.GetInt("Score", 0));
-			g.Rival[0] = RivalOf(request.GetInt("Fruit", 0));
-			g.Rival[1] = RivalOf(request.GetInt("Serving", 0));
-			g.Rival[2] = RivalOf(request.GetInt("Bonus", 0));
-			g.Rival[3] = RivalOf(score) + OpponentBonus;
-			g.Rival[4] = RivalOf(request.GetInt("ComboScore", 0));
-			g.Rival[5] = RivalOf(request.GetInt("Combo", 0));
-			g.Rival[6] = RivalOf(request.GetInt("BestCombo", 0));
-			g.Rival[7] = RivalOf(request.GetInt("ETCBonus", 0)) + OpponentBonus;
+			g.Rival = new int[8];
+			g.Rival[0] = g.RivalFruits * OpponentFruitPoints;
+			g.Rival[1] = g.RivalServes * OpponentServePoints;
+			g.Rival[3] = g.Rival[0] + g.Rival[1];
 			g.Won = score > g.Rival[3];
 			g.Ended = true;
 			BookNetGame(p, request.Get("UseItem"), Math.Max(0, request.GetInt("BestCombo", 0)));
 		}
-		return "0:" + g.Rival[0] + ":" + g.Rival[1] + ":0";
+		return "0:" + g.RivalFruits + ":" + g.RivalServes + ":0";
 	}
 
 	void BookNetGame(PlayerState p, string usedItem, int bestCombo)
@@ -174,6 +194,7 @@ public sealed partial class GameServer
 	string NetResult(PlayerState p)
 	{
 		NetGameState g = p.NetGame;
+		CheckRival(g);
 		if (!g.Ended)
 			return "6";
 		List<string> f = new List<string> { "7", p.WorldRank.ToString(), g.RankChange.ToString() };
@@ -244,4 +265,9 @@ public sealed partial class GameServer
 		g.RoomNumber = -1;
 		return g.Reward + ":" + p.Amount(g.Reward);
 	}
+}
+
+/// <summary>Thrown by a route for a net-game room that is gone: the server answers 404.</summary>
+public sealed class RoomGone : Exception
+{
 }

@@ -14,6 +14,10 @@ public sealed class NetGameState
 	public string UsedItem = string.Empty;
 	public System.Collections.Generic.List<MissionState> MissionsDone = new System.Collections.Generic.List<MissionState>();
 	public bool LevelMissionDone;
-	// The stand-in opponent's last numbers: fruit, serving, bonus, total, combo score, combo count, max combo, etc bonus.
+	// The stand-in opponent's counts so far and the State 4 steps it played.
+	public int RivalFruits;
+	public int RivalServes;
+	public int Steps;
+	// The stand-in opponent's final numbers: fruit, serving, bonus, total, combo score, combo count, max combo, etc bonus.
 	public int[] Rival = new int[8];
 }

@@ -33,8 +33,18 @@ public class NetPlayTests
 			Dump(run, "wait1");
 			run.Frames(150);
 			Dump(run, "wait2");
-			run.Frames(300);
-			Dump(run, "wait3");
+			run.Until("SC_Play_Net");
+			run.Frames(30);
+			Dump(run, "play1");
+			run.Frames(200);
+			Dump(run, "play2");
+			run.Frames(1600);
+			Dump(run, "play3");
+			run.Frames(200);
+			Dump(run, "play4");
+			run.Until("SC_Challenge", 600);
+			run.Frames(60);
+			Dump(run, "ch1");
 			File.WriteAllText("/tmp/n89/out.txt", run.Output.ToString());
 		}
 	}
