@@ -207,21 +207,23 @@ public sealed partial class GameServer
 		f.Add(p.Level.ToString());
 		f.Add(p.Exp.ToString());
 		f.Add(p.WinStreak.ToString());
-		// 18: reward currency, 19-31: the rewards of the next three wins in a row {money, item, count, GP}.
+		// 18: reward currency, 19-31: the challenge's three choices {money, item, count, rank points}:
+		// stopping now (the reward won so far, this match's GP), then the totals after one and two more
+		// wins; 27 the win streak a next win would make.
 		f.Add(g.Reward);
-		f.Add(RewardForWin(g.Reward, p.WinStreak + 1).ToString());
-		f.Add(RewardForWin(g.Reward, p.WinStreak + 2).ToString());
+		f.Add(g.PendingReward.ToString());
+		f.Add((g.PendingReward + RewardForWin(g.Reward, p.WinStreak + 1)).ToString());
+		f.Add(string.Empty);
+		f.Add("0");
+		f.Add(g.GPChange.ToString());
 		f.Add(string.Empty);
 		f.Add("0");
 		f.Add(WinGP.ToString());
+		f.Add((p.WinStreak + 1).ToString());
+		f.Add((g.PendingReward + RewardForWin(g.Reward, p.WinStreak + 1) + RewardForWin(g.Reward, p.WinStreak + 2)).ToString());
 		f.Add(string.Empty);
 		f.Add("0");
-		f.Add(WinGP.ToString());
-		f.Add(p.WinStreak.ToString());
-		f.Add(RewardForWin(g.Reward, p.WinStreak + 3).ToString());
-		f.Add(string.Empty);
-		f.Add("0");
-		f.Add(WinGP.ToString());
+		f.Add((2 * WinGP).ToString());
 		// 32, 33: the item used and its count left.
 		f.Add(g.UsedItem);
 		f.Add(g.UsedItem == string.Empty ? "0" : p.ItemCount(g.UsedItem).ToString());
@@ -243,14 +245,18 @@ public sealed partial class GameServer
 		return Join(f);
 	}
 
-	// STATE_GAME_RETRY (7): pays the next challenge game: status:apples left; apples -1 when there are too few.
+	// STATE_GAME_RETRY (7): the next challenge game: status:apples left. A win plays on for free; after a
+	// loss it costs ApplesPerRetry, apples -1 when there are too few.
 	string NetRetry(PlayerState p)
 	{
 		RefillApples(p);
-		if (p.Apples < ApplesPerRetry)
-			return "0:-1";
-		p.Apples -= ApplesPerRetry;
-		RefillApples(p);
+		if (!p.NetGame.Won)
+		{
+			if (p.Apples < ApplesPerRetry)
+				return "0:-1";
+			p.Apples -= ApplesPerRetry;
+			RefillApples(p);
+		}
 		p.NetGame.RoomNumber = -1;
 		p.NetGame.Ended = false;
 		return "0:" + p.Apples;
