@@ -1,51 +1,286 @@
-using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
+/// <summary>Net play from game select: the waiting room, the match against the stand-in rival, its result and
+/// the challenge after it (play again or stop).</summary>
 public class NetPlayTests
 {
-	static void Dump(Run run, string name) { File.WriteAllText("/tmp/n89/" + name + ".txt", run.Screen() + "\n" + string.Join("\n", run.Errors)); }
+	// Each lane's front at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
+	static readonly float[] Lanes = { 265.5f, 468.3f, 667.6f };
+
+	/// <summary>The three lanes' fruit kinds, far to near.</summary>
+	static List<int>[] Board()
+	{
+		List<Script_FruitsModel>[] board = { new List<Script_FruitsModel>(), new List<Script_FruitsModel>(), new List<Script_FruitsModel>() };
+		foreach (GameObject go in Engine.AllObjects)
+		{
+			Script_FruitsModel f = go.activeInHierarchy ? go.GetComponent<Script_FruitsModel>() : null;
+			if (f != null && f.iRow >= 1 && f.iRow <= 3) board[f.iRow - 1].Add(f);
+		}
+		return board.Select(l => l.OrderBy(f => f.iColumn).Select(f => f._Type_Fruit).ToList()).ToArray();
+	}
+
+	/// <summary>Moves the front fruit of one lane onto another where it makes three of a kind, else where it
+	/// makes two; the number of moves made.</summary>
+	static int PlayMoves(Run run, int moves)
+	{
+		int made = 0;
+		for (int i = 0; i < moves && Engine.LoadedScene == "SC_Play_Net"; i++)
+		{
+			List<int>[] b = Board();
+			int from = -1, to = -1;
+			for (int pass = 0; pass < 3 && from < 0; pass++)
+				for (int t = 0; t < 3 && from < 0; t++)
+					for (int f = 0; f < 3 && from < 0; f++)
+					{
+						if (f == t || b[f].Count == 0 || b[t].Count >= 8) continue;
+						int kind = b[f][b[f].Count - 1];
+						int n = b[t].Count;
+						bool two = n > 0 && b[t][n - 1] == kind;
+						bool three = two && n > 1 && b[t][n - 2] == kind;
+						if (pass == 0 && three || pass == 1 && two || pass == 2 && (f + t + i) % 3 == 0) { from = f; to = t; }
+					}
+			if (from < 0) { run.Frames(5); continue; }
+			run.Click(Lanes[from], 400);
+			run.Click(Lanes[to], 400);
+			run.Frames(3);
+			made++;
+		}
+		return made;
+	}
+
+	/// <summary>From the start to the net tab of game select with apples as the reward: the main menu's
+	/// Game button, the special mission popup closed, the net tab, the apple reward.</summary>
+	static void ToNetTab(Run run)
+	{
+		run.LogIn();
+		run.Click(830, 470);
+		Assert.True(run.Until("SC_GameSelect"));
+		run.Frames(10);
+		run.Click(783, 160);
+		run.Frames(10);
+		run.Click(50, 340);
+		run.Frames(5);
+		run.Click(850, 335);
+		run.Frames(2);
+	}
+
+	/// <summary>Ready, then Start in the ready popup: the net game's start request, then the waiting room.</summary>
+	static void Start(Run run)
+	{
+		run.Click(770, 510);
+		run.Frames(40);
+		run.Click(880, 560);
+		Assert.True(run.Until("SC_Game_Net_WaitingRoom"));
+	}
+
+	// The fruit prefab's burn flame has no material yet (single play's prefabs): its errors are not this job's.
+	static void NoErrors(Run run) { Assert.DoesNotContain(run.Errors, e => !e.ToString().Contains("Script_FruitEffBurn.Update")); }
+
+	/// <summary>The State 4 requests' own fruit counts, in order.</summary>
+	static List<int> SentFruits(Run run)
+	{
+		return Regex.Matches(run.Output.ToString(), "State=4&RoomNum=\\d+&Fruit=(\\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).ToList();
+	}
+
+	// SC_Challenge: the stop panel's button, the challenge panel's button, the reward window's take
+	// button, the result page's next button.
+	static void StopPanel(Run run) { run.Click(216, 154); run.Frames(5); }
+	static void ChallengePanel(Run run) { run.Click(506, 154); }
+	static void TakeReward(Run run) { run.Click(492, 489); run.Frames(5); }
+	static void ResultNext(Run run) { run.Click(762, 565); }
 
 	[Fact]
-	public void Explore()
+	public void OneVsOneFindsTheRivalPlaysTheMatchAndShowsTheResultInTheChallenge()
 	{
 		using (Run run = Run.Veteran())
 		{
-			run.LogIn();
-			run.Click(830, 470);
-			run.Until("SC_GameSelect");
-			run.Frames(10);
-			Dump(run, "gs");
-			run.Click(783, 160);
-			run.Frames(10);
-			Dump(run, "gs2");
-			run.Click(50, 340);
-			run.Frames(5);
-			Dump(run, "gsnet");
-			run.Click(850, 335);
-			run.Frames(2);
-			run.Click(770, 510);
-			run.Frames(40);
-			Dump(run, "ready");
-			run.Click(880, 560);
-			run.Until("SC_Game_Net_WaitingRoom");
+			// A slow rival: 10 points a second.
+			run.Server.OpponentFruitPoints = 10;
+			ToNetTab(run);
+			Start(run);
 			run.Frames(20);
-			Dump(run, "wait1");
-			run.Frames(150);
-			Dump(run, "wait2");
-			run.Until("SC_Play_Net");
-			run.Frames(30);
-			Dump(run, "play1");
-			run.Frames(200);
-			Dump(run, "play2");
-			run.Frames(1600);
-			Dump(run, "play3");
-			run.Frames(200);
-			Dump(run, "play4");
-			run.Until("SC_Challenge", 600);
+			Assert.Contains("GET /google/1vs1start.php?", run.Output.ToString());
+			Assert.Contains("State=1&MissionMode=1", run.Output.ToString());
+			Assert.Contains("Label (726,115,170,28) Rival", run.Screen());
+
+			Assert.True(run.Until("SC_Play_Net", 600));
+			run.Frames(300);
+			Assert.Contains("State=3&RoomNum=", run.Output.ToString());
+			PlayMoves(run, 40);
+			run.Frames(40);
+			Assert.True(SentFruits(run).Max() > 0);
+			// The rival's count from the last State 4 reply, as NetComp shows it (500 points a fruit in level 1).
+			Assert.Contains(500 * run.Player.NetGame.RivalFruits, run.Numbers("NetComp/num_pvpscore"));
+
+			Assert.True(run.Until("SC_Challenge", 2400));
+			Assert.Contains("State=5&RoomNum=", run.Output.ToString());
+			Assert.Contains("State=6&RoomNum=", run.Output.ToString());
 			run.Frames(60);
-			Dump(run, "ch1");
-			File.WriteAllText("/tmp/n89/out.txt", run.Output.ToString());
+			StopPanel(run);
+			TakeReward(run);
+			string page = run.Screen();
+			Assert.Contains("You win!", page);
+			Assert.Contains(" Rival", page);
+			Assert.Equal(1, gameManager.instance._MyContinueWin);
+			Assert.Contains(run.Player.WorldRank, run.Numbers("Common/number_resultscore"));
+			Assert.Contains(run.Player.NetGame.Rival[3], run.Numbers("Common/number_resultscore"));
+			NoErrors(run);
 		}
 	}
+
+	[Fact]
+	public void BackInTheWaitingRoomLeavesTheRoomAndReturnsToGameSelect()
+	{
+		using (Run run = Run.Veteran())
+		{
+			ToNetTab(run);
+			Start(run);
+			run.Frames(10);
+			run.Host.Execute("back");
+			run.Frames(5);
+			Assert.Contains("Leave the match?", run.Screen());
+			run.Click(516, 418);
+			Assert.True(run.Until("SC_GameSelect"));
+			string log = run.Output.ToString();
+			Assert.Matches("State=-1&RoomNum=1", log);
+			Assert.Contains("GET /google/userscore.php?", log.Substring(log.IndexOf("State=-1")));
+			Assert.Equal(-1, run.Player.NetGame.RoomNumber);
+			NoErrors(run);
+		}
+	}
+
+	[Fact]
+	public void RivalLeavingMidMatchEndsItAsALossByDisconnection()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Server.OpponentLeavesAfterSteps = 5;
+			ToNetTab(run);
+			Start(run);
+			Assert.True(run.Until("SC_Play_Net", 600));
+			Assert.True(run.Until("SC_Challenge", 2400));
+			// The rival's room answered five steps, then nothing: the watchdog's stand-in rival finished the match.
+			Assert.Equal(5, run.Player.NetGame.Steps);
+			Assert.DoesNotContain("State=5&", run.Output.ToString());
+			run.Frames(60);
+			StopPanel(run);
+			TakeReward(run);
+			Assert.Contains("Disconnected: you lose", run.Screen());
+			Assert.Equal(0, gameManager.instance._MyContinueWin);
+			NoErrors(run);
+		}
+	}
+
+	[Fact]
+	public void OneVsThreeFillsItsThreeSeatsFromTheServer()
+	{
+		using (Run run = Run.Veteran(102))
+		{
+			// Above level 101 the 1 vs 3 toggle is open, and chosen while no 1 vs 1 game was played.
+			ToNetTab(run);
+			Assert.Contains("Toggle[x] (337,166,177,203)", run.Screen());
+			Start(run);
+			run.Frames(20);
+			string screen = run.Screen();
+			Assert.Contains("GET /google/1vs3start.php?", run.Output.ToString());
+			Assert.Contains("/1vs3game.php?", run.Output.ToString());
+			Assert.Contains(" Rival1", screen);
+			Assert.Contains(" Rival2", screen);
+			Assert.Contains(" Rival3", screen);
+			Assert.Equal(4, gameManager.instance._CountNetPlayer);
+			NoErrors(run);
+		}
+	}
+
+	/// <summary>A match lost without a move, up to SC_Challenge.</summary>
+	static void LoseAMatch(Run run)
+	{
+		ToNetTab(run);
+		Start(run);
+		Assert.True(run.Until("SC_Challenge", 3000));
+		run.Frames(60);
+	}
+
+	[Fact]
+	public void ChallengeAgainAfterALossSpendsTheServersApplesAndReturnsToTheWaitingRoom()
+	{
+		using (Run run = Run.Veteran())
+		{
+			LoseAMatch(run);
+			int apples = run.Player.Apples;
+			ChallengePanel(run);
+			Assert.True(run.Until("SC_Game_Net_WaitingRoom", 200));
+			Assert.Contains("State=7&RoomNum=", run.Output.ToString());
+			Assert.Equal(apples - 1, run.Player.Apples);
+			Assert.Equal(apples - 1, gameManager.instance._MyAppleCnt);
+			NoErrors(run);
+		}
+	}
+
+	[Fact]
+	public void ChallengeAgainWithTooFewApplesShowsTheLackMessageAndAsksNothing()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Player.Apples = 2;
+			LoseAMatch(run);
+			ChallengePanel(run);
+			run.Frames(10);
+			Assert.Contains(LackAppleText, run.Screen());
+			Assert.DoesNotContain("State=7&", run.Output.ToString());
+			Assert.Equal("SC_Challenge", Engine.LoadedScene);
+			NoErrors(run);
+		}
+	}
+
+	[Fact]
+	public void StopAfterAWinPaysTheRewardAndGoesBackToGameSelect()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.Server.OpponentFruitPoints = 10;
+			ToNetTab(run);
+			Start(run);
+			Assert.True(run.Until("SC_Play_Net", 600));
+			run.Frames(300);
+			PlayMoves(run, 40);
+			Assert.True(run.Until("SC_Challenge", 2400));
+			run.Frames(60);
+			int apples = run.Player.Apples;
+			StopPanel(run);
+			TakeReward(run);
+			ResultNext(run);
+			Assert.True(run.Until("SC_GameSelect"));
+			string log = run.Output.ToString();
+			Assert.Contains("State=8&RoomNum=", log);
+			Assert.Contains("GET /google/userscore.php?", log.Substring(log.IndexOf("State=8")));
+			Assert.Equal(apples + 1, run.Player.Apples);
+			Assert.Equal(apples + 1, gameManager.instance._MyAppleCnt);
+			NoErrors(run);
+		}
+	}
+
+	[Fact]
+	public void ChallengeRefusedByTheServerShowsTheLackMessageAndStays()
+	{
+		using (Run run = Run.Veteran())
+		{
+			LoseAMatch(run);
+			// The client still counts its apples; the server has none left to pay the retry.
+			run.Player.Apples = 0;
+			ChallengePanel(run);
+			run.Frames(10);
+			Assert.Contains("State=7&RoomNum=", run.Output.ToString());
+			Assert.Contains(LackAppleText, run.Screen());
+			Assert.Equal("SC_Challenge", Engine.LoadedScene);
+			NoErrors(run);
+		}
+	}
+
+	// PopXML_en MsgLack msg 0: the lack message of apples.
+	const string LackAppleText = "Buy more apples?";
 }
