@@ -2,6 +2,8 @@
 // PlayerPrefs file, builds the scenes the scripts expect, runs the fixed-step frame loop and reads the
 // commands of a session (frames N, click X Y, back, screen, quit).
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -20,6 +22,7 @@ public class GameHost
 	public GameHost(TextWriter output, string prefsFile, int seed)
 	{
 		this.output = output;
+		RestoreStatics();
 		Engine.Reset();
 		Server.Requested = request => { lock (output) output.WriteLine(request); };
 		Server.Start();
@@ -35,6 +38,27 @@ public class GameHost
 	}
 
 	public bool Quit { get; private set; }
+
+	// The scripts' static fields as a fresh program has them (taken before the first start), put back
+	// at each start, so a start in the same process begins as a new one (game select's tab, the
+	// carried net result page).
+	static List<KeyValuePair<FieldInfo, object>> statics;
+
+	static void RestoreStatics()
+	{
+		if (statics == null)
+		{
+			statics = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type t in typeof(gameManager).Assembly.GetTypes())
+			{
+				if (t.ContainsGenericParameters) continue;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+			}
+			return;
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in statics) s.Key.SetValue(null, s.Value);
+	}
 
 	/// <summary>Creates the persistent objects, then builds what the title scene holds and loads it.</summary>
 	public void Start()
