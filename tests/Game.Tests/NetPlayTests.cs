@@ -77,9 +77,6 @@ public class NetPlayTests
 		Assert.True(run.Until("SC_Game_Net_WaitingRoom"));
 	}
 
-	// The fruit prefab's burn flame has no material yet (single play's prefabs): its errors are not this job's.
-	static void NoErrors(Run run) { Assert.DoesNotContain(run.Errors, e => !e.ToString().Contains("Script_FruitEffBurn.Update")); }
-
 	/// <summary>The State 4 requests' own fruit counts, in order.</summary>
 	static List<int> SentFruits(Run run)
 	{
@@ -128,7 +125,7 @@ public class NetPlayTests
 			Assert.Equal(1, gameManager.instance._MyContinueWin);
 			Assert.Contains(run.Player.WorldRank, run.Numbers("Common/number_resultscore"));
 			Assert.Contains(run.Player.NetGame.Rival[3], run.Numbers("Common/number_resultscore"));
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -149,7 +146,7 @@ public class NetPlayTests
 			Assert.Matches("State=-1&RoomNum=1", log);
 			Assert.Contains("GET /google/userscore.php?", log.Substring(log.IndexOf("State=-1")));
 			Assert.Equal(-1, run.Player.NetGame.RoomNumber);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -171,7 +168,7 @@ public class NetPlayTests
 			TakeReward(run);
 			Assert.Contains("Disconnected: you lose", run.Screen());
 			Assert.Equal(0, gameManager.instance._MyContinueWin);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -192,7 +189,7 @@ public class NetPlayTests
 			Assert.Contains(" Rival2", screen);
 			Assert.Contains(" Rival3", screen);
 			Assert.Equal(4, gameManager.instance._CountNetPlayer);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -217,7 +214,7 @@ public class NetPlayTests
 			Assert.Contains("State=7&RoomNum=", run.Output.ToString());
 			Assert.Equal(apples - 1, run.Player.Apples);
 			Assert.Equal(apples - 1, gameManager.instance._MyAppleCnt);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -233,7 +230,7 @@ public class NetPlayTests
 			Assert.Contains(LackAppleText, run.Screen());
 			Assert.DoesNotContain("State=7&", run.Output.ToString());
 			Assert.Equal("SC_Challenge", Engine.LoadedScene);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -260,7 +257,7 @@ public class NetPlayTests
 			Assert.Contains("GET /google/userscore.php?", log.Substring(log.IndexOf("State=8")));
 			Assert.Equal(apples + 1, run.Player.Apples);
 			Assert.Equal(apples + 1, gameManager.instance._MyAppleCnt);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
@@ -277,7 +274,7 @@ public class NetPlayTests
 			Assert.Contains("State=7&RoomNum=", run.Output.ToString());
 			Assert.Contains(LackAppleText, run.Screen());
 			Assert.Equal("SC_Challenge", Engine.LoadedScene);
-			NoErrors(run);
+			Assert.Empty(run.Errors);
 		}
 	}
 
