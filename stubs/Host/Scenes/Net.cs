@@ -49,8 +49,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>What both net boards share after the UI, the board and the pans: the combo, the
-	/// in-match connection, the reward view, the result page, the tip, the event alarm, the burn
-	/// flames, the background and its camera.</summary>
+	/// in-match connection, the reward view, the result page, the tip and the scenery.</summary>
 	static void NetPlayCommon()
 	{
 		Add<Script_ComboPlus_Net>(Obj("ComboPlus"));
@@ -58,15 +57,7 @@ public static partial class Scenes
 		Popup<Script_NetStartView>("NetViewGameReward");
 		Popup<Script_Net_ResultPage>("ResultPage_Mul");
 		Popup<Script_PopupTip>("TipGame");
-		Add<Script_AlarmEvent>(Obj("EventAlarm"), "GreyFruit", 2, "GreyGuest", 2, "GreyIce", 2);
-		GameObject flame = Obj("BurnFlame");
-		Add<Script_BurnFlamePan>(Obj("FlameLeft", flame.transform), "whichDir", 0);
-		Add<Script_BurnFlamePan>(Obj("FlameRight", flame.transform), "whichDir", 1);
-		Add<Script_BurnFlame>(flame);
-		GameObject back = Obj("Background", new Vector3(0, 0, 20));
-		back.AddComponent<MeshRenderer>().material = new Material { name = "Background" };
-		Obj("Camera_BACK").AddComponent<Camera>();
-		Common();
+		PlayScenery();
 	}
 
 	static void SC_Play_Net()

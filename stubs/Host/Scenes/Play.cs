@@ -233,7 +233,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>What both single boards share besides the UI and the board: the combo and score, the
-	/// tutorial stops, the event alarm, the burn flames, the background and its camera.</summary>
+	/// tutorial stops and the scenery.</summary>
 	static void PlayCommon()
 	{
 		Add<Script_ComboPlus>(Obj("ComboPlus"));
@@ -241,6 +241,13 @@ public static partial class Scenes
 		GameObject stop = Obj("stopTutor");
 		stop.AddComponent<MeshRenderer>();
 		Add<TutorStop>(stop);
+		PlayScenery();
+	}
+
+	/// <summary>What every play board has around it: the event alarm, the burn flames, the background
+	/// and its camera, the spinner and the popup window.</summary>
+	static void PlayScenery()
+	{
 		Add<Script_AlarmEvent>(Obj("EventAlarm"), "GreyFruit", 2, "GreyGuest", 2, "GreyIce", 2);
 		GameObject flame = Obj("BurnFlame");
 		Add<Script_BurnFlamePan>(Obj("FlameLeft", flame.transform), "whichDir", 0);
