@@ -31,10 +31,10 @@ public sealed partial class GameServer
 		return mode >= 1 && mode <= 8 ? index[mode] : -1;
 	}
 
-	/// <summary>Exp needed to leave a level.</summary>
+	/// <summary>Exp needed to leave a level: the client's gauges hold 1000 a level (Script_GameSelect nExpFullRange, Script_PopupExp).</summary>
 	static int ExpToNextLevel(int level)
 	{
-		return Math.Max(1, level) * 100;
+		return 1000;
 	}
 
 	/// <summary>Adds exp and raises the level; completes the level mission when its level is reached.</summary>
@@ -135,7 +135,7 @@ public sealed partial class GameServer
 		p.GamesPlayed++;
 		p.BestCombo = Math.Max(p.BestCombo, combo);
 		p.LevelScores[index] = Math.Max(p.LevelScores[index], score);
-		p.TotalScores[index] += score;
+		p.TotalScores[request.GetInt("GameMode", 0) - 1] += score;
 		AddExp(p, 10 + score / 100);
 		List<string> usedIds = UseItems(p, request.Get("UseItem"));
 		List<MissionState> done = CheckMissions(p, score);

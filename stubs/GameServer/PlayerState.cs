@@ -170,7 +170,8 @@ public sealed class PlayerState
 	public int GamesPlayed;
 	public int BestCombo;
 	public string MedalResetTime = "000000";
-	// Best and all-time scores by the client's level index 0..7 (_MySglLevelScore / _MySglTotalScore).
+	// Best scores by the client's level index 0..7 (_MySglLevelScore); all-time totals by GameMode 1..8
+	// (_MySglTotalScore, whose order the score board's rows read).
 	public int[] LevelScores = new int[8];
 	public int[] TotalScores = new int[8];
 
