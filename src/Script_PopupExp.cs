@@ -490,8 +490,8 @@ public class Script_PopupExp : MonoBehaviour
             this.earnExp = 1000 - this.nExpOld + this.nExp;
         }
 
-        if((gameManager.instance._MyCurrentChar._using == true && gameManager.instance._MyCurrentChar._active == true)
-            || gameManager.instance._UsingExamCharacter == true)
+        if(((gameManager.instance._MyCurrentChar._using == true && gameManager.instance._MyCurrentChar._active == true)
+            || gameManager.instance._UsingExamCharacter == true) && gameManager.instance._MyCurrentChar._exp != 0 && gameManager.instance._MyCurrentChar._expPercent > 0)
         {
             if(gameManager.instance._MyCurrentChar._exp != 0 && gameManager.instance._MyCurrentChar._expPercent > 0)
             {
@@ -536,7 +536,7 @@ public class Script_PopupExp : MonoBehaviour
         }
         else
         {
-            // Without a character, a _UseItemPlusExp value other than 0, 1 or 2 leaves
+            // Without a character that adds exp, a _UseItemPlusExp value other than 0, 1 or 2 leaves
             // expForNormal and the other parts at their previous values.
             if (gameManager.instance._UseItemPlusExp == 0)
             {
