@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -389,6 +390,76 @@ public class GameSelectTests
 			// TipGameXML_en: level 7 is in 1:99, 1:10 and 6:30, not in 9:99 nor 2:5:23:99.
 			Assert.Matches("Label \\([^)]*\\) (Tip|Guests|Bombs)\n", tip);
 			Assert.DoesNotMatch("Label \\([^)]*\\) (Fever|Characters)\n", tip);
+		}
+	}
+
+	// ---- after a single game (issue 5) ----
+
+	/// <summary>A whole game on level 1 from the start, then the result page's Next back to game select.</summary>
+	static int PlayAGame(Run run, float arrow = 0, int clicks = 0)
+	{
+		SinglePlayTests.StartLevel(run, "SC_Play_Single", arrow, clicks);
+		SinglePlayTests.Play(run, SinglePlayTests.Lanes3);
+		SinglePlayTests.Next(run);
+		return SinglePlayTests.Field(SinglePlayTests.Request(run, "singleend.php"), "GameScore");
+	}
+
+	[Fact]
+	public void AfterAGameTheExpPopupShowsTheExpGainedAndTheLevelUpWithItsGoal()
+	{
+		Run run = Run.Veteran(9);
+		run.Player.Exp = 990;
+		using (run)
+		{
+			int score = PlayAGame(run);
+			run.Frames(90);
+			string screen = run.Screen();
+			// The server gives 10 + score / 100: past 1000, level 10, whose goal is in NextGoalXML_en.
+			Assert.Contains("Box (494,266,100,25) + " + (10 + score / 100), screen);
+			Assert.Contains("[Gamemenu/LevelStatus_Up]", screen);
+			Assert.Equal("10", SinglePlayTests.Strip("Common/number_level"));
+			Assert.Contains("Label (428,402,225,35) Daily Check-in", screen);
+			Assert.Equal(10, run.Player.Level);
+			Assert.Contains("achievementsUnlock(ACHIEVEMENT_ID_LV10)", run.Host.Java.Calls);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void AfterAGameTheScoreBoardShowsTheLevelsBestAndTotalOnItsRowAndNextGoalsTheComingOnes()
+	{
+		using (Run run = Run.Veteran())
+		{
+			// Level 3 is the server's GameMode 5: the board's fifth row.
+			int score = PlayAGame(run, SinglePlayTests.Up, 2);
+			run.Frames(90);
+			Assert.DoesNotContain("[Gamemenu/LevelStatus_Up]", run.Screen());
+			// The popup's close, then the new record's OK.
+			run.Click(639, 494);
+			run.Frames(2);
+			run.Click(490, 445);
+			run.Frames(300);
+
+			Assert.Contains("Button (190,100,222,48) Scores", run.Screen());
+			run.Click(190, 100);
+			run.Frames(2);
+			Assert.Contains("[Gamemenu/TotalScoreBg]", run.Screen());
+			List<int> rows = run.Numbers("Common/number_resultscore");
+			// Row 0 sums the rows; each row is this week's best, then the all-time total.
+			Assert.Equal(new List<int> { score, score, 0, 0, 0, 0, 0, 0, 0, 0, score, score, 0, 0, 0, 0, 0, 0 }, rows);
+			run.Click(805, 38);
+			run.Frames(2);
+			Assert.DoesNotContain("[Gamemenu/TotalScoreBg]", run.Screen());
+
+			run.Click(808, 97);
+			run.Frames(2);
+			string screen = run.Screen();
+			// Level 10: the goals of levels 9 and 10 are unlocked, 13's is coming.
+			Assert.Contains("Label (345,122,250,55) Fever", screen);
+			Assert.Contains("Label (345,292,250,55) Daily Check-in", screen);
+			Assert.Contains("Label (280,394,180,30) Coming Up", screen);
+			Assert.Contains("Label (345,462,250,55) Gift Bomb", screen);
+			Assert.Empty(run.Errors);
 		}
 	}
 

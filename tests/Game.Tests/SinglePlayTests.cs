@@ -8,10 +8,10 @@ using Xunit;
 public class SinglePlayTests
 {
 	// Each lane's screen x at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
-	static readonly float[] Lanes3 = { 265.5f, 468.3f, 667.6f };
+	internal static readonly float[] Lanes3 = { 265.5f, 468.3f, 667.6f };
 	static readonly float[] Lanes4 = { 265.5f, 399.7f, 533.4f, 667.6f };
 	// Game select's arrows: up steps 1 -> 4 -> 5 (game levels 1, 5, 3), down 1 -> 6 -> 4 at player level 17.
-	const float Up = 849, Down = 199;
+	internal const float Up = 849, Down = 199;
 	const float LaneY = 400;
 
 	static List<Script_FruitsModel>[] Board(int lanes)
@@ -90,7 +90,7 @@ public class SinglePlayTests
 
 	/// <summary>Plays until done (or the result page): serves the front guest when its juice is
 	/// ready, else moves fruits to match; the colours served are kept in served.</summary>
-	static void Play(Run run, float[] lanes, System.Func<bool> done = null, List<int> served = null)
+	internal static void Play(Run run, float[] lanes, System.Func<bool> done = null, List<int> served = null)
 	{
 		for (int i = 0; i < 2000 && GameObject.Find("ResultPage_Sgl(Clone)") == null && (done == null || !done()); i++)
 		{
@@ -111,7 +111,7 @@ public class SinglePlayTests
 
 	/// <summary>From the start to the first frame of play: main menu Game, game select (the level
 	/// mission's popup closed, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
-	static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
+	internal static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
 	{
 		run.LogIn();
 		run.Click(830, 470);
@@ -127,12 +127,12 @@ public class SinglePlayTests
 		run.Frames(220);
 	}
 
-	static int Field(string request, string name)
+	internal static int Field(string request, string name)
 	{
 		return int.Parse(Regex.Match(request, "[?&]" + name + "=([0-9]+)").Groups[1].Value);
 	}
 
-	static string Request(Run run, string path)
+	internal static string Request(Run run, string path)
 	{
 		Match m = Regex.Match(run.Output.ToString(), "GET /google/" + path + @"\?\S*");
 		Assert.True(m.Success, path + " was not requested");
@@ -140,7 +140,7 @@ public class SinglePlayTests
 	}
 
 	/// <summary>The result page's Next, back to game select.</summary>
-	static void Next(Run run)
+	internal static void Next(Run run)
 	{
 		run.Frames(200);
 		run.Click(813, 565);
@@ -225,7 +225,7 @@ public class SinglePlayTests
 	}
 
 	/// <summary>The digits of a strip drawn with overlapping cells, left to right, commas left out.</summary>
-	static string Strip(string strip)
+	internal static string Strip(string strip)
 	{
 		List<DrawnControl> cells = new List<DrawnControl>(GUI.LastFrame).FindAll(c => c.Text != null && c.Text.StartsWith("[" + strip + "]#") && !c.Text.EndsWith("#10"));
 		cells.Sort((a, b) => a.Rect.x.CompareTo(b.Rect.x));
