@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -161,6 +163,47 @@ public class AchievementTests
 			Assert.Contains("Label (238,544,92,36) 2 / 3", screen);
 			Tap(run, RowX, RowY(1));
 			Assert.Contains("Button (679,506,148,61) Claim", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ARealGameFinishingMissionsSlidesThemInAfterTheExpPopupAndReportsGoogleAchievements()
+	{
+		using (Run run = Run.Veteran())
+		{
+			SinglePlayTests.StartLevel(run, "SC_Play_Single");
+			SinglePlayTests.Play(run, SinglePlayTests.Lanes3);
+			SinglePlayTests.Next(run);
+			string end = SinglePlayTests.Request(run, "singleend.php");
+			// The server finished "First game" and, past 1000 points, "Fruit lover".
+			Assert.Equal(1, run.Player.Missions[0].Status);
+			Assert.Equal(1, run.Player.Missions[1].Status);
+			Assert.DoesNotContain("Mission Complete!", run.Screen());
+
+			// The exp popup's close, the new record's OK: then each mission slides in, in turn.
+			run.Click(639, 494);
+			run.Frames(2);
+			run.Click(490, 445);
+			List<string> shown = new List<string>();
+			for (int i = 0; i < 600 && shown.Count < 2; i++)
+			{
+				run.Frames(1);
+				Match m = Regex.Match(run.Screen(), @"Label \(266,[-0-9.]+,240,50\) Mission Complete!\nLabel \(287,[-0-9.]+,370,50\) (.*)\n");
+				if (m.Success && !shown.Contains(m.Groups[1].Value)) shown.Add(m.Groups[1].Value);
+			}
+			Assert.Equal(new List<string> { "First game", "Fruit lover" }, shown);
+
+			// The result sent Google its combo achievement and, for the new best total, the increments.
+			int combo = SinglePlayTests.Field(end, "Combo");
+			int step = 0;
+			foreach (int c in new[] { 25, 35, 50, 65, 80, 100, 130 }) if (combo >= c) step = c;
+			Assert.True(step > 0, end);
+			List<string> calls = run.Host.Java.Calls;
+			Assert.Contains("achievementsUnlock(ACHIEVEMENT_ID_COMBO_" + step + ")", calls);
+			Assert.Single(calls, c => c.StartsWith("achievementsUnlock(ACHIEVEMENT_ID_COMBO_"));
+			Assert.Contains("achievementsIncrement(ACHIEVEMENT_ID_1:1)", calls);
+			Assert.Contains("achievementsIncrement(ACHIEVEMENT_ID_3:1)", calls);
 			Assert.Empty(run.Errors);
 		}
 	}
