@@ -110,7 +110,7 @@ public class SinglePlayTests
 	}
 
 	/// <summary>From the start to the first frame of play: main menu Game, game select (the level
-	/// mission's popup closed, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
+	/// mission's popup closed, the single tab, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
 	internal static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
 	{
 		run.LogIn();
@@ -119,6 +119,9 @@ public class SinglePlayTests
 		run.Frames(60);
 		run.Click(783, 160);
 		run.Frames(30);
+		// The single tab: the tab is a static field that an earlier run in this process may have left on net.
+		run.Click(50, 150);
+		run.Frames(2);
 		for (int i = 0; i < clicks; i++) { run.Click(arrow, 292); run.Frames(2); }
 		run.Click(771, 512);
 		run.Frames(30);
@@ -319,6 +322,51 @@ public class SinglePlayTests
 			run.Frames(150);
 			Assert.False(pan.enabled);
 			Assert.DoesNotContain("[Common/number_combo]", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	/// <summary>The count a bomb's two digit renderers show (each a strip of ten digits).</summary>
+	static int BombCount(Script_FruitsModel fruit)
+	{
+		Transform bg = fruit.transform.FindChild("bombBg");
+		float ten = bg.FindChild("timeTen").renderer.material.GetTextureOffset("_MainTex").x;
+		float one = bg.FindChild("timeOne").renderer.material.GetTextureOffset("_MainTex").x;
+		return (int)System.Math.Round(ten * 10) * 10 + (int)System.Math.Round(one * 10);
+	}
+
+	[Fact]
+	public void BombCountsDownEachHalfSecondAndBelowFourRunsOutLeavingTheFruitInPlace()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single");
+			// Above player level 2 the UI's timer arms a bomb (15 in 100) from 8 s on, every 5 s: a lane's third fruit, at 15.
+			Script_FruitsModel bomb = null;
+			for (int i = 0; i < 900 && bomb == null; i++)
+			{
+				run.Frames(1);
+				foreach (List<Script_FruitsModel> lane in Board(3))
+					if (lane.Count == 5 && lane[2].IsFruitBomb()) bomb = lane[2];
+			}
+			Assert.NotNull(bomb);
+			int lane0 = bomb.iRow, column = bomb.iColumn, kind = bomb._Type_Fruit;
+			List<int> counts = new List<int>();
+			bool flashed = false;
+			for (int i = 0; i < 300 && bomb.IsFruitBomb(); i++)
+			{
+				if (counts.Count == 0 || counts[counts.Count - 1] != BombCount(bomb)) counts.Add(BombCount(bomb));
+				flashed |= !bomb.renderer.material.color.Equals(new Color(1, 1, 1, 1));
+				run.Frames(1);
+			}
+			Assert.Equal(new List<int> { 15, 14, 13, 12, 11, 10, 9, 8, 7, 6, 5, 4 }, counts);
+			Assert.True(flashed);
+			// Run out: the bomb and its counter are gone, the fruit stays as it was, its colour back, and the miss effect plays.
+			Assert.False(bomb.transform.FindChild("bombBg").renderer.enabled);
+			Assert.True(bomb.gameObject.activeInHierarchy);
+			Assert.Equal(new[] { lane0, column, kind }, new[] { bomb.iRow, bomb.iColumn, bomb._Type_Fruit });
+			Assert.Equal(new Color(1, 1, 1, 1), bomb.renderer.material.color);
+			Assert.Contains(Engine.AllObjects, o => o.GetComponent<Script_FruitBombMissEff>() != null && o.renderer.enabled);
 			Assert.Empty(run.Errors);
 		}
 	}
