@@ -8,10 +8,10 @@ using Xunit;
 public class SinglePlayTests
 {
 	// Each lane's screen x at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
-	static readonly float[] Lanes3 = { 265.5f, 468.3f, 667.6f };
+	internal static readonly float[] Lanes3 = { 265.5f, 468.3f, 667.6f };
 	static readonly float[] Lanes4 = { 265.5f, 399.7f, 533.4f, 667.6f };
 	// Game select's arrows: up steps 1 -> 4 -> 5 (game levels 1, 5, 3), down 1 -> 6 -> 4 at player level 17.
-	const float Up = 849, Down = 199;
+	internal const float Up = 849, Down = 199;
 	const float LaneY = 400;
 
 	static List<Script_FruitsModel>[] Board(int lanes)
@@ -90,7 +90,7 @@ public class SinglePlayTests
 
 	/// <summary>Plays until done (or the result page): serves the front guest when its juice is
 	/// ready, else moves fruits to match; the colours served are kept in served.</summary>
-	static void Play(Run run, float[] lanes, System.Func<bool> done = null, List<int> served = null)
+	internal static void Play(Run run, float[] lanes, System.Func<bool> done = null, List<int> served = null)
 	{
 		for (int i = 0; i < 2000 && GameObject.Find("ResultPage_Sgl(Clone)") == null && (done == null || !done()); i++)
 		{
@@ -110,8 +110,8 @@ public class SinglePlayTests
 	}
 
 	/// <summary>From the start to the first frame of play: main menu Game, game select (the level
-	/// mission's popup closed, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
-	static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
+	/// mission's popup closed, the single tab, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
+	internal static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
 	{
 		run.LogIn();
 		run.Click(830, 470);
@@ -119,6 +119,9 @@ public class SinglePlayTests
 		run.Frames(60);
 		run.Click(783, 160);
 		run.Frames(30);
+		// The single tab: the tab is a static field that an earlier run in this process may have left on net.
+		run.Click(50, 150);
+		run.Frames(2);
 		for (int i = 0; i < clicks; i++) { run.Click(arrow, 292); run.Frames(2); }
 		run.Click(771, 512);
 		run.Frames(30);
@@ -127,12 +130,12 @@ public class SinglePlayTests
 		run.Frames(220);
 	}
 
-	static int Field(string request, string name)
+	internal static int Field(string request, string name)
 	{
 		return int.Parse(Regex.Match(request, "[?&]" + name + "=([0-9]+)").Groups[1].Value);
 	}
 
-	static string Request(Run run, string path)
+	internal static string Request(Run run, string path)
 	{
 		Match m = Regex.Match(run.Output.ToString(), "GET /google/" + path + @"\?\S*");
 		Assert.True(m.Success, path + " was not requested");
@@ -140,7 +143,7 @@ public class SinglePlayTests
 	}
 
 	/// <summary>The result page's Next, back to game select.</summary>
-	static void Next(Run run)
+	internal static void Next(Run run)
 	{
 		run.Frames(200);
 		run.Click(813, 565);
@@ -225,7 +228,7 @@ public class SinglePlayTests
 	}
 
 	/// <summary>The digits of a strip drawn with overlapping cells, left to right, commas left out.</summary>
-	static string Strip(string strip)
+	internal static string Strip(string strip)
 	{
 		List<DrawnControl> cells = new List<DrawnControl>(GUI.LastFrame).FindAll(c => c.Text != null && c.Text.StartsWith("[" + strip + "]#") && !c.Text.EndsWith("#10"));
 		cells.Sort((a, b) => a.Rect.x.CompareTo(b.Rect.x));
@@ -319,6 +322,51 @@ public class SinglePlayTests
 			run.Frames(150);
 			Assert.False(pan.enabled);
 			Assert.DoesNotContain("[Common/number_combo]", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	/// <summary>The count a bomb's two digit renderers show (each a strip of ten digits).</summary>
+	static int BombCount(Script_FruitsModel fruit)
+	{
+		Transform bg = fruit.transform.FindChild("bombBg");
+		float ten = bg.FindChild("timeTen").renderer.material.GetTextureOffset("_MainTex").x;
+		float one = bg.FindChild("timeOne").renderer.material.GetTextureOffset("_MainTex").x;
+		return (int)System.Math.Round(ten * 10) * 10 + (int)System.Math.Round(one * 10);
+	}
+
+	[Fact]
+	public void BombCountsDownEachHalfSecondAndBelowFourRunsOutLeavingTheFruitInPlace()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single");
+			// Above player level 2 the UI's timer arms a bomb (15 in 100) from 8 s on, every 5 s: a lane's third fruit, at 15.
+			Script_FruitsModel bomb = null;
+			for (int i = 0; i < 900 && bomb == null; i++)
+			{
+				run.Frames(1);
+				foreach (List<Script_FruitsModel> lane in Board(3))
+					if (lane.Count == 5 && lane[2].IsFruitBomb()) bomb = lane[2];
+			}
+			Assert.NotNull(bomb);
+			int lane0 = bomb.iRow, column = bomb.iColumn, kind = bomb._Type_Fruit;
+			List<int> counts = new List<int>();
+			bool flashed = false;
+			for (int i = 0; i < 300 && bomb.IsFruitBomb(); i++)
+			{
+				if (counts.Count == 0 || counts[counts.Count - 1] != BombCount(bomb)) counts.Add(BombCount(bomb));
+				flashed |= !bomb.renderer.material.color.Equals(new Color(1, 1, 1, 1));
+				run.Frames(1);
+			}
+			Assert.Equal(new List<int> { 15, 14, 13, 12, 11, 10, 9, 8, 7, 6, 5, 4 }, counts);
+			Assert.True(flashed);
+			// Run out: the bomb and its counter are gone, the fruit stays as it was, its colour back, and the miss effect plays.
+			Assert.False(bomb.transform.FindChild("bombBg").renderer.enabled);
+			Assert.True(bomb.gameObject.activeInHierarchy);
+			Assert.Equal(new[] { lane0, column, kind }, new[] { bomb.iRow, bomb.iColumn, bomb._Type_Fruit });
+			Assert.Equal(new Color(1, 1, 1, 1), bomb.renderer.material.color);
+			Assert.Contains(Engine.AllObjects, o => o.GetComponent<Script_FruitBombMissEff>() != null && o.renderer.enabled);
 			Assert.Empty(run.Errors);
 		}
 	}
