@@ -1,6 +1,7 @@
 // The tutorial scenes: SC_TutorPlay (tutorial A, a scripted match on the three-lane board),
-// SC_TutorPlayB (tutorial B, juice buttons and guests) and SC_TutorEnd (the closing movie). None of
-// them has the menus' spinner or popup window.
+// SC_TutorPlayB (tutorial B, juice buttons and guests) and SC_TutorEnd (the closing movie). The two
+// play tutorials have the popup window, whose back key knows their status (20 goes back to the main
+// menu at tutorial step 10, 25 to the main menu).
 using UnityEngine;
 
 public static partial class Scenes
@@ -27,6 +28,7 @@ public static partial class Scenes
 		Popup<Tutor_PlayA>("TutorC", "txTouchFinger", 2);
 		Add<Script_PlayCamera_TutorA>(TutorPlayCamera(), "_fruit1", FruitPrefab(), "_guest1", GuestPrefab(), "_effectFruit", FruitEffectPrefab());
 		Add<Script_UICamera_TutorA>(TutorUICamera("UITop", "UI_UPsideTime", "UIBottom", "TimeGauge", "UIItem00", "UIItem01", "UIItem02"));
+		Common();
 	}
 
 	static void SC_TutorPlayB()
@@ -34,14 +36,9 @@ public static partial class Scenes
 		Popup<Tutor_PlayB>("TutorJ", "txTouchFinger", 2);
 		Add<Script_PlayCamera_TutorB>(TutorPlayCamera(), "_fruit1", FruitPrefab(), "_guest1", GuestPrefab(), "_effectFruit", FruitEffectPrefab());
 		GameObject ui = TutorUICamera("UITop", "UITop_Right", "UIBottom", "TimeGauge", "TimeIcon", "UISlot01", "UISlot02", "UISlot03");
-		for (int i = 1; i <= 3; i++)
-		{
-			GameObject button = Obj("JuiceBtn" + i, new Vector3(0, 0, 2), ui.transform);
-			foreach (string part in new[] { "JuiceBtnBase", "JuiceFullAni", "JuiceCup1", "JuiceCup2", "JuiceBase_Empty1", "JuiceBase_Empty2" })
-				Picture(part, button.transform, new Vector3(0.5f, -0.5f, 0));
-			Add<Script_JuicyBtn>(button);
-		}
+		for (int i = 1; i <= 3; i++) JuiceButton("JuiceBtn" + i, ui.transform);
 		Add<Script_UICamera_TutorB>(ui, "btnServ", 4);
+		Common();
 	}
 
 	static void SC_TutorEnd()

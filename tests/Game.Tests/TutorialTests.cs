@@ -1,0 +1,148 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The tutorials: a new player's first run (main menu, game select, SC_TutorPlay, the first
+/// game, the end movie), the guest tutorial SC_TutorPlayB, an in-game tutorial stop, the shop's
+/// character tutorial and a new-feature page from the next-level goals.</summary>
+public class TutorialTests
+{
+	// The tutorial scripts' rects on a 960x640 screen: the touch button is 264 wide around the point
+	// the finger points at, the Next button 105x61 in the message box, TutorStop's OK 148x60.
+	static Rect Drawn(string kind, float width, float height)
+	{
+		Rect found = new Rect(-1, -1, 0, 0);
+		foreach (DrawnControl c in GUI.LastFrame)
+			if (c.Kind == kind && c.Rect.width == width && c.Rect.height == height) found = c.Rect;
+		Assert.True(found.width > 0, "no " + kind + " " + width + "x" + height + " on screen");
+		return found;
+	}
+
+	static void Click(Run run, Rect r, int frames)
+	{
+		run.Click(r.x + r.width / 2, r.y + r.height / 2);
+		run.Frames(frames);
+	}
+
+	/// <summary>Taps where the finger points: the centre of the touch button, where the finger's
+	/// picture starts.</summary>
+	static void Touch(Run run, int frames = 3) { Click(run, Drawn("Button", 264, 264), frames); }
+
+	static void Next(Run run, int frames = 3) { Click(run, Drawn("Button", 105, 61), frames); }
+
+	static string Fte(Run run)
+	{
+		string steps = "";
+		foreach (string line in run.Output.ToString().Split('\n'))
+			if (line.Contains("fte_date.php")) steps += line.Substring(line.IndexOf("Step=") + 5).Trim() + " ";
+		return steps.Trim();
+	}
+
+	static void ToGameSelect(Run run)
+	{
+		run.LogIn();
+		run.Click(800, 450);
+		Assert.True(run.Until("SC_GameSelect"));
+		run.Frames(60);
+	}
+
+	// ---- job 1: the first run ----
+
+	[Fact]
+	public void FirstRunLeadsThroughTheTutorialPlayTheFirstGameAndTheEndMovieAndASecondStartSkipsThem()
+	{
+		Run first = new Run();
+		using (first)
+		{
+			first.LogIn();
+			first.Frames(40);
+			Assert.Contains("Welcome to the juice stand", first.Screen());
+			Touch(first);
+			Assert.True(first.Until("SC_GameSelect"));
+			first.Frames(30);
+			Assert.Contains("Tap the highlighted level", first.Screen());
+			Touch(first);
+			Assert.True(first.Until("SC_TutorPlay"));
+
+			// The preview plays the match by itself; then two messages and four taps where the finger points.
+			first.Frames(300);
+			Next(first);
+			Next(first);
+			for (int i = 0; i < 4; i++) Touch(first);
+			first.Frames(100);
+			Next(first);
+			Next(first);
+			Assert.True(first.Until("SC_Play_Single24"));
+			Assert.Equal(6, gameManager.instance._GameLevel);
+			Assert.Equal(30, PlayerPrefs.GetInt("TutorStep"));
+
+			// The first game runs out; its result page's Next goes to the end movie, which ends in game select.
+			for (int i = 0; i < 4000 && GameObject.Find("ResultPage_Sgl(Clone)") == null; i++) first.Frames(1);
+			first.Frames(200);
+			first.Click(813, 565);
+			Assert.True(first.Until("SC_TutorEnd"));
+			Assert.True(first.Until("SC_GameSelect", 3000));
+			Assert.Equal("10 20 30 31 32 33 34 35 36 37 40 50 60", Fte(first));
+			Assert.Equal(32, PlayerPrefs.GetInt("TutorStep"));
+			Assert.Empty(first.Errors);
+			first.KeepPrefs = true;
+		}
+		using (Run second = new Run(first))
+		{
+			ToGameSelect(second);
+			Assert.DoesNotContain("[txTouchFinger", second.Screen());
+			Assert.DoesNotContain("fte_date.php", second.Output.ToString());
+			Assert.Empty(second.Errors);
+		}
+	}
+
+	// ---- job 2: the guest tutorial ----
+
+	/// <summary>The guests served so far (Script_Guest.CheckJuiceColorForTutorial puts them in state 10).</summary>
+	static int Served()
+	{
+		int n = 0;
+		foreach (GameObject go in Engine.AllObjects)
+			if (go.GetComponent<Script_Guest>() != null && go.GetComponent<Script_Guest>().iStatus == 10) n++;
+		return n;
+	}
+
+	[Fact]
+	public void GuestTutorialServesTwoGuestsAndStartsLevelThree()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 90, "stopTutorStep", 10))
+		{
+			run.Player.Level = 8;
+			ToGameSelect(run);
+			Assert.Contains("Some guests order more than one juice.", run.Screen());
+			Next(run, 30);
+			Next(run, 30);
+			Touch(run, 30);
+			Touch(run);
+			Assert.True(run.Until("SC_TutorPlayB"));
+			Assert.Equal(100, PlayerPrefs.GetInt("TutorStep"));
+			run.Frames(60);
+
+			// Two messages, the four taps of the match, then the juice of guest one and guest two.
+			Next(run);
+			Next(run);
+			for (int i = 0; i < 4; i++) Touch(run);
+			run.Frames(150);
+			Next(run);
+			Touch(run);
+			Touch(run);
+			Assert.Equal(1, Served());
+			run.Frames(150);
+			Touch(run);
+			Touch(run);
+			Assert.Equal(2, Served());
+			Next(run);
+			Next(run);
+			Touch(run);
+			Next(run);
+			Assert.True(run.Until("SC_Play_Single"));
+			Assert.Equal(3, gameManager.instance._GameLevel);
+			Assert.Equal(110, gameManager.instance._nowTutorStep);
+			Assert.Empty(run.Errors);
+		}
+	}
+}
