@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -142,6 +143,92 @@ public class TutorialTests
 			Assert.True(run.Until("SC_Play_Single"));
 			Assert.Equal(3, gameManager.instance._GameLevel);
 			Assert.Equal(110, gameManager.instance._nowTutorStep);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	// ---- job 3: an in-game tutorial stop ----
+
+	[Fact]
+	public void GiftTutorialStopPausesTheGameAtTheFirstGiftBoxAndItsButtonResumesIt()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 920, "stopTutorStep", 50))
+		{
+			run.Player.Level = 6;
+			ToGameSelect(run);
+			run.Click(783, 160);
+			run.Frames(30);
+			run.Click(771, 512);
+			run.Frames(30);
+			run.Click(883, 568);
+			Assert.True(run.Until("SC_Play_Single", 600));
+			run.Frames(220);
+			// At player level 6 the first gift box comes 30 seconds into the game.
+			for (int i = 0; i < 1500 && !run.Screen().Contains("You got a gift bomb!"); i++) run.Frames(1);
+			Assert.Contains("You got a gift bomb!", run.Screen());
+			List<int> clock = run.Numbers("Common/number_timeattack");
+			run.Frames(90);
+			Assert.Equal(clock, run.Numbers("Common/number_timeattack"));
+			Assert.Equal(50, gameManager.instance._stopTutorStep);
+
+			Click(run, Drawn("Button", 148, 60), 90);
+			Assert.DoesNotContain("You got a gift bomb!", run.Screen());
+			Assert.NotEqual(clock, run.Numbers("Common/number_timeattack"));
+			Assert.Equal(61, gameManager.instance._stopTutorStep);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	// ---- job 4: the shop's character tutorial, a new-feature page from the next-level goals ----
+
+	[Fact]
+	public void CharacterTutorialAtStep900LeadsFromGameSelectThroughTheShopAndEquipsTheCharacter()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 900, "stopTutorStep", 50))
+		{
+			run.Player.Level = 4;
+			ToGameSelect(run);
+			Assert.Contains("Your character helps you in every game.", run.Screen());
+			Touch(run);
+			Assert.True(run.Until("SC_Shop"));
+			run.Frames(30);
+			Assert.Contains("Each character has its own skills.", run.Screen());
+			// Next shows the characters one by one, then their levels rising; then the finger.
+			Next(run, 100);
+			Assert.Contains("Characters grow stronger as they level up.", run.Screen());
+			Next(run, 200);
+			Next(run, 30);
+			Next(run, 30);
+			Touch(run, 30);
+			Assert.Equal(920, PlayerPrefs.GetInt("TutorStep"));
+			Assert.True(gameManager.instance._bViewSelectCharacter);
+			Assert.False(gameManager.instance._nowTutorIng);
+			Assert.Contains("GET /google/charonoff.php", run.Output.ToString());
+			Assert.DoesNotContain("[txTouchFinger", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void NextLevelGoalsHelpOpensTheFeaturePageAndClosingItReturnsToTheGoals()
+	{
+		using (Run run = Run.Veteran(3))
+		{
+			ToGameSelect(run);
+			run.Click(783, 160);
+			run.Frames(30);
+			run.Click(848, 124);
+			run.Frames(30);
+			// Row 2 of the goals (level 3, "Items") has its help button at 495,145 on screen.
+			Assert.Contains("Button (495,145,79,65)", run.Screen());
+			run.Click(534, 177);
+			run.Frames(5);
+			string page = run.Screen();
+			Assert.Contains("[TutorStep/newfeature03]", page);
+			Assert.Contains("Items are now in the shop.", page);
+			Click(run, Drawn("Button", 64, 64), 5);
+			Assert.DoesNotContain("[TutorStep/newfeature03]", run.Screen());
+			Assert.Contains("Coming Up", run.Screen());
 			Assert.Empty(run.Errors);
 		}
 	}
