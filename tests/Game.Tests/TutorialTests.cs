@@ -232,4 +232,57 @@ public class TutorialTests
 			Assert.Empty(run.Errors);
 		}
 	}
+
+	// ---- the rules the jobs rest on ----
+
+	[Fact]
+	public void LevelUpToFourChainsTheFeaturePagesFriendsApplesAndRankingIntoTheCharacterTutorial()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 10))
+		{
+			run.Player.Level = 3;
+			run.Player.Exp = 295;
+			ToGameSelect(run);
+			run.Click(783, 160);
+			run.Frames(30);
+			run.Click(771, 512);
+			run.Frames(30);
+			run.Click(883, 568);
+			Assert.True(run.Until("SC_Play_Single", 600));
+			for (int i = 0; i < 4000 && GameObject.Find("ResultPage_Sgl(Clone)") == null; i++) run.Frames(1);
+			run.Frames(200);
+			run.Click(813, 565);
+			Assert.True(run.Until("SC_GameSelect"));
+			run.Frames(120);
+			// The experience popup's close (639,494) hands level 4's step 1004 to TutorialB.
+			run.Click(670, 526);
+			run.Frames(60);
+			Assert.Contains("See how your friends are doing.", run.Screen());
+			Click(run, Drawn("Button", 64, 64), 60);
+			Assert.Contains("Send apples to friends every day.", run.Screen());
+			Click(run, Drawn("Button", 64, 64), 60);
+			Assert.Contains("Beat your friends' scores!", run.Screen());
+			Click(run, Drawn("Button", 64, 64), 60);
+			Assert.Contains("Your character helps you in every game.", run.Screen());
+			Touch(run);
+			Assert.True(run.Until("SC_Shop"));
+			Assert.Equal(900, gameManager.instance._nowTutorStep);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ReinstalledPlayerAboveLevelOneSkipsTheStartTutorialAndItIsSavedAsDone()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1))
+		{
+			run.Player.Level = 5;
+			run.LogIn();
+			run.Frames(40);
+			Assert.DoesNotContain("Welcome to the juice stand", run.Screen());
+			Assert.Equal(32, PlayerPrefs.GetInt("TutorStep"));
+			Assert.DoesNotContain("fte_date.php", run.Output.ToString());
+			Assert.Empty(run.Errors);
+		}
+	}
 }
