@@ -295,6 +295,30 @@ public class OptionTests
 	}
 
 	[Fact]
+	public void HelpFromGameSelectsHPPopupShowsTheHPPageAndClosesBackToGameSelect()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn();
+			run.Click(800, 450);
+			Assert.True(run.Until("SC_GameSelect"));
+			run.Frames(5);
+			if (run.Screen().Contains("Special Mission"))
+				run.Click(780, 160);
+			run.Click(190, 500);
+			run.Frames(2);
+			// The HP popup's "?" (help code 5).
+			run.Click(300, 180);
+			Assert.True(run.Until("SC_HelpPage"));
+			run.Frames(1);
+			Assert.Contains("Label (255,100,650,48) Character HP", run.Screen());
+			run.Click(910, 590);
+			Assert.True(run.Until("SC_GameSelect"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
 	public void HelpFromTheMainMenusMixerShowsTheMixerPageAndReturnsToTheOptions()
 	{
 		using (Run run = Run.Veteran())
