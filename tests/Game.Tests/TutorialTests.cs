@@ -241,7 +241,7 @@ public class TutorialTests
 		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 10))
 		{
 			run.Player.Level = 3;
-			run.Player.Exp = 295;
+			run.Player.Exp = 995;
 			ToGameSelect(run);
 			run.Click(783, 160);
 			run.Frames(30);
