@@ -192,7 +192,9 @@ public class gameManager : MonoBehaviour
 
 	// single game
 	public int _GameLevel = 0;
-	public int _GameLevelOlder = 0;
+	// Game select's first selection (SetGameLevel's slot): 6 is the four-pan level the tutorial plays,
+	// the one open below level 5, whose in-game tutorial stops look up only the four-pan objects.
+	public int _GameLevelOlder = 6;
 	public int _nowGameScore = 0;
 	public int _nowGameCombo = 0;
 	public int _nowGameComboScore = 0;

@@ -172,7 +172,7 @@ public class AchievementTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			SinglePlayTests.StartLevel(run, "SC_Play_Single");
+			SinglePlayTests.StartLevel(run, "SC_Play_Single", SinglePlayTests.Up, 1);
 			SinglePlayTests.Play(run, SinglePlayTests.Lanes3);
 			SinglePlayTests.Next(run);
 			string end = SinglePlayTests.Request(run, "singleend.php");

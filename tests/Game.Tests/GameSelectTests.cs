@@ -53,10 +53,10 @@ public class GameSelectTests
 			Assert.Equal(41, gameManager.instance.GetStatusScene());
 
 			run.Click(StartX, StartY);
-			Assert.True(run.Until("SC_Play_Single"));
+			Assert.True(run.Until("SC_Play_Single24"));
 			Assert.Contains("GET /google/singlestart.php?AppCenterID=T-100001", run.Output.ToString());
 			Assert.Equal(4, run.Player.Apples);
-			Assert.Equal(1, gameManager.instance._GameLevel);
+			Assert.Equal(6, gameManager.instance._GameLevel);
 			Assert.Empty(run.Errors);
 		}
 	}
@@ -67,8 +67,9 @@ public class GameSelectTests
 		using (Run run = Run.Veteran())
 		{
 			Open(run);
-			Assert.Contains("[Common/num_innerstar]#1", run.Screen());
-			// Three stars open above level 16: up from two gives four at level 10, and down gives two again.
+			Assert.Contains("[Common/num_innerstar]#0", run.Screen());
+			// Three stars open above level 16: up from one gives two, up from two gives four at level 10, and down gives two again.
+			Step(run, 850, "#1");
 			Step(run, 850, "#3");
 			Step(run, 200, "#1");
 			// Down from one star rounds past eight, seven and six (above 41, 31, 16) to five; up from five back to one.
@@ -93,7 +94,7 @@ public class GameSelectTests
 			run.Click(ReadyX, ReadyY);
 			run.Frames(5);
 			Assert.DoesNotContain("[Gamemenu/GameReadyBg]", run.Screen());
-			Assert.True(run.Until("SC_Play_Single"));
+			Assert.True(run.Until("SC_Play_Single24"));
 			Assert.Contains("singlestart.php", run.Output.ToString());
 		}
 	}
@@ -395,8 +396,8 @@ public class GameSelectTests
 
 	// ---- after a single game (issue 5) ----
 
-	/// <summary>A whole game on level 1 from the start, then the result page's Next back to game select.</summary>
-	static int PlayAGame(Run run, float arrow = 0, int clicks = 0)
+	/// <summary>A whole game on three pans from the start (the arrows step from game level 6), then the result page's Next back to game select.</summary>
+	static int PlayAGame(Run run, float arrow, int clicks)
 	{
 		SinglePlayTests.StartLevel(run, "SC_Play_Single", arrow, clicks);
 		SinglePlayTests.Play(run, SinglePlayTests.Lanes3);
@@ -411,7 +412,7 @@ public class GameSelectTests
 		run.Player.Exp = 990;
 		using (run)
 		{
-			int score = PlayAGame(run);
+			int score = PlayAGame(run, SinglePlayTests.Up, 1);
 			run.Frames(90);
 			string screen = run.Screen();
 			// The server gives 10 + score / 100: past 1000, level 10, whose goal is in NextGoalXML_en.
@@ -431,7 +432,7 @@ public class GameSelectTests
 		using (Run run = Run.Veteran())
 		{
 			// Level 3 is the server's GameMode 5: the board's fifth row.
-			int score = PlayAGame(run, SinglePlayTests.Up, 2);
+			int score = PlayAGame(run, SinglePlayTests.Up, 3);
 			run.Frames(90);
 			Assert.DoesNotContain("[Gamemenu/LevelStatus_Up]", run.Screen());
 			// The popup's close, then the new record's OK.

@@ -9,8 +9,9 @@ public class SinglePlayTests
 {
 	// Each lane's screen x at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
 	internal static readonly float[] Lanes3 = { 265.5f, 468.3f, 667.6f };
-	static readonly float[] Lanes4 = { 265.5f, 399.7f, 533.4f, 667.6f };
-	// Game select's arrows: up steps 1 -> 4 -> 5 (game levels 1, 5, 3), down 1 -> 6 -> 4 at player level 17.
+	internal static readonly float[] Lanes4 = { 265.5f, 399.7f, 533.4f, 667.6f };
+	// Game select's arrows from the first selection, one star (game level 6): up steps 1 -> 2 -> 4 -> 5 (game levels 1, 5, 3)
+	// at player level 10, down 1 -> 6 (game level 4) at player level 17.
 	internal const float Up = 849, Down = 199;
 	const float LaneY = 400;
 
@@ -158,7 +159,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			StartLevel(run, "SC_Play_Single", Up, 2);
+			StartLevel(run, "SC_Play_Single", Up, 3);
 			Assert.Equal(3, gameManager.instance._GameLevel);
 			Play(run, Lanes3);
 			run.Frames(200);
@@ -188,7 +189,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			StartLevel(run, "SC_Play_Single");
+			StartLevel(run, "SC_Play_Single", Up, 1);
 			Move(run, Lanes3, 0, 2);
 			run.Host.Execute("back");
 			run.Frames(5);
@@ -209,7 +210,7 @@ public class SinglePlayTests
 		{
 			run.Player.Items["Item_3"] = 2;
 			run.Player.Slots[0] = "Item_3";
-			StartLevel(run, "SC_Play_Single", Up, 2);
+			StartLevel(run, "SC_Play_Single", Up, 3);
 			// One red match: only the red button holds juice.
 			Move(run, Lanes3, 0, 2);
 			Assert.Equal(new[] { 1, 0, 0 }, new[] { Juice(0).GetFillJuice(), Juice(1).GetFillJuice(), Juice(2).GetFillJuice() });
@@ -250,7 +251,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			StartLevel(run, "SC_Play_Single24", Down, 1);
+			StartLevel(run, "SC_Play_Single24");
 			Assert.Equal(6, gameManager.instance._GameLevel);
 			Play(run, Lanes4);
 			run.Frames(200);
@@ -270,7 +271,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran(17))
 		{
-			StartLevel(run, "SC_Play_Single24", Down, 2);
+			StartLevel(run, "SC_Play_Single24", Down, 1);
 			Assert.Equal(4, gameManager.instance._GameLevel);
 			List<int> served = new List<int>();
 			Play(run, Lanes4, () => served.Contains(3), served);
@@ -290,7 +291,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			StartLevel(run, "SC_Play_Single", Up, 2);
+			StartLevel(run, "SC_Play_Single", Up, 3);
 			Move(run, Lanes3, 0, 2);
 			Assert.Equal(1, Juice(0).GetFillJuice());
 			int[] wants = Wants();
@@ -309,7 +310,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			StartLevel(run, "SC_Play_Single");
+			StartLevel(run, "SC_Play_Single", Up, 1);
 			Renderer pan = GameObject.Find("PAN3_sel_1").GetComponent<Renderer>();
 			for (int i = 0; i < 60 && !pan.enabled; i++)
 			{
@@ -340,7 +341,7 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			StartLevel(run, "SC_Play_Single");
+			StartLevel(run, "SC_Play_Single", Up, 1);
 			// Above player level 2 the UI's timer arms a bomb (15 in 100) from 8 s on, every 5 s: a lane's third fruit, at 15.
 			Script_FruitsModel bomb = null;
 			for (int i = 0; i < 900 && bomb == null; i++)

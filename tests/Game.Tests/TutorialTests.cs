@@ -158,6 +158,8 @@ public class TutorialTests
 			ToGameSelect(run);
 			run.Click(783, 160);
 			run.Frames(30);
+			run.Click(SinglePlayTests.Up, 292);
+			run.Frames(2);
 			run.Click(771, 512);
 			run.Frames(30);
 			run.Click(883, 568);
@@ -238,7 +240,8 @@ public class TutorialTests
 	[Fact]
 	public void LevelUpToFourChainsTheFeaturePagesFriendsApplesAndRankingIntoTheCharacterTutorial()
 	{
-		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 10))
+		// Level 3's in-game stops (the bomb, the colour drop) are done: the four-pan game runs to its end.
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 40))
 		{
 			run.Player.Level = 3;
 			run.Player.Exp = 995;
@@ -248,7 +251,7 @@ public class TutorialTests
 			run.Click(771, 512);
 			run.Frames(30);
 			run.Click(883, 568);
-			Assert.True(run.Until("SC_Play_Single", 600));
+			Assert.True(run.Until("SC_Play_Single24", 600));
 			for (int i = 0; i < 4000 && GameObject.Find("ResultPage_Sgl(Clone)") == null; i++) run.Frames(1);
 			run.Frames(200);
 			run.Click(813, 565);
