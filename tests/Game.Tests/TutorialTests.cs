@@ -181,6 +181,32 @@ public class TutorialTests
 		}
 	}
 
+	[Fact]
+	public void LevelTwoPlayersFirstComboStopsTheGameAndItsOkResumesIt()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 0))
+		{
+			run.Player.Level = 2;
+			ToGameSelect(run);
+			run.Click(783, 160);
+			run.Frames(30);
+			// Below level 3 the big button starts the selected level at once: four pans, as the tutorial played.
+			run.Click(771, 512);
+			Assert.True(run.Until("SC_Play_Single24", 600));
+			run.Frames(220);
+			SinglePlayTests.Play(run, SinglePlayTests.Lanes4, () => gameManager.instance._nowTutorIng);
+			Assert.Contains("Match fruits one after another to make a combo!", run.Screen());
+			List<int> clock = run.Numbers("Common/number_timeattack");
+			run.Frames(90);
+			Assert.Equal(clock, run.Numbers("Common/number_timeattack"));
+
+			Click(run, Drawn("Button", 148, 60), 45);
+			Assert.NotEqual(clock, run.Numbers("Common/number_timeattack"));
+			Assert.Equal(1, gameManager.instance._stopTutorStep);
+			Assert.Empty(run.Errors);
+		}
+	}
+
 	// ---- job 4: the shop's character tutorial, a new-feature page from the next-level goals ----
 
 	[Fact]
