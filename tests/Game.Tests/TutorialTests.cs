@@ -158,6 +158,8 @@ public class TutorialTests
 			ToGameSelect(run);
 			run.Click(783, 160);
 			run.Frames(30);
+			run.Click(SinglePlayTests.Up, 292);
+			run.Frames(2);
 			run.Click(771, 512);
 			run.Frames(30);
 			run.Click(883, 568);
@@ -175,6 +177,32 @@ public class TutorialTests
 			Assert.DoesNotContain("You got a gift bomb!", run.Screen());
 			Assert.NotEqual(clock, run.Numbers("Common/number_timeattack"));
 			Assert.Equal(61, gameManager.instance._stopTutorStep);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void LevelTwoPlayersFirstComboStopsTheGameAndItsOkResumesIt()
+	{
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 0))
+		{
+			run.Player.Level = 2;
+			ToGameSelect(run);
+			run.Click(783, 160);
+			run.Frames(30);
+			// Below level 3 the big button starts the selected level at once: four pans, as the tutorial played.
+			run.Click(771, 512);
+			Assert.True(run.Until("SC_Play_Single24", 600));
+			run.Frames(220);
+			SinglePlayTests.Play(run, SinglePlayTests.Lanes4, () => gameManager.instance._nowTutorIng);
+			Assert.Contains("Match fruits one after another to make a combo!", run.Screen());
+			List<int> clock = run.Numbers("Common/number_timeattack");
+			run.Frames(90);
+			Assert.Equal(clock, run.Numbers("Common/number_timeattack"));
+
+			Click(run, Drawn("Button", 148, 60), 45);
+			Assert.NotEqual(clock, run.Numbers("Common/number_timeattack"));
+			Assert.Equal(1, gameManager.instance._stopTutorStep);
 			Assert.Empty(run.Errors);
 		}
 	}
@@ -238,17 +266,18 @@ public class TutorialTests
 	[Fact]
 	public void LevelUpToFourChainsTheFeaturePagesFriendsApplesAndRankingIntoTheCharacterTutorial()
 	{
-		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 10))
+		// Level 3's in-game stops (the bomb, the colour drop) are done: the four-pan game runs to its end.
+		using (Run run = new Run(null, "PolicyOK", 1, "TutorStep", 32, "stopTutorStep", 40))
 		{
 			run.Player.Level = 3;
-			run.Player.Exp = 295;
+			run.Player.Exp = 995;
 			ToGameSelect(run);
 			run.Click(783, 160);
 			run.Frames(30);
 			run.Click(771, 512);
 			run.Frames(30);
 			run.Click(883, 568);
-			Assert.True(run.Until("SC_Play_Single", 600));
+			Assert.True(run.Until("SC_Play_Single24", 600));
 			for (int i = 0; i < 4000 && GameObject.Find("ResultPage_Sgl(Clone)") == null; i++) run.Frames(1);
 			run.Frames(200);
 			run.Click(813, 565);
