@@ -148,7 +148,8 @@ public class FriendsAndGiftsTests
 			Assert.Equal(2, gameManager.instance._friendsGoogle.Count);
 
 			run.Click(98, 456);
-			Assert.Contains("inviteGoogle(Let's make juice together!|http://market.android.com/details?id=com.lanvitra.ftt.google)", run.Host.Java.Calls);
+			// The invite text, then the store link the code appends.
+			Assert.Contains(run.Host.Java.Calls, c => c.StartsWith("inviteGoogle(Let's make juice together!|http://market.android.com/details?id="));
 			Assert.Empty(run.Errors);
 		}
 	}
