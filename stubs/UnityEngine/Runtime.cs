@@ -46,7 +46,7 @@ namespace UnityEngine
 	/// <summary>The host sets what the player does: a click (a tap on the device), a held drag, the back key.</summary>
 	public static class Input
 	{
-		static bool nextDown, nextUp, nextHeld, nextEscape, held;
+		static bool nextDown, nextUp, nextEscape, held;
 		static Vector3 nextPosition;
 		static string nextTyped;
 		static bool down, up, escape;
@@ -61,7 +61,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			nextDown = nextUp = nextHeld = nextEscape = held = down = up = escape = false;
+			nextDown = nextUp = nextEscape = held = down = up = escape = false;
 			touches.Clear();
 			nextDrag = nextMove = false;
 			mousePosition = Vector3.zero;
@@ -122,33 +122,31 @@ namespace UnityEngine
 				nextDown = false;
 				if (!nextDrag) ClickPoint = new Vector2(nextPosition.x, Screen.height - nextPosition.y);
 				nextDrag = false;
-				Touch t = new Touch();
-				t.position = new Vector2(nextPosition.x, nextPosition.y);
-				t.phase = TouchPhase.Began;
-				touches.Add(t);
+				AddTouch(TouchPhase.Began);
 			}
 			else if (nextMove)
 			{
 				nextMove = false;
 				mousePosition = nextPosition;
-				Touch t = new Touch();
-				t.position = new Vector2(nextPosition.x, nextPosition.y);
-				t.phase = TouchPhase.Moved;
-				touches.Add(t);
+				AddTouch(TouchPhase.Moved);
 			}
 			else if (nextUp)
 			{
 				nextUp = false;
 				held = false;
 				up = true;
-				Touch t = new Touch();
-				t.position = new Vector2(mousePosition.x, mousePosition.y);
-				t.phase = TouchPhase.Ended;
-				touches.Add(t);
+				AddTouch(TouchPhase.Ended);
 			}
 		}
 
-		internal static void EndFrame() { }
+		/// <summary>The finger on the screen this frame, where the mouse is.</summary>
+		static void AddTouch(TouchPhase phase)
+		{
+			Touch t = new Touch();
+			t.position = new Vector2(mousePosition.x, mousePosition.y);
+			t.phase = phase;
+			touches.Add(t);
+		}
 
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && escape; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
