@@ -12,7 +12,7 @@ public class GameSelectTests
 
 	/// <summary>From the start through the main menu's Game button into game select, on the given tab;
 	/// the level mission popup that opens on entry is closed.</summary>
-	static void Open(Run run, bool net = false)
+	internal static void Open(Run run, bool net = false)
 	{
 		run.LogIn();
 		run.Click(800, 450);

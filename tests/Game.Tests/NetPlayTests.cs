@@ -9,44 +9,16 @@ using Xunit;
 public class NetPlayTests
 {
 	// Each lane's front at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
-	static readonly float[] Lanes = { 265.5f, 468.3f, 667.6f };
-
-	/// <summary>The three lanes' fruit kinds, far to near.</summary>
-	static List<int>[] Board()
-	{
-		List<Script_FruitsModel>[] board = { new List<Script_FruitsModel>(), new List<Script_FruitsModel>(), new List<Script_FruitsModel>() };
-		foreach (GameObject go in Engine.AllObjects)
-		{
-			Script_FruitsModel f = go.activeInHierarchy ? go.GetComponent<Script_FruitsModel>() : null;
-			if (f != null && f.iRow >= 1 && f.iRow <= 3) board[f.iRow - 1].Add(f);
-		}
-		return board.Select(l => l.OrderBy(f => f.iColumn).Select(f => f._Type_Fruit).ToList()).ToArray();
-	}
-
-	/// <summary>Moves the front fruit of one lane onto another where it makes three of a kind, else where it
-	/// makes two; the number of moves made.</summary>
+	/// <summary>Moves fruits as a single game does (SinglePlayTests' move choice on the three net lanes);
+	/// the number of moves made.</summary>
 	static int PlayMoves(Run run, int moves)
 	{
 		int made = 0;
 		for (int i = 0; i < moves && Engine.LoadedScene == "SC_Play_Net"; i++)
 		{
-			List<int>[] b = Board();
-			int from = -1, to = -1;
-			for (int pass = 0; pass < 3 && from < 0; pass++)
-				for (int t = 0; t < 3 && from < 0; t++)
-					for (int f = 0; f < 3 && from < 0; f++)
-					{
-						if (f == t || b[f].Count == 0 || b[t].Count >= 8) continue;
-						int kind = b[f][b[f].Count - 1];
-						int n = b[t].Count;
-						bool two = n > 0 && b[t][n - 1] == kind;
-						bool three = two && n > 1 && b[t][n - 2] == kind;
-						if (pass == 0 && three || pass == 1 && two || pass == 2 && (f + t + i) % 3 == 0) { from = f; to = t; }
-					}
-			if (from < 0) { run.Frames(5); continue; }
-			run.Click(Lanes[from], 400);
-			run.Click(Lanes[to], 400);
-			run.Frames(3);
+			int[] m = SinglePlayTests.NextMove(SinglePlayTests.Board(3), -1, i);
+			if (m == null) { run.Frames(5); continue; }
+			SinglePlayTests.Move(run, SinglePlayTests.Lanes3, m[0], m[1]);
 			made++;
 		}
 		return made;
@@ -56,14 +28,7 @@ public class NetPlayTests
 	/// Game button, the special mission popup closed, the net tab, the apple reward.</summary>
 	static void ToNetTab(Run run)
 	{
-		run.LogIn();
-		run.Click(830, 470);
-		Assert.True(run.Until("SC_GameSelect"));
-		run.Frames(10);
-		run.Click(783, 160);
-		run.Frames(10);
-		run.Click(50, 340);
-		run.Frames(5);
+		GameSelectTests.Open(run, true);
 		run.Click(850, 335);
 		run.Frames(2);
 	}

@@ -299,12 +299,7 @@ public class OptionTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			run.LogIn();
-			run.Click(800, 450);
-			Assert.True(run.Until("SC_GameSelect"));
-			run.Frames(5);
-			if (run.Screen().Contains("Special Mission"))
-				run.Click(780, 160);
+			GameSelectTests.Open(run);
 			run.Click(190, 500);
 			run.Frames(2);
 			// The HP popup's "?" (help code 5).

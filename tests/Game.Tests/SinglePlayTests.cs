@@ -15,7 +15,7 @@ public class SinglePlayTests
 	internal const float Up = 849, Down = 199;
 	const float LaneY = 400;
 
-	static List<Script_FruitsModel>[] Board(int lanes)
+	internal static List<Script_FruitsModel>[] Board(int lanes)
 	{
 		List<Script_FruitsModel>[] board = new List<Script_FruitsModel>[lanes];
 		for (int i = 0; i < lanes; i++) board[i] = new List<Script_FruitsModel>();
@@ -32,7 +32,7 @@ public class SinglePlayTests
 
 	/// <summary>A move (from, to): a match of the wanted kind, any match, a pair of the wanted kind,
 	/// any pair that breaks none, else a move that changes with step.</summary>
-	static int[] NextMove(List<Script_FruitsModel>[] board, int want = -1, int step = 0)
+	internal static int[] NextMove(List<Script_FruitsModel>[] board, int want = -1, int step = 0)
 	{
 		int n = board.Length;
 		for (int pass = 0; pass < 5; pass++)
@@ -82,7 +82,7 @@ public class SinglePlayTests
 		run.Frames(10);
 	}
 
-	static void Move(Run run, float[] lanes, int from, int to)
+	internal static void Move(Run run, float[] lanes, int from, int to)
 	{
 		run.Click(lanes[from], LaneY);
 		run.Click(lanes[to], LaneY);
@@ -111,7 +111,7 @@ public class SinglePlayTests
 	}
 
 	/// <summary>From the start to the first frame of play: main menu Game, game select (the level
-	/// mission's popup closed, the single tab, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
+	/// mission's popup closed, the arrows clicked), Ready, Start, then the start banner, Ready and Go.</summary>
 	internal static void StartLevel(Run run, string scene, float arrow = 0, int clicks = 0)
 	{
 		run.LogIn();
@@ -120,9 +120,6 @@ public class SinglePlayTests
 		run.Frames(60);
 		run.Click(783, 160);
 		run.Frames(30);
-		// The single tab: the tab is a static field that an earlier run in this process may have left on net.
-		run.Click(50, 150);
-		run.Frames(2);
 		for (int i = 0; i < clicks; i++) { run.Click(arrow, 292); run.Frames(2); }
 		run.Click(771, 512);
 		run.Frames(30);
