@@ -85,7 +85,8 @@ public sealed partial class GameServer
 		return done;
 	}
 
-	/// <summary>Takes the used items of a "Item_1:2:Item_3:1:" list off the state; returns the ids in order.</summary>
+	/// <summary>Takes the used items of a "Item_1:2:Item_3:1:" list off the state (a negative count, an item won
+	/// in the game, is added); returns the ids in order.</summary>
 	static List<string> UseItems(PlayerState p, string used)
 	{
 		List<string> ids = new List<string>();
@@ -94,7 +95,7 @@ public sealed partial class GameServer
 		{
 			string id = parts[i];
 			int n = ToInt(parts[i + 1], 0);
-			if (!p.Items.ContainsKey(id) || n <= 0)
+			if (!p.Items.ContainsKey(id) || n == 0)
 				continue;
 			p.Items[id] = Math.Max(0, p.Items[id] - n);
 			if (!ids.Contains(id))

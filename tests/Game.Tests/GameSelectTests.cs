@@ -464,6 +464,35 @@ public class GameSelectTests
 		}
 	}
 
+	[Fact]
+	public void AGameThatCompletesTheLevelMissionLeavesGameSelectsShopButtonWorking()
+	{
+		Run run = Run.Veteran(1);
+		run.Player.Exp = 990;
+		using (run)
+		{
+			// Level 1's game is the first selection's four pans; its end reaches level 2, the mission's goal.
+			SinglePlayTests.StartLevel(run, "SC_Play_Single24");
+			SinglePlayTests.Play(run, SinglePlayTests.Lanes4);
+			SinglePlayTests.Next(run);
+			run.Frames(90);
+			// The exp popup's close, the new record's OK, level 2's new-feature pages, then the shop button.
+			run.Click(639, 494);
+			run.Frames(2);
+			run.Click(490, 445);
+			run.Frames(300);
+			Assert.Contains("More guests visit your stand.", run.Screen());
+			for (int i = 0; i < 5 && run.Screen().Contains("[TutorStep/newfeature00]"); i++)
+			{
+				run.Click(920, 580);
+				run.Frames(60);
+			}
+			run.Click(906, 183);
+			Assert.True(run.Until("SC_Shop"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
 	// PopXML_en / Message_en texts the scene shows.
 	const string OpensAtLevel = "Unlocks at level {0}.";
 	const string ComingSoon = "Not available yet.";

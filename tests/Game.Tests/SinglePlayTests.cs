@@ -248,14 +248,20 @@ public class SinglePlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
+			run.Player.Items["Item_2"] = 2;
+			run.Player.Slots[0] = "Item_2";
 			StartLevel(run, "SC_Play_Single24");
 			Assert.Equal(6, gameManager.instance._GameLevel);
+			// Five frames on, the seeded game's gift box holds one more of the first slot's item.
+			run.Frames(5);
 			Play(run, Lanes4);
 			run.Frames(200);
 			string end = Request(run, "singleend.php");
 			int score = Field(end, "GameScore");
 			Assert.Equal(1, Field(end, "GameMode"));
 			Assert.True(Field(end, "Fruit") >= 9, end);
+			Assert.Contains("UseItem=Item_2:-1:", end);
+			Assert.Equal(3, run.Player.ItemCount("Item_2"));
 			Assert.Contains(score, run.Numbers("Common/number_resultscore"));
 			Next(run);
 			Assert.Contains(score, run.Player.LevelScores);

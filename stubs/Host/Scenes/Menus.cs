@@ -13,9 +13,9 @@ public static partial class Scenes
 		return camera;
 	}
 
-	static void CurrencyBar()
+	static Script_CountAppleJewel CurrencyBar()
 	{
-		Popup<Script_CountAppleJewel>("AppleJewelNum", "itemJewel", 12, "itemCoin", 12, "itemApple", 10);
+		return Popup<Script_CountAppleJewel>("AppleJewelNum", "itemJewel", 12, "itemCoin", 12, "itemApple", 10);
 	}
 
 	static void SC_GameSelect()

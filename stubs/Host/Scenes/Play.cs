@@ -245,7 +245,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>What every play board has around it: the event alarm, the burn flames, the background
-	/// and its camera, the spinner and the popup window.</summary>
+	/// and its camera, the currency bar (counted, not drawn: the play UI stands at the top), the spinner
+	/// and the popup window.</summary>
 	static void PlayScenery()
 	{
 		Add<Script_AlarmEvent>(Obj("EventAlarm"), "GreyFruit", 2, "GreyGuest", 2, "GreyIce", 2);
@@ -255,6 +256,7 @@ public static partial class Scenes
 		Add<Script_BurnFlame>(flame);
 		Add<Script_BackgroundPlane>(Obj("Background", new Vector3(0, 0, 20)));
 		Obj("Camera_BACK").AddComponent<Camera>();
+		CurrencyBar().enabled = false;
 		Common();
 	}
 
