@@ -62,10 +62,11 @@ public sealed partial class GameServer
 	}
 
 	// friendbox.php: of the Google and Facebook ids sent, those who play: n, then n x {id, "1" can send today,
-	// "1" has an apple to take, Google|Facebook}.
+	// "1" has an apple to take, Google|Facebook}. The player's own Facebook id comes with it, as with main.php.
 	string FriendBox(Request request)
 	{
 		PlayerState p = PlayerOf(request);
+		p.FacebookId = request.Get("FacebookID");
 		List<FriendState> found = new List<FriendState>();
 		foreach (string id in request.Get("FriendID").Split(':'))
 		{
@@ -226,19 +227,21 @@ public sealed partial class GameServer
 		return p.Apples.ToString();
 	}
 
-	// friendapplesend.php: sends a friend an apple once a day; it arrives in the friend's gift box from this
-	// player's id on that network: 1 sent; -2 not a friend or already sent today.
+	// friendapplesend.php: sends a friend who plays (found by their Google or Facebook id) an apple once a day; it
+	// arrives in the friend's gift box from this player's id on that network: 1 sent; -2 (the client marks 1, 0, 2
+	// and -1 alike as sent, and leaves the row as it was for others) an unknown id, no id of this player's on that
+	// network, or already sent today.
 	string FriendAppleSend(Request request)
 	{
 		PlayerState p = PlayerOf(request);
 		string id = request.Get("FriendID");
 		FriendState f = FriendOf(p, id, request.Get("GoogleOrFacebook"));
-		if (f == null || f.SentToday)
+		PlayerState other = PlayerWithId(id);
+		string from = f == null ? string.Empty : f.Network == "Facebook" ? p.FacebookId : p.GoogleId;
+		if (other == null || from == string.Empty || f.SentToday)
 			return "-2";
 		f.SentToday = true;
-		PlayerState other = PlayerWithId(id);
-		string from = f.Network == "Facebook" ? p.FacebookId : p.GoogleId;
-		if (other != null && other.ReceiveApples && from != string.Empty)
+		if (other.ReceiveApples)
 			other.Gifts.Add(new GiftState(from, "Apple", 1));
 		return "1";
 	}
