@@ -37,9 +37,10 @@ public class FBInteractive : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// After the login the friend list is read first. A login from the friends screen goes on to the
-	/// Facebook friends; any other one ties the Facebook id to the account through first.php, without
-	/// reloading the main menu.
+	/// After the login the friend list is read first. A login from the friends screen reloads the friends
+	/// screen through friendbox.php, which sorts the Facebook friends into those who play and those to
+	/// invite; any other one ties the Facebook id to the account through first.php, without reloading the
+	/// main menu.
 	/// </summary>
 	void OnLogin(FBResult result)
 	{
@@ -77,7 +78,7 @@ public class FBInteractive : MonoBehaviour
 		if(gameManager.instance._logInFacebookAtFriendApp)
 		{
 			gameManager.instance._logInFacebookAtFriendApp = false;
-			ConnectServer.Instance.ConnFriendMenu();
+			ConnectServer.Instance.ConnFriendBoxForGoogle();
 		}
 		else
 		{

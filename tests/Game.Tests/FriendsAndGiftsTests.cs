@@ -69,45 +69,46 @@ public class FriendsAndGiftsTests
 		}
 	}
 
-	// From the main menu: the friends screen's Facebook button logs in (friends.php, SC_Friends, still
-	// without the Facebook friends the last friendbox.php did not have); back twice to the main menu, then
-	// the friends screen again and its Facebook button, now logged in, straight to SC_Friends.
+	// From the main menu: the friends screen's Facebook button logs in, and friendbox.php, now with the
+	// Facebook friends, reloads the friends screen; its Facebook button, now logged in, opens SC_Friends.
 	static void FacebookFriends(Run run)
 	{
 		OpenFriends(run);
 		run.Click(266, 455);
-		Assert.True(run.Until("SC_Friends"));
-		run.Frames(3);
-		Assert.DoesNotContain("Invite", run.Screen());
-		run.Click(789, 561);
-		Assert.True(run.Until("SC_FriendsForApp"));
-		run.Frames(3);
-		run.Click(745, 485);
-		Assert.True(run.Until("SC_MainMenu"));
-		run.Frames(3);
-		OpenFriends(run);
+		run.Frames(10);
 		run.Click(266, 455);
 		Assert.True(run.Until("SC_Friends"));
 		run.Frames(3);
 	}
 
 	[Fact]
-	public void FacebookFriendsWhoDoNotPlayAreListedAfterTheLogin()
+	public void FacebookFriendsWhoDoNotPlayAreListedAfterTheLoginAndOneWhoPlaysGetsAnApple()
 	{
 		using (Run run = Run.Veteran())
 		{
-			run.Server.Player("T-100003").FacebookId = "100000000000002";
+			PlayerState mina = run.Server.Player("T-100003");
+			mina.FacebookId = "100000000000002";
 			run.LogIn();
 			FacebookFriends(run);
-			string log = run.Output.ToString();
-			Assert.Contains("friends.php?AppCenterID=T-100001&GoogleID=g-100001", log);
-			Assert.Contains("FriendNumFacebook=3&FriendIDFacebook=100000000000002:100000000000003:100000000000004:", log);
+			Assert.Contains("friendbox.php?AppCenterID=T-100001&GoogleID=g-100001&FacebookID=100000000000001&FriendNum=2&FriendID=g-100002:g-100003:"
+				+ "&FriendNumFacebook=3&FriendIDFacebook=100000000000002:100000000000003:100000000000004:", run.Output.ToString());
 			// Mina plays, Yuki's device is no Android one: only Joon is left to invite.
 			string screen = run.Screen();
 			Assert.Contains("Label (353,98,256,45) Joon", screen);
 			Assert.Contains("Button (548,83,148,60) Invite", screen);
 			Assert.DoesNotContain("Mina", screen);
 			Assert.DoesNotContain("Yuki", screen);
+
+			// Back to the friends screen, where Mina is the first row: the apple lands in her gift box.
+			run.Click(789, 561);
+			Assert.True(run.Until("SC_FriendsForApp"));
+			run.Frames(3);
+			run.Click(SendX, RowY);
+			Assert.Contains("Send an apple to Mina?", run.Screen());
+			run.Click(600, 480);
+			run.Frames(3);
+			Assert.Contains("friendapplesend.php?AppCenterID=T-100001&GoogleID=g-100001&FriendID=100000000000002&GoogleOrFacebook=Facebook", run.Output.ToString());
+			Assert.Contains(mina.Gifts, g => g.Sender == "100000000000001" && g.ItemType == "Apple");
 			Assert.Empty(run.Errors);
 		}
 	}
