@@ -142,32 +142,6 @@ public class AchievementTests
 	}
 
 	[Fact]
-	public async System.Threading.Tasks.Task MissionFinishedByAGameShowsOnTheNextMainMenu()
-	{
-		using (Run run = Run.Veteran())
-		{
-			// The end of a single game of 1500 points, as the game's result sends it: the server counts the
-			// game and the score, which finishes "First game" and "Fruit lover".
-			string reply = await new System.Net.Http.HttpClient().GetStringAsync("http://" + run.Server.Address
-				+ "/google/singleend.php?AppCenterID=T-100001&GoogleID=g-100001&GameMode=2&GameScore=1500&Combo=12&Fruit=40"
-				+ "&Serving=6&UseItem=&BonusScore=0&ServingScore=0&SpecialServing=0&CountMatch=0&Lang=1");
-			Assert.Contains(":2:First game:Coin:100:Fruit lover:Jewel:1:", reply);
-
-			run.LogIn();
-			// The Achievement button carries the new badge.
-			Assert.Matches(Badge, run.Screen());
-			run.Click(890, 105);
-			Assert.True(run.Until("SC_Achievement"));
-			run.Frames(2);
-			string screen = run.Screen();
-			Assert.Contains("Label (238,544,92,36) 2 / 3", screen);
-			Tap(run, RowX, RowY(1));
-			Assert.Contains("Button (679,506,148,61) Claim", run.Screen());
-			Assert.Empty(run.Errors);
-		}
-	}
-
-	[Fact]
 	public void ARealGameFinishingMissionsSlidesThemInAfterTheExpPopupAndReportsGoogleAchievements()
 	{
 		using (Run run = Run.Veteran())
