@@ -51,15 +51,18 @@ public class MainMenuTests
 			run.Host.Java.SignedIn = false;
 			run.LogIn();
 			Assert.Equal("", gameManager.instance._IDForGoogle);
+			Assert.Contains("Button (753,67,76,77)", run.Screen());
 			run.Click(790, 105);
 			run.Frames(2);
-			Assert.Contains("signin()", run.Host.Java.Calls);
+			// The sign-in goes on to the achievements that the button asked for.
+			Assert.Equal(new[] { "signin()", "showAchievements()" }, run.Host.Java.Calls.GetRange(run.Host.Java.Calls.Count - 2, 2));
+			Assert.Equal(0, gameManager.instance._statusViewForGoogle);
 			Assert.Equal("g-100001", gameManager.instance._IDForGoogle);
 			// Signed in: the two Google buttons replace the sign-in button.
+			Assert.Contains("Box (753,67,76,77)", run.Screen());
 			run.Click(639, 106);
 			run.Click(698, 106);
-			Assert.Contains("showAchievements()", run.Host.Java.Calls);
-			Assert.Contains("showLeaderboardAll()", run.Host.Java.Calls);
+			Assert.Equal(new[] { "showAchievements()", "showLeaderboardAll()" }, run.Host.Java.Calls.GetRange(run.Host.Java.Calls.Count - 2, 2));
 		}
 	}
 
@@ -74,6 +77,7 @@ public class MainMenuTests
 			Assert.Equal(new[] { 5, 1, 12, 1000 }, run.Numbers("cntNum").ToArray());
 			run.Click(480, 30);           // coins: the buy popup on its coin tab
 			run.Click(140, 250);          // 1000 coins for 5 jewels
+			Assert.Contains("Buy 1000 Coin for 5 Jewel?", run.Screen());
 			run.Click(600, 530);          // OK
 			run.Frames(3);
 			Assert.Contains("GET /google/moneybuying.php?AppCenterID=T-100001&GoogleID=g-100001&Currency=Coin&CurrencyNum=1000", run.Output.ToString());
@@ -86,6 +90,7 @@ public class MainMenuTests
 			run.Frames(3);
 			Assert.Equal(new[] { 10, 1, 2, 2000 }, run.Numbers("cntNum").ToArray());
 			Assert.Equal(2, run.Player.Jewels);
+			Assert.Equal(2000, run.Player.Coins);
 			Assert.Equal(10, run.Player.Apples);
 
 			// 11 apples cost 10 jewels: not asked of the server.

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -194,24 +193,6 @@ public class OptionTests
 	}
 
 	[Fact]
-	public void SignInFromTheMainMenusAchievementsButtonGoesOnToTheAchievements()
-	{
-		using (Run run = Run.Veteran())
-		{
-			run.Host.Java.SignedIn = false;
-			run.LogIn();
-			Assert.Contains("Button (753,67,76,77)", run.Screen());
-			run.Click(790, 100);
-			run.Frames(2);
-			List<string> calls = run.Host.Java.Calls;
-			Assert.Equal("showAchievements()", calls[calls.Count - 1]);
-			Assert.Equal("signin()", calls[calls.Count - 2]);
-			Assert.Contains("Box (753,67,76,77)", run.Screen());
-			Assert.Equal(0, gameManager.instance._statusViewForGoogle);
-		}
-	}
-
-	[Fact]
 	public void SupportOpensTheSupportPageForThePlayerInTheChosenLanguage()
 	{
 		using (Run run = Run.Veteran())
@@ -285,7 +266,9 @@ public class OptionTests
 			run.Click(900, 255);
 			Assert.True(run.Until("SC_HelpPage"));
 			run.Frames(1);
-			Assert.Contains("Label (255,100,650,48) Characters", run.Screen());
+			string screen = run.Screen();
+			Assert.Contains("Label (255,100,650,48) Characters", screen);
+			Assert.Contains("Use dew or jewels to level up a character.", screen);
 			run.Click(910, 590);
 			Assert.True(run.Until("SC_Shop"));
 			run.Frames(3);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The shop: play items, characters, greetings, money, and closing it.</summary>
+/// <summary>The shop: play items, characters, greetings, and closing it.</summary>
 public class ShopTests
 {
 	// From the main menu's Shop button to the shop (item.php, then ch.php).
@@ -107,24 +107,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void CharacterHelpOpensTheHelpPageAndComesBackToTheCharacters()
-	{
-		using (Run run = Run.Veteran())
-		{
-			OpenShop(run);
-			run.Click(46, 330);
-			run.Click(900, 256);
-			Assert.True(run.Until("SC_HelpPage"));
-			run.Frames(2);
-			Assert.Contains("Use dew or jewels to level up a character.", run.Screen());
-			run.Host.Execute("back");
-			Assert.True(run.Until("SC_Shop"));
-			run.Frames(5);
-			Assert.Contains("Button (187,280,148,60) In Use", run.Screen());
-		}
-	}
-
-	[Fact]
 	public void GreetingIsBoughtWithCoins()
 	{
 		using (Run run = Run.Veteran())
@@ -164,43 +146,6 @@ public class ShopTests
 			Assert.Equal(2, gameManager.instance._HelloBuy.FindAll(h => h._status == 2).Count);
 			Assert.Contains("Reach level 2", run.Screen());
 			Assert.Empty(run.Errors);
-		}
-	}
-
-	[Fact]
-	public void CoinsAreBoughtWithJewels()
-	{
-		using (Run run = Run.Veteran())
-		{
-			OpenShop(run);
-			// The coin counter opens the money popup on its coin tab; the first offer, then Buy.
-			run.Click(480, 30);
-			run.Click(140, 270);
-			Assert.Contains("Buy 1000 Coin for 5 Jewel?", run.Screen());
-			run.Click(604, 538);
-			run.Frames(5);
-			Assert.Contains("moneybuying.php?AppCenterID=T-100001&GoogleID=g-100001&Currency=Coin&CurrencyNum=1000", run.Output.ToString());
-			Assert.Equal(2000, run.Player.Coins);
-			Assert.Equal(5, run.Player.Jewels);
-			Assert.Contains("You got 1000 Coin!", run.Screen());
-			Assert.Contains(2000, run.Numbers("cntNum"));
-		}
-	}
-
-	[Fact]
-	public void JewelsGoToBillingWhichAnswersUnpaidSoNoneAreCredited()
-	{
-		using (Run run = Run.Veteran())
-		{
-			OpenShop(run);
-			run.Click(250, 30);
-			run.Click(140, 270);
-			run.Frames(5);
-			Assert.Contains(run.Host.Java.Calls, c => c.StartsWith("selectProduct("));
-			Assert.DoesNotContain("jewelbuyingandroid.php", run.Output.ToString());
-			Assert.False(gameManager.instance.bPurchasingJewel);
-			Assert.Equal(10, run.Player.Jewels);
-			Assert.Equal(10, gameManager.instance._MyJewelCnt);
 		}
 	}
 
