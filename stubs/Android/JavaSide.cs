@@ -1,7 +1,7 @@
 // Stand-in for the game's Android Java side (banners, video ads, Google sign-in, achievements,
 // leaderboards, billing, invites). It records every call; sign-in answers with a test player,
-// billing answers unpaid unless a test has set the purchase paid, and ads show nothing. Answers
-// reach the game's AndroidManager through UnitySendMessage, in the next frame.
+// billing answers unpaid, and ads show nothing. Answers reach the game's AndroidManager through
+// UnitySendMessage, in the next frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,9 +27,6 @@ public sealed class JavaSide
 		new[] { "g-100003", "Hana" },
 	};
 
-	/// <summary>Set only by a test: the next purchase completes with this receipt.</summary>
-	public string PaidReceipt;
-
 	public object Call(string className, string method, object[] args)
 	{
 		if (args == null) return method == "currentActivity" ? "currentActivity" : null;
@@ -51,9 +48,7 @@ public sealed class JavaSide
 			Send("OnSignOut", "");
 			break;
 		case "selectProduct":
-			string receipt = PaidReceipt;
-			PaidReceipt = null;
-			Send("OnPurchase", receipt == null ? "" : string.Join("|", arg, "tid-" + Calls.Count, "signature-" + Calls.Count, receipt));
+			Send("OnPurchase", "");
 			break;
 		}
 		return null;

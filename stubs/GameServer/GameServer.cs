@@ -27,12 +27,6 @@ public sealed partial class GameServer : IDisposable
 	/// <summary>Called with "GET /path?query" (or "POST ...") for each request.</summary>
 	public Action<string> Requested;
 
-	/// <summary>The version first.php reports; the client asks for an update when it is above its own.</summary>
-	public int Version;
-
-	/// <summary>When set, first.php reports version -1 (server maintenance).</summary>
-	public bool Maintenance;
-
 	/// <summary>The clock for the apple refill; tests may replace it.</summary>
 	public Func<DateTime> Clock = () => DateTime.UtcNow;
 

@@ -12,9 +12,9 @@ public sealed partial class GameServer
 		routes["notice.php"] = Notice;
 		routes["vungle_remain.php"] = MovieAdRemain;
 		routes["vungle_update.php"] = MovieAdUpdate;
-		routes["exit.php"] = Exit;
-		routes["gcm.php"] = Gcm;
-		routes["fte_date.php"] = FteDate;
+		routes["exit.php"] = Zero;
+		routes["gcm.php"] = Zero;
+		routes["fte_date.php"] = Zero;
 		routes["1vs1start.php"] = NetStart;
 		routes["1vs3start.php"] = NetStart;
 	}
@@ -54,25 +54,10 @@ public sealed partial class GameServer
 		return p.MovieAdsLeft.ToString();
 	}
 
-	// exit.php: unregisters the player; the whole reply is a number.
-	string Exit(Request request)
+	// exit.php (unregister; the whole reply is a number), gcm.php (push token) and fte_date.php
+	// (tutorial step; the client ignores both replies): "0".
+	string Zero(Request request)
 	{
-		PlayerState p = PlayerOf(request);
-		p.Unregistered = true;
-		return "0";
-	}
-
-	// gcm.php: keeps the push token; the client ignores the reply.
-	string Gcm(Request request)
-	{
-		PlayerOf(request).GcmToken = request.Get("Token");
-		return "0";
-	}
-
-	// fte_date.php: keeps the tutorial step; the client ignores the reply.
-	string FteDate(Request request)
-	{
-		PlayerOf(request).TutorialStep = request.GetInt("Step", 0);
 		return "0";
 	}
 

@@ -126,12 +126,9 @@ public sealed class PlayerState
 	public string FacebookId = string.Empty;
 	public string NickName = string.Empty;
 
-	// Log-in: first.php answers -1 when LoginRefused, 3 (the Google yes/no question) when AskGoogleYesOrNo.
+	// Log-in: first.php answers -1 when LoginRefused.
 	public bool LoginRefused;
-	public bool AskGoogleYesOrNo;
-	public int GoogleYesOrNo = -1;
 	public int FacebookYesOrNo = -1;
-	public bool LinkedToGoogle;
 
 	// Money.
 	public int Tickets = 1;
@@ -193,13 +190,6 @@ public sealed class PlayerState
 	public bool[] InviteRewardTaken = new bool[3];
 	public bool ReceiveApples = true;
 	public int MovieAdsLeft = 3;
-	public string GcmToken = string.Empty;
-	public int TutorialStep;
-	public bool Unregistered;
-
-	// Real-money purchases: receipts the billing side marked paid, and receipts already credited.
-	public HashSet<string> PaidReceipts = new HashSet<string>();
-	public HashSet<string> CreditedReceipts = new HashSet<string>();
 
 	// The net game: room number (-1 = none), the reward chosen at 1vs1start, the stand-in rival.
 	public NetGameState NetGame = new NetGameState();

@@ -99,23 +99,10 @@ public sealed partial class GameServer
 		return Totals(p);
 	}
 
-	// jewelbuyingandroid.php (POST): credits the offer pid once, only for a receipt the state marks paid.
-	// New jewel total; -4 already credited; -2 receipt not paid; -3 unknown product.
+	// jewelbuyingandroid.php (POST): billing pays no purchase, so no receipt is paid: -2 (not paid).
 	string JewelBuying(Request request)
 	{
-		PlayerState p = PlayerOf(request);
-		string receipt = request.Get("receiptdata");
-		if (receipt != string.Empty && p.CreditedReceipts.Contains(receipt))
-			return "-4";
-		if (receipt == string.Empty || !p.PaidReceipts.Contains(receipt))
-			return "-2";
-		string pid = request.Get("pid");
-		MoneyOffer offer = JewelOffers.Find(o => o.IapCode == pid);
-		if (offer == null)
-			return "-3";
-		p.CreditedReceipts.Add(receipt);
-		p.Jewels += offer.Count;
-		return p.Jewels.ToString();
+		return "-2";
 	}
 
 	// item.php: main.php 240-262 on their own (23 fields).

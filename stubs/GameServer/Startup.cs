@@ -45,40 +45,22 @@ public sealed partial class GameServer
 	void AddStartRoutes()
 	{
 		routes["first.php"] = First;
-		routes["googleyesorno.php"] = GoogleYesOrNo;
 		routes["facebookstate.php"] = FacebookState;
 		routes["facebookyesorno.php"] = FacebookYesOrNo;
 		routes["main.php"] = MainPage;
 		routes["nickname.php"] = NickName;
 	}
 
-	// first.php: "-1" refused, "3" ask the Google yes/no question, else 0:version:base64 url_Down:base64 url_Main.
+	// first.php: "-1" refused, else 0:version (0, no update):base64 url_Down:base64 url_Main.
 	string First(Request request)
 	{
 		PlayerState p = PlayerOf(request);
 		p.FacebookId = request.Get("FacebookID");
 		if (p.LoginRefused)
 			return "-1";
-		if (p.AskGoogleYesOrNo)
-			return "3";
-		int version = Maintenance ? -1 : Version;
 		string down = "http://" + Address + "/download/";
 		string main = "http://" + Address + "/google/";
-		return "0:" + version + ":" + Base64(down) + ":" + Base64(main);
-	}
-
-	// googleyesorno.php: the answer to the question of first.php's "3"; 1 tells the client to log out and in again.
-	string GoogleYesOrNo(Request request)
-	{
-		PlayerState p = PlayerOf(request);
-		p.GoogleYesOrNo = request.GetInt("GoogleYesOrNo", 0);
-		p.AskGoogleYesOrNo = false;
-		if (p.GoogleYesOrNo == 1)
-		{
-			p.LinkedToGoogle = true;
-			return "1";
-		}
-		return "0";
+		return "0:0:" + Base64(down) + ":" + Base64(main);
 	}
 
 	// facebookstate.php: any reply makes the client ask facebookyesorno.php.
