@@ -6,25 +6,21 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioSource() { volume = 1f; pitch = 1f; }
+		public AudioSource() { pitch = 1f; }
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public float volume { get; set; }
 		public float pitch { get; set; }
 		public bool isPlaying { get; private set; }
-		/// <summary>The last clip started on this source, by Play or PlayOneShot.</summary>
-		public AudioClip lastPlayed { get; private set; }
 
 		public void Play()
 		{
 			isPlaying = clip != null;
-			lastPlayed = clip;
 		}
 
 		public void Stop() { isPlaying = false; }
 
-		public void PlayOneShot(AudioClip shot) { lastPlayed = shot; }
+		public void PlayOneShot(AudioClip shot) { }
 	}
 }

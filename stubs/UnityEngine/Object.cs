@@ -321,8 +321,6 @@ namespace UnityEngine
 			set { localRotation = value; }
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		/// <summary>A child by name, inactive ones too; a path "a/b" walks down the tree.</summary>
 		public Transform Find(string name)
 		{
@@ -360,7 +358,6 @@ namespace UnityEngine
 		internal bool done;
 
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

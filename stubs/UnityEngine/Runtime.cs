@@ -177,8 +177,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName { get { return Engine.LoadedScene; } }
-
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestScene(name); }
 
@@ -213,8 +211,6 @@ namespace UnityEngine
 			values[key] = JsonSerializer.SerializeToElement(value);
 			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(values));
 		}
-
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
