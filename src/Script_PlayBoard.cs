@@ -22,7 +22,7 @@ public abstract class Script_PlayBoard : MonoBehaviour
 	public GameObject _guest3;			// pudding guest, wants two flavours (Script_Guest2)
 	public GameObject _effectFruit;		// match stars (Script_FruitComEff)
 	public GameObject _iceEffect;		// ice tile (Script_IceEffect)
-	public GameObject _pineAttack;		// pineapple (Script_PineAttackNew or Script_PineAttackMain)
+	public GameObject _pineAttack;		// pineapple (Script_PineAttackNew)
 	public GameObject _itemBreakIce;	// hammer of the ice item (Script_ItemBreak)
 	
 	// Set while a fruit grey event runs; the UI asks for it before it picks the grey reward.
@@ -1121,13 +1121,6 @@ public abstract class Script_PlayBoard : MonoBehaviour
 		{
 			pine.SetPinePosition(fruit.targetPos, fruit.targetScl);
 			pine.StatusPineAttack(0);
-			return;
-		}
-		Script_PineAttackMain pineMain = pineObj.GetComponent<Script_PineAttackMain>();
-		if (pineMain != null)
-		{
-			pineMain.SetPinePosition(fruit.targetPos, fruit.targetScl);
-			pineMain.StatusPineAttack(0);
 		}
 	}
 	
@@ -1147,9 +1140,7 @@ public abstract class Script_PlayBoard : MonoBehaviour
 		if (pineObj == null) return;
 		
 		Script_PineAttackNew pine = pineObj.GetComponent<Script_PineAttackNew>();
-		if (pine != null) { pine.ProgressPineappleStatus(); return; }
-		Script_PineAttackMain pineMain = pineObj.GetComponent<Script_PineAttackMain>();
-		if (pineMain != null) pineMain.ProgressPineappleStatus();
+		if (pine != null) pine.ProgressPineappleStatus();
 	}
 	
 	private void ShowNoTouchPine()
