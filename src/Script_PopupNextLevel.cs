@@ -16,7 +16,7 @@ public class ListNextGoal
 	/// </summary>
 	public Vector2 _uv;			// uv좌표
 	/// <summary>
-	/// Cast to NextFeatureType when the help button of this row is pressed.
+	/// Passed to TutorialB.ShowNewfeatureFromNextLevel when the help button of this row is pressed.
 	/// </summary>
 	public int _feature;		// 새 기능 팝업
 }
