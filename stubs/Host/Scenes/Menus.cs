@@ -93,8 +93,9 @@ public static partial class Scenes
 	static void SC_Option()
 	{
 		GameObject camera = MenuCamera("Camera_Option");
-		Picture("BackBoardMenu", camera.transform, new Vector3(0.5f, -0.5f, 0));
-		Picture("OptionTitle", camera.transform, new Vector3(0.5f, -0.5f, 0));
+		// Script_Option's insets count from the screen's corner: the pictures sit at (0, 0).
+		Picture("BackBoardMenu", camera.transform, new Vector3(0, -1, 0));
+		Picture("OptionTitle", camera.transform, new Vector3(0, -1, 0));
 		Add<Script_NothingBG>(camera);
 		Add<Script_Option>(camera);
 		CurrencyBar();
