@@ -12,6 +12,9 @@ public sealed class JavaSide
 	/// <summary>Every call, as "method(argument)", in order.</summary>
 	public readonly List<string> Calls = new List<string>();
 
+	/// <summary>Called with each call as it is recorded.</summary>
+	public System.Action<string> Called;
+
 	// The test player on this device.
 	public string AppCenterId = "T-100001";
 	public string GoogleId = "g-100001";
@@ -32,6 +35,7 @@ public sealed class JavaSide
 		if (args == null) return method == "currentActivity" ? "currentActivity" : null;
 		string arg = args.Length > 0 ? (string)args[0] : "";
 		Calls.Add(method + "(" + arg + ")");
+		if (Called != null) Called(Calls[Calls.Count - 1]);
 		switch (method)
 		{
 		case "getCurrentUserInfo":

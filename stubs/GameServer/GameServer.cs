@@ -27,8 +27,11 @@ public sealed partial class GameServer : IDisposable
 	/// <summary>Called with "GET /path?query" (or "POST ...") for each request.</summary>
 	public Action<string> Requested;
 
-	/// <summary>The clock for the apple refill; tests may replace it.</summary>
+	/// <summary>The clock for the apple refill and the daily check; the host points it at the game's time.</summary>
 	public Func<DateTime> Clock = () => DateTime.UtcNow;
+
+	/// <summary>The draws of the lucky mix; the host seeds it.</summary>
+	public Random Random = new Random(1);
 
 	public GameServer()
 	{
@@ -86,6 +89,8 @@ public sealed partial class GameServer : IDisposable
 		if (!players.TryGetValue(appCenterId, out p))
 		{
 			p = new PlayerState(appCenterId);
+			p.Notices.Add(new NoticeState(1, "News", "Send your friends an apple every day!"));
+			p.Notices.Add(new NoticeState(3, "Event", "http://" + Address + "/notice/event.png"));
 			players[appCenterId] = p;
 		}
 		return p;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public sealed partial class GameServer
 {
 	/// <summary>Apples a net game costs.</summary>
-	public int ApplesPerNetGame = 1;
+	public int ApplesPerNetGame = 2;
 
 	void AddMiscRoutes()
 	{

@@ -140,8 +140,6 @@ public sealed class PlayerState
 	public int MaxApples = 5;
 	// When the running apple refill started (DateTime.MinValue = not running).
 	public System.DateTime AppleTimerStart = System.DateTime.MinValue;
-	// Lucky-seed mixes done so far (picks the next reward).
-	public int LuckyMixes;
 
 	// Item counts by id: Item_1 .. Item_10, MyBuddy, Dew.
 	public Dictionary<string, int> Items = new Dictionary<string, int>();
@@ -172,11 +170,11 @@ public sealed class PlayerState
 	public int[] LevelScores = new int[8];
 	public int[] TotalScores = new int[8];
 
-	// Daily check: 25 rewards, the number of days checked, and whether today's popup is still to show.
+	// Daily check: 25 rewards, the number of days checked and the last day checked.
 	public List<string> DayRewardTypes = new List<string>();
 	public List<int> DayRewardCounts = new List<int>();
-	public int DaysChecked = 1;
-	public bool ShowDayCheck;
+	public int DaysChecked;
+	public System.DateTime LastDayChecked = System.DateTime.MinValue;
 
 	public List<NoticeState> Notices = new List<NoticeState>();
 	public LevelMissionState LevelMission = new LevelMissionState();

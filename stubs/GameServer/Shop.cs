@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public sealed partial class GameServer
 {
-	/// <summary>What a lucky-seed mix gives, in turn: type, count, message.</summary>
+	/// <summary>What a lucky-seed mix may give, drawn at random: type, count, message.</summary>
 	public List<string[]> LuckyRewards = new List<string[]>
 	{
 		new string[] { "Apple", "3", "3 Apples" },
@@ -205,7 +205,7 @@ public sealed partial class GameServer
 		return Join(f);
 	}
 
-	// lucky.php: one Ticket or 100 Coins for the next reward of LuckyRewards: type:count:message; "-1" if refused.
+	// lucky.php: one Ticket or 100 Coins for a reward drawn from LuckyRewards: type:count:message; "-1" if refused.
 	string Lucky(Request request)
 	{
 		PlayerState p = PlayerOf(request);
@@ -214,8 +214,7 @@ public sealed partial class GameServer
 		if (cost < 0 || p.Amount(currency) < cost || LuckyRewards.Count == 0)
 			return "-1";
 		p.Add(currency, -cost);
-		string[] reward = LuckyRewards[p.LuckyMixes % LuckyRewards.Count];
-		p.LuckyMixes++;
+		string[] reward = LuckyRewards[Random.Next(LuckyRewards.Count)];
 		p.Add(reward[0], ToInt(reward[1], 0));
 		return reward[0] + ":" + reward[1] + ":" + reward[2];
 	}

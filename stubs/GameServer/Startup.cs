@@ -96,17 +96,20 @@ public sealed partial class GameServer
 		p.FacebookId = request.Get("FacebookID");
 		RefillApples(p);
 
-		// The daily check: when the popup is reported, today's reward goes to the gift box (its texts
-		// say so, and closing the board shows the gift slide when gifts wait).
-		bool showDayCheck = p.ShowDayCheck;
+		// The daily check: the first main.php of a day by the clock counts that day and reports the popup;
+		// today's reward goes to the gift box (its texts say so, and closing the board shows the gift slide
+		// when gifts wait).
+		bool showDayCheck = p.LastDayChecked != Clock().Date;
+		if (showDayCheck)
+		{
+			p.LastDayChecked = Clock().Date;
+			p.DaysChecked++;
+		}
 		int today = Math.Max(0, Math.Min(p.DaysChecked, p.DayRewardTypes.Count) - 1);
 		string todayType = p.DayRewardTypes.Count > 0 ? p.DayRewardTypes[today] : string.Empty;
 		int todayCount = p.DayRewardCounts.Count > today ? p.DayRewardCounts[today] : 0;
 		if (showDayCheck)
-		{
 			p.Gifts.Add(new GiftState("2001", todayType, todayCount));
-			p.ShowDayCheck = false;
-		}
 
 		string[] f = new string[360];
 		for (int i = 0; i < f.Length; i++)

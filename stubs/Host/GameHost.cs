@@ -25,9 +25,14 @@ public class GameHost
 		RestoreStatics();
 		Engine.Reset();
 		Server.Requested = request => { lock (output) output.WriteLine(request); };
+		// The stand-in server's clock is the game's: the time the frames have run since the start.
+		DateTime started = DateTime.UtcNow;
+		Server.Clock = () => started.AddSeconds(Time.realtimeSinceStartup);
+		Server.Random = new System.Random(seed);
 		Server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER", Server.Address);
 		AndroidJavaObject.JavaSide = Java.Call;
+		Java.Called = call => { lock (output) output.WriteLine("java " + call); };
 		FB.Logout();
 		Screen.SetResolution(960, 640, true);
 		UnityEngine.Random.seed = seed;

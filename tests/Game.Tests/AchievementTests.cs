@@ -146,8 +146,8 @@ public class AchievementTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			SinglePlayTests.StartLevel(run, "SC_Play_Single", SinglePlayTests.Up, 1);
-			SinglePlayTests.Play(run, SinglePlayTests.Lanes3);
+			SinglePlayTests.StartLevel(run, "SC_Play_Single24");
+			SinglePlayTests.Play(run, SinglePlayTests.Lanes4);
 			SinglePlayTests.Next(run);
 			string end = SinglePlayTests.Request(run, "singleend.php");
 			// The server finished "First game" and, past 1000 points, "Fruit lover".

@@ -175,10 +175,10 @@ public class FriendsAndGiftsTests
 	{
 		using (Run run = Run.Veteran())
 		{
+			run.LogIn();
 			run.Player.Gifts.Clear();
 			run.Player.Gifts.Add(new GiftState("2001", "Jewel", 3));
 			run.Player.Gifts.Add(new GiftState("1004", "Item_3", 2));
-			run.LogIn();
 			OpenGifts(run);
 			Assert.Contains("giftbox.php?AppCenterID=T-100001", run.Output.ToString());
 			string screen = run.Screen();

@@ -149,14 +149,11 @@ public class MainMenuTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			DateTime now = new DateTime(2013, 5, 14, 12, 0, 0);
-			run.Server.Clock = () => now;
 			run.Player.Apples = 2;
 			run.Player.AppleRefillSeconds = 10;
-			run.LogIn();
+			run.LogIn(true);
 			Assert.Contains("GET /google/applegen.php?", run.Output.ToString());
 			Assert.Contains(") 0:10", run.Screen());
-			now = now.AddSeconds(10);
 			run.Frames(10 * 30 + 10);
 			Assert.Equal(3, run.Player.Apples);
 			Assert.Equal(new[] { 3, 1, 10, 1000 }, run.Numbers("cntNum").ToArray());
@@ -175,10 +172,11 @@ public class MainMenuTests
 			run.Click(700, 340);          // mix with a ticket
 			run.Frames(400);
 			Assert.Contains("GET /google/lucky.php?AppCenterID=T-100001&GoogleID=g-100001&Currency=Ticket", run.Output.ToString());
-			Assert.Contains("3 Apples", run.Screen());
+			// Seed 1's draw.
+			Assert.Contains("200 Coins", run.Screen());
 			run.Click(470, 560);          // take it
 			run.Frames(2);
-			Assert.Equal(new[] { 8, 0, 10, 1000 }, run.Numbers("cntNum").ToArray());
+			Assert.Equal(new[] { 5, 0, 10, 1200 }, run.Numbers("cntNum").ToArray());
 			// No ticket left: the mixer says so instead of asking the server.
 			int mark = run.Output.ToString().Length;
 			run.Click(700, 340);
@@ -189,22 +187,25 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void DailyCheckStampsTodayAndSendsItsRewardOnce()
+	public void DailyCheckStampsTheDaysFirstLoginAndSendsItsRewardOnce()
 	{
-		using (Run run = Run.Veteran())
+		Run run = Run.Veteran();
+		using (run)
 		{
-			run.Player.ShowDayCheck = true;
-			run.Player.DaysChecked = 3;
 			int gifts = run.Player.Gifts.Count;
-			run.LogIn();
+			run.LogIn(true);
+			run.Frames(20);
+			run.Click(926, 605);          // the day's two notices
+			run.Frames(20);
+			run.Click(926, 605);
 			run.Frames(90);
 			string screen = run.Screen();
-			Assert.Contains("Day 3 reward received!", screen);
-			Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(screen, @"\[DayTicket/DailyCheckStamp\]").Count);
-			// Day 3 of the board is one jewel, sent to the gift box.
+			Assert.Contains("Day 1 reward received!", screen);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, @"\[DayTicket/DailyCheckStamp\]"));
+			// Day 1 of the board is five apples, sent to the gift box.
 			Assert.Equal(gifts + 1, run.Player.Gifts.Count);
-			Assert.Equal("Jewel", run.Player.Gifts[gifts].ItemType);
-			Assert.Equal(3, PlayerPrefs.GetInt("DayCheck"));
+			Assert.Equal("Apple", run.Player.Gifts[gifts].ItemType);
+			Assert.Equal(1, PlayerPrefs.GetInt("DayCheck"));
 			run.Click(450, 510);          // OK
 			run.Click(700, 580);          // close the board: the gift slide follows
 			run.Frames(20);
@@ -219,6 +220,18 @@ public class MainMenuTests
 			Assert.DoesNotContain("reward received", screen);
 			Assert.DoesNotContain("DayCheckStamp/DayCheckStamp1", screen);
 			Assert.Equal(gifts + 1, run.Player.Gifts.Count);
+			run.KeepPrefs = true;
+		}
+		// A second start the same day: no board.
+		using (Run again = new Run(run))
+		{
+			again.LogIn(true);
+			again.Frames(20);
+			again.Click(926, 605);
+			again.Frames(20);
+			again.Click(926, 605);
+			again.Frames(90);
+			Assert.DoesNotContain("Daily Check-in", again.Screen());
 		}
 	}
 
@@ -227,22 +240,21 @@ public class MainMenuTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			run.Player.Notices.Add(new NoticeState(1, "News", "The summer event has started."));
-			run.Player.Notices.Add(new NoticeState(3, "Picture", "http://img.example/notice1.png"));
 			run.Player.Notices.Add(new NoticeState(11, "Later", "Not for today."));
-			run.LogIn();
+			run.LogIn(true);
 			run.Frames(20);
-			Assert.Contains("The summer event has started.", run.Screen());
+			Assert.Contains("Send your friends an apple every day!", run.Screen());
 			run.Click(900, 590);          // close: the image notice is fetched
 			run.Frames(20);
-			Assert.Contains("GET /notice1.png", run.Output.ToString());
-			Assert.Contains("[http://img.example/notice1.png]", run.Screen());
+			Assert.Contains("GET /notice/event.png", run.Output.ToString());
+			Assert.Contains("[http://" + run.Server.Address + "/notice/event.png]", run.Screen());
 			run.Click(900, 590);
 			run.Frames(10);
+			// The notices end; the daily board follows.
 			string screen = run.Screen();
 			Assert.DoesNotContain("NoticeBg", screen);
 			Assert.DoesNotContain("Not for today.", screen);
-			Assert.False(gameManager.instance._nowOnPopup);
+			Assert.Contains("Daily Check-in", screen);
 			Assert.False(gameManager.instance._isTodayNotice);
 		}
 	}
@@ -289,7 +301,9 @@ public class MainMenuTests
 		{
 			run.Player.Level = 10;
 			run.Player.Gifts.Clear();
+			// The first entry shows the day's notices and the daily board; the next one asks.
 			run.LogIn();
+			Visit(run, OptionX, OptionY, null, "SC_Option");
 			Assert.Contains("Rate the Game", run.Screen());
 			run.Click(280, 530);          // Rate Now
 			Assert.Contains("open http://market.android.com/details?id=", run.Output.ToString());

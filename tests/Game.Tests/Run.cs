@@ -56,8 +56,9 @@ public sealed class Run : IDisposable
 		return Engine.LoadedScene == scene;
 	}
 
-	/// <summary>From the start to the main menu: the terms are accepted if asked, then the login runs.</summary>
-	public void LogIn()
+	/// <summary>From the start to the main menu: the terms are accepted if asked, then the login runs; the
+	/// day's notices and the daily board that the main menu opens first are closed unless asked to stay.</summary>
+	public void LogIn(bool keepPopups = false)
 	{
 		Frames(40);
 		if (Screen().Contains("I agree to the terms of service"))
@@ -66,6 +67,18 @@ public sealed class Run : IDisposable
 			Click(480, 570);
 		}
 		Assert.True(Until("SC_Mainmenu"), "the login did not reach the main menu");
+		Frames(5);
+		if (keepPopups) return;
+		for (int i = 0; i < 5 && Screen().Contains("[Common/NoticeBg]"); i++)
+		{
+			Click(926, 605);
+			Frames(20);
+		}
+		if (!Screen().Contains("Daily Check-in")) return;
+		// The stamp's reward popup, its OK, then the board's close.
+		Frames(90);
+		Click(450, 510);
+		Click(700, 580);
 		Frames(5);
 	}
 

@@ -89,6 +89,19 @@ public class SinglePlayTests
 		run.Frames(2);
 	}
 
+	/// <summary>Moves fruits on three pans until a juice button of a colour that ok takes holds juice; that colour.</summary>
+	static int MatchUntil(Run run, System.Func<int, bool> ok)
+	{
+		for (int i = 0; i < 60; i++)
+		{
+			for (int c = 0; c < 3; c++) if (Juice(c).GetFillJuice() > 0 && ok(c)) return c;
+			int[] m = NextMove(Board(3), -1, i);
+			if (m == null) run.Frames(5);
+			else Move(run, Lanes3, m[0], m[1]);
+		}
+		return -1;
+	}
+
 	/// <summary>Plays until done (or the result page): serves the front guest when its juice is
 	/// ready, else moves fruits to match; the colours served are kept in served.</summary>
 	internal static void Play(Run run, float[] lanes, System.Func<bool> done = null, List<int> served = null)
@@ -208,15 +221,14 @@ public class SinglePlayTests
 			run.Player.Items["Item_3"] = 2;
 			run.Player.Slots[0] = "Item_3";
 			StartLevel(run, "SC_Play_Single", Up, 3);
-			// One red match: only the red button holds juice.
-			Move(run, Lanes3, 0, 2);
-			Assert.Equal(new[] { 1, 0, 0 }, new[] { Juice(0).GetFillJuice(), Juice(1).GetFillJuice(), Juice(2).GetFillJuice() });
-			List<int> before = GuestColours();
-			Assert.Contains(2, before);
+			// One match: only its colour's button holds juice, and a guest waits for another colour.
+			int colour = MatchUntil(run, c => true);
+			Assert.Equal(1, Juice(0).GetFillJuice() + Juice(1).GetFillJuice() + Juice(2).GetFillJuice());
+			Assert.Contains(GuestColours(), c => c != colour);
 
 			run.Click(57, 387);
 			run.Frames(5);
-			Assert.All(GuestColours(), c => Assert.Equal(0, c));
+			Assert.All(GuestColours(), c => Assert.Equal(colour, c));
 			Play(run, Lanes3);
 			run.Frames(100);
 			Assert.Contains("UseItem=Item_3:1:", Request(run, "singleend.php"));
@@ -252,8 +264,8 @@ public class SinglePlayTests
 			run.Player.Slots[0] = "Item_2";
 			StartLevel(run, "SC_Play_Single24");
 			Assert.Equal(6, gameManager.instance._GameLevel);
-			// Five frames on, the seeded game's gift box holds one more of the first slot's item.
-			run.Frames(5);
+			// 23 frames on, the seeded game's gift box holds one more of the first slot's item.
+			run.Frames(23);
 			Play(run, Lanes4);
 			run.Frames(200);
 			string end = Request(run, "singleend.php");
@@ -295,14 +307,13 @@ public class SinglePlayTests
 		using (Run run = Run.Veteran())
 		{
 			StartLevel(run, "SC_Play_Single", Up, 3);
-			Move(run, Lanes3, 0, 2);
-			Assert.Equal(1, Juice(0).GetFillJuice());
+			int colour = MatchUntil(run, c => Wants().Length > 0 && System.Array.IndexOf(Wants(), c) < 0);
 			int[] wants = Wants();
-			Assert.DoesNotContain(0, wants);
-			Serve(run, 0);
+			int cups = Juice(colour).GetFillJuice();
+			Serve(run, colour);
 			run.Frames(30);
 			// The cup is spent and the next guest waits at the front.
-			Assert.Equal(0, Juice(0).GetFillJuice());
+			Assert.Equal(cups - 1, Juice(colour).GetFillJuice());
 			Assert.NotEqual(wants, Wants());
 			Assert.Empty(run.Errors);
 		}
@@ -318,7 +329,8 @@ public class SinglePlayTests
 			for (int i = 0; i < 60 && !pan.enabled; i++)
 			{
 				int[] m = NextMove(Board(3), -1, i);
-				Move(run, Lanes3, m[0], m[1]);
+				if (m == null) run.Frames(5);
+				else Move(run, Lanes3, m[0], m[1]);
 			}
 			Assert.True(pan.enabled, "no chain began");
 			Assert.Contains("[Common/number_combo]", run.Screen());
