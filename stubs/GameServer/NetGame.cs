@@ -7,22 +7,28 @@ public sealed partial class GameServer
 	public const int StateGameRetry = 7;
 	public const int StateGameWinResult = 8;
 
-	/// <summary>The stand-in opponent: nick, GP, greeting, win streak and the game level (server numbering).</summary>
+	/// <summary>The stand-in opponent: nick, GP, greeting and win streak.</summary>
 	public string OpponentNick = "Rival";
 	public int OpponentGP = 1000;
 	public int OpponentGreeting = 0;
 	public int OpponentWins = 0;
-	public int OpponentLevel = 2;
 
 	/// <summary>The opponent's pace: each State 4 step (a second of the match) it matches this many
-	/// fruits and serves this many guests; each counts the points below. Its total against the
-	/// player's own score decides the match. With LeavesAfterSteps above 0 it leaves the room after
-	/// that many steps, and the room answers no more.</summary>
+	/// fruits and serves this many guests, weighed by the room's level as the client's bar weighs them;
+	/// its total against the player's own score decides the match. At step AttackAtStep it sends its
+	/// pineapple attack. With LeavesAfterSteps above 0 it leaves the room after that many steps, and
+	/// the room answers no more.</summary>
 	public int OpponentFruitsPerStep = 1;
 	public int OpponentServesPerStep = 0;
-	public int OpponentFruitPoints = 100;
-	public int OpponentServePoints = 500;
+	public int OpponentAttackAtStep = 10;
 	public int OpponentLeavesAfterSteps = 0;
+
+	/// <summary>Points of a fruit and of a serve by the room's level (server numbering 1-8, index 0
+	/// unused): the weights of Script_Play_NetCompetition for the game level the client maps it to
+	/// (1 is game 6, 2 game 1, 3 game 2, 4 game 5, 5 game 3, 6 game 4, 7 and 8 the same).</summary>
+	static readonly int[][] LevelPoints = {
+		new[] { 0, 0 }, new[] { 450, 0 }, new[] { 500, 0 }, new[] { 600, 0 }, new[] { 200, 550 },
+		new[] { 300, 700 }, new[] { 450, 800 }, new[] { 2500, 2500 }, new[] { 1500, 1500 } };
 
 	/// <summary>GP and exp for a win and a loss; apples a challenge retry costs.</summary>
 	public int WinGP = 20;
@@ -77,6 +83,7 @@ public sealed partial class GameServer
 		g.RivalFruits = 0;
 		g.RivalServes = 0;
 		g.Steps = 0;
+		g.Level = Random.Next(1, 9);
 		List<string> f = new List<string> { "2", g.RoomNumber.ToString(), g.Reward };
 		int[] points = fourPlayers ? new[] { WinGP, WinGP / 2, -LoseGP / 2, -LoseGP } : new[] { WinGP, -LoseGP };
 		for (int rank = 0; rank < points.Length; rank++)
@@ -89,7 +96,7 @@ public sealed partial class GameServer
 	}
 
 	// State 2: the opponent is in the room at once: 1vs1 status:room:nick:GP:greeting:wins:level;
-	// 1vs3 status:room:3 x {nick, GP, greeting, wins}:level.
+	// 1vs3 status:room:3 x {nick, GP, greeting, wins}:level. The room's level was drawn at State 1.
 	string NetHello(PlayerState p, bool fourPlayers)
 	{
 		string nick = NickCode.Encode(OpponentNick, NickCode.NetKey);
@@ -102,7 +109,7 @@ public sealed partial class GameServer
 			f.Add(OpponentGreeting.ToString());
 			f.Add(OpponentWins.ToString());
 		}
-		f.Add(OpponentLevel.ToString());
+		f.Add(p.NetGame.Level.ToString());
 		return Join(f);
 	}
 
@@ -120,22 +127,31 @@ public sealed partial class GameServer
 		return "0";
 	}
 
-	/// <summary>A room whose opponent has left answers no more (HTTP 404).</summary>
-	void CheckRival(NetGameState g)
+	/// <summary>A room whose opponent has left answers no more (HTTP 404); the match is booked once as
+	/// the loss the client shows.</summary>
+	void CheckRival(PlayerState p)
 	{
-		if (OpponentLeavesAfterSteps > 0 && g.Steps >= OpponentLeavesAfterSteps)
-			throw new RoomGone();
+		NetGameState g = p.NetGame;
+		if (OpponentLeavesAfterSteps <= 0 || g.Steps < OpponentLeavesAfterSteps)
+			return;
+		if (!g.Ended)
+		{
+			g.Won = false;
+			g.Ended = true;
+			BookNetGame(p, string.Empty, 0);
+		}
+		throw new RoomGone();
 	}
 
-	// State 4: the opponent plays a step; its fruit and serving counts, no pineapple attack.
+	// State 4: the opponent plays a step; its fruit and serving counts and 1 at the step of its pineapple attack.
 	string NetPlaying(PlayerState p, Request request)
 	{
 		NetGameState g = p.NetGame;
-		CheckRival(g);
+		CheckRival(p);
 		g.Steps++;
 		g.RivalFruits += OpponentFruitsPerStep;
 		g.RivalServes += OpponentServesPerStep;
-		return "0:" + g.RivalFruits + ":" + g.RivalServes + ":0";
+		return "0:" + g.RivalFruits + ":" + g.RivalServes + ":" + (g.Steps == OpponentAttackAtStep ? "1" : "0");
 	}
 
 	// State 5: the player's final numbers; the match is decided and booked once, the opponent's score
@@ -143,13 +159,13 @@ public sealed partial class GameServer
 	string NetEnding(PlayerState p, Request request)
 	{
 		NetGameState g = p.NetGame;
-		CheckRival(g);
+		CheckRival(p);
 		if (!g.Ended)
 		{
 			int score = Math.Max(0, request.GetInt("Score", 0));
 			g.Rival = new int[8];
-			g.Rival[0] = g.RivalFruits * OpponentFruitPoints;
-			g.Rival[1] = g.RivalServes * OpponentServePoints;
+			g.Rival[0] = g.RivalFruits * LevelPoints[g.Level][0];
+			g.Rival[1] = g.RivalServes * LevelPoints[g.Level][1];
 			g.Rival[3] = g.Rival[0] + g.Rival[1];
 			g.Won = score > g.Rival[3];
 			g.Ended = true;
@@ -194,7 +210,7 @@ public sealed partial class GameServer
 	string NetResult(PlayerState p)
 	{
 		NetGameState g = p.NetGame;
-		CheckRival(g);
+		CheckRival(p);
 		if (!g.Ended)
 			return "6";
 		List<string> f = new List<string> { "7", p.WorldRank.ToString(), g.RankChange.ToString() };

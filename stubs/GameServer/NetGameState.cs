@@ -14,7 +14,8 @@ public sealed class NetGameState
 	public string UsedItem = string.Empty;
 	public System.Collections.Generic.List<MissionState> MissionsDone = new System.Collections.Generic.List<MissionState>();
 	public bool LevelMissionDone;
-	// The stand-in opponent's counts so far and the State 4 steps it played.
+	// The room's level (server numbering 1-8), the stand-in opponent's counts so far and the State 4 steps it played.
+	public int Level = 2;
 	public int RivalFruits;
 	public int RivalServes;
 	public int Steps;

@@ -9,16 +9,17 @@ using Xunit;
 public class NetPlayTests
 {
 	// Each lane's front at column 5 (Script_PlayBoard.LaneAt: 480 + 39 x), at a height inside the board.
-	/// <summary>Moves fruits as a single game does (SinglePlayTests' move choice on the three net lanes);
-	/// the number of moves made.</summary>
-	static int PlayMoves(Run run, int moves)
+	/// <summary>Moves fruits as a single game does (SinglePlayTests' move choice on the net lanes, three
+	/// unless given); the number of moves made.</summary>
+	static int PlayMoves(Run run, int moves, float[] lanes = null)
 	{
+		lanes = lanes ?? SinglePlayTests.Lanes3;
 		int made = 0;
-		for (int i = 0; i < moves && Engine.LoadedScene == "SC_Play_Net"; i++)
+		for (int i = 0; i < moves && Engine.LoadedScene.StartsWith("SC_Play_Net"); i++)
 		{
-			int[] m = SinglePlayTests.NextMove(SinglePlayTests.Board(3), -1, i);
+			int[] m = SinglePlayTests.NextMove(SinglePlayTests.Board(lanes.Length), -1, i);
 			if (m == null) { run.Frames(5); continue; }
-			SinglePlayTests.Move(run, SinglePlayTests.Lanes3, m[0], m[1]);
+			SinglePlayTests.Move(run, lanes, m[0], m[1]);
 			made++;
 		}
 		return made;
@@ -60,8 +61,6 @@ public class NetPlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			// A slow rival: 10 points a second.
-			run.Server.OpponentFruitPoints = 10;
 			ToNetTab(run);
 			Start(run);
 			run.Frames(20);
@@ -89,7 +88,8 @@ public class NetPlayTests
 			Assert.Contains(" Rival", page);
 			Assert.Equal(1, gameManager.instance._MyContinueWin);
 			Assert.Contains(run.Player.WorldRank, run.Numbers("Common/number_resultscore"));
-			Assert.Contains(run.Player.NetGame.Rival[3], run.Numbers("Common/number_resultscore"));
+			// The rival's total is what the bar drew of its last counts.
+			Assert.Contains(500 * run.Player.NetGame.RivalFruits, run.Numbers("Common/number_resultscore"));
 			Assert.Empty(run.Errors);
 		}
 	}
@@ -133,6 +133,31 @@ public class NetPlayTests
 			TakeReward(run);
 			Assert.Contains("Disconnected: you lose", run.Screen());
 			Assert.Equal(0, gameManager.instance._MyContinueWin);
+			// The server booked the loss the client showed: Stop pays nothing.
+			int apples = run.Player.Apples;
+			ResultNext(run);
+			Assert.True(run.Until("SC_GameSelect"));
+			Assert.Contains("State=8&RoomNum=", run.Output.ToString());
+			Assert.Equal(1, run.Player.Losses);
+			Assert.Equal(apples, run.Player.Apples);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void TheRivalsPineappleAttackClosesALaneUntilItBursts()
+	{
+		using (Run run = Run.Veteran())
+		{
+			ToNetTab(run);
+			Start(run);
+			Assert.True(run.Until("SC_Play_Net", 600));
+			// The rival attacks at its tenth step: the pineapple sits on a lane, then bursts.
+			for (int i = 0; i < 900 && GameObject.Find("PineAttack(Clone)") == null; i++) run.Frames(1);
+			Assert.NotNull(GameObject.Find("PineAttack(Clone)"));
+			for (int i = 0; i < 900 && GameObject.Find("PineAttack(Clone)") != null; i++) run.Frames(1);
+			Assert.Null(GameObject.Find("PineAttack(Clone)"));
+			Assert.Equal("SC_Play_Net", Engine.LoadedScene);
 			Assert.Empty(run.Errors);
 		}
 	}
@@ -184,6 +209,29 @@ public class NetPlayTests
 	}
 
 	[Fact]
+	public void AFourPanRoomIsPlayedOnTheFourPanBoardToItsResult()
+	{
+		using (Run run = Run.Veteran())
+		{
+			// Seed 1's rooms: level 2 (game 1, three pans), then level 1 (game 6, four pans).
+			LoseAMatch(run);
+			ChallengePanel(run);
+			Assert.True(run.Until("SC_Play_Net24", 900));
+			Assert.Equal(6, gameManager.instance._GameLevel);
+			run.Frames(300);
+			Assert.True(PlayMoves(run, 40, SinglePlayTests.Lanes4) > 0);
+			Assert.True(run.Until("SC_Challenge", 2400));
+			Assert.Contains("State=5&RoomNum=2", run.Output.ToString());
+			run.Frames(60);
+			StopPanel(run);
+			TakeReward(run);
+			Assert.Contains(" Rival", run.Screen());
+			Assert.Contains(450 * run.Player.NetGame.RivalFruits, run.Numbers("Common/number_resultscore"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
 	public void ChallengeAgainWithTooFewApplesShowsTheLackMessageAndAsksNothing()
 	{
 		using (Run run = Run.Veteran())
@@ -204,7 +252,6 @@ public class NetPlayTests
 	{
 		using (Run run = Run.Veteran())
 		{
-			run.Server.OpponentFruitPoints = 10;
 			ToNetTab(run);
 			Start(run);
 			Assert.True(run.Until("SC_Play_Net", 600));
