@@ -34,8 +34,9 @@ public sealed class JavaSide
 	{
 		if (args == null) return method == "currentActivity" ? "currentActivity" : null;
 		string arg = args.Length > 0 ? (string)args[0] : "";
-		Calls.Add(method + "(" + arg + ")");
-		if (Called != null) Called(Calls[Calls.Count - 1]);
+		string call = method + "(" + arg + ")";
+		Calls.Add(call);
+		if (Called != null) Called(call);
 		switch (method)
 		{
 		case "getCurrentUserInfo":

@@ -99,10 +99,11 @@ public sealed partial class GameServer
 		// The daily check: the first main.php of a day by the clock counts that day and reports the popup;
 		// today's reward goes to the gift box (its texts say so, and closing the board shows the gift slide
 		// when gifts wait).
-		bool showDayCheck = p.LastDayChecked != Clock().Date;
+		DateTime day = Clock().Date;
+		bool showDayCheck = p.LastDayChecked != day;
 		if (showDayCheck)
 		{
-			p.LastDayChecked = Clock().Date;
+			p.LastDayChecked = day;
 			p.DaysChecked++;
 		}
 		int today = Math.Max(0, Math.Min(p.DaysChecked, p.DayRewardTypes.Count) - 1);

@@ -194,10 +194,7 @@ public class MainMenuTests
 		{
 			int gifts = run.Player.Gifts.Count;
 			run.LogIn(true);
-			run.Frames(20);
-			run.Click(926, 605);          // the day's two notices
-			run.Frames(20);
-			run.Click(926, 605);
+			run.CloseNotices();
 			run.Frames(90);
 			string screen = run.Screen();
 			Assert.Contains("Day 1 reward received!", screen);
@@ -226,10 +223,7 @@ public class MainMenuTests
 		using (Run again = new Run(run))
 		{
 			again.LogIn(true);
-			again.Frames(20);
-			again.Click(926, 605);
-			again.Frames(20);
-			again.Click(926, 605);
+			again.CloseNotices();
 			again.Frames(90);
 			Assert.DoesNotContain("Daily Check-in", again.Screen());
 		}

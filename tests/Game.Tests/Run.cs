@@ -69,17 +69,23 @@ public sealed class Run : IDisposable
 		Assert.True(Until("SC_Mainmenu"), "the login did not reach the main menu");
 		Frames(5);
 		if (keepPopups) return;
-		for (int i = 0; i < 5 && Screen().Contains("[Common/NoticeBg]"); i++)
-		{
-			Click(926, 605);
-			Frames(20);
-		}
+		CloseNotices();
 		if (!Screen().Contains("Daily Check-in")) return;
 		// The stamp's reward popup, its OK, then the board's close.
 		Frames(90);
 		Click(450, 510);
 		Click(700, 580);
 		Frames(5);
+	}
+
+	/// <summary>Closes the main menu's notices, one after the other.</summary>
+	public void CloseNotices()
+	{
+		for (int i = 0; i < 5 && Screen().Contains("[Common/NoticeBg]"); i++)
+		{
+			Click(926, 605);
+			Frames(20);
+		}
 	}
 
 	public void Click(float x, float y) { Host.Execute("click " + x + " " + y); }
