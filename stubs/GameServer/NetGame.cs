@@ -33,7 +33,7 @@ public sealed partial class GameServer
 	/// <summary>GP and exp for a win and a loss; apples a challenge retry costs.</summary>
 	public int WinGP = 20;
 	public int LoseGP = 10;
-	public int ApplesPerRetry = 1;
+	public int ApplesPerRetry = 2;
 
 	int nextRoom = 1;
 

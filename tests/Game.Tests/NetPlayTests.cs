@@ -202,8 +202,8 @@ public class NetPlayTests
 			ChallengePanel(run);
 			Assert.True(run.Until("SC_Game_Net_WaitingRoom", 200));
 			Assert.Contains("State=7&RoomNum=", run.Output.ToString());
-			Assert.Equal(apples - 1, run.Player.Apples);
-			Assert.Equal(apples - 1, gameManager.instance._MyAppleCnt);
+			Assert.Equal(apples - 2, run.Player.Apples);
+			Assert.Equal(apples - 2, gameManager.instance._MyAppleCnt);
 			Assert.Empty(run.Errors);
 		}
 	}
