@@ -185,6 +185,10 @@ public class SinglePlayTests
 			Assert.Contains(score - Field(end, "ServingScore") - Field(end, "BonusScore"), page);
 			Assert.Contains(Field(end, "Serving"), page);
 			Assert.Contains(score, run.Player.LevelScores);
+			// Each row's label stands beside it: the fruit row (y 322) and the total (y 502).
+			string screen = run.Screen();
+			Assert.Contains("Label (262,309,150,40) Fruits", screen);
+			Assert.Contains("Label (262,489,150,40) Total", screen);
 
 			// Game select reads the new best from userscore.php and shows it.
 			Next(run);
