@@ -4,6 +4,7 @@ using System.Text;
 using System.Net.Sockets;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 
 public partial class ConnectServer : MonoBehaviour {
@@ -33,7 +34,7 @@ public partial class ConnectServer : MonoBehaviour {
 			if(resultparse0)
 			{
 				ProccessingFailedConnect();
-				yield return 0;
+				yield break;
 			}
 
 
@@ -44,7 +45,7 @@ public partial class ConnectServer : MonoBehaviour {
 				tempMoney._iAPCode = temp[5*i];
 				tempMoney._typeMoney = temp[5*i+1];
 				tempMoney._cntMoney = Convert.ToInt32(temp[5*i+2]);
-				tempMoney._costMoney = (float)Convert.ToDouble(temp[5*i+3]);
+				tempMoney._costMoney = (float)Convert.ToDouble(temp[5*i+3], CultureInfo.InvariantCulture);
 				tempMoney._costMoneyForSale = tempMoney._costMoney;
 				tempMoney._typeDescp1 = temp[5*i+4];
 				gameManager.instance._moneyJewel.Add(tempMoney);
@@ -57,7 +58,7 @@ public partial class ConnectServer : MonoBehaviour {
 				tempMoney._iAPCode = temp[ind+5*i];
 				tempMoney._typeMoney = temp[ind+5*i+1];
 				tempMoney._cntMoney = Convert.ToInt32(temp[ind+5*i+2]);
-				tempMoney._costMoney = (float)Convert.ToDouble(temp[ind+5*i+3]);
+				tempMoney._costMoney = (float)Convert.ToDouble(temp[ind+5*i+3], CultureInfo.InvariantCulture);
 				tempMoney._costMoneyForSale = tempMoney._costMoney;
 				tempMoney._typeDescp1 = temp[ind+5*i+4];
 				gameManager.instance._moneyCoin.Add(tempMoney);
@@ -71,7 +72,7 @@ public partial class ConnectServer : MonoBehaviour {
 				tempMoney._iAPCode = temp[ind+5*i];
 				tempMoney._typeMoney = temp[ind+5*i+1];
 				tempMoney._cntMoney = Convert.ToInt32(temp[ind+5*i+2]);
-				tempMoney._costMoney = (float)Convert.ToDouble(temp[ind+5*i+3]);
+				tempMoney._costMoney = (float)Convert.ToDouble(temp[ind+5*i+3], CultureInfo.InvariantCulture);
 				tempMoney._costMoneyForSale = tempMoney._costMoney;
 				tempMoney._typeDescp1 = temp[ind+5*i+4];
 				gameManager.instance._moneyApple.Add(tempMoney);
@@ -549,7 +550,7 @@ public partial class ConnectServer : MonoBehaviour {
 					if(temp[ind]==string.Empty)
 						gameManager.instance._MyHaveCharacter[i]._expPercent = 0;
 					else
-						gameManager.instance._MyHaveCharacter[i]._expPercent = (float)Convert.ToDouble(temp[ind]);
+						gameManager.instance._MyHaveCharacter[i]._expPercent = (float)Convert.ToDouble(temp[ind], CultureInfo.InvariantCulture);
 					ind++;
 					if(temp[ind]==string.Empty)
 						gameManager.instance._MyHaveCharacter[i]._fullHP = 0;
@@ -564,7 +565,7 @@ public partial class ConnectServer : MonoBehaviour {
 					if(temp[ind]==string.Empty)
 						gameManager.instance._MyHaveCharacter[i]._remainHPTime = 0;
 					else
-						gameManager.instance._MyHaveCharacter[i]._remainHPTime = (float)Convert.ToDouble(temp[ind]);
+						gameManager.instance._MyHaveCharacter[i]._remainHPTime = (float)Convert.ToDouble(temp[ind], CultureInfo.InvariantCulture);
 					ind++;
 				}
 				else
@@ -931,7 +932,10 @@ public partial class ConnectServer : MonoBehaviour {
 			if(resultparse)	
 			{
 				if(statusMission == -1)
+				{
 					ProccessingFailedConnect();
+					yield break;
+				}
 				else
 				{
 					for(int i=0; i<gameManager.instance._MyMission.Count; i++)
