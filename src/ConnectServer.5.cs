@@ -206,7 +206,7 @@ System.Collections.IEnumerator ConnSingleGameEndLv()
 					int indexLM = 3 + (3 * cntComplMission);
 					int resultLevelMission = 0;
 				
-					if(temp[indexLM] == string.Empty)
+					if((templength <= indexLM) || (temp[indexLM] == string.Empty))
 					{
 						resultLevelMission = 0;
 					}
@@ -248,7 +248,7 @@ System.Collections.IEnumerator ConnSingleGameEndLv()
 					if(templength > 3)
 					{
 						int statusItem = -1;
-						bool resultItem = int.TryParse(temp[3],out statusItem );
+						bool resultItem = (cntUsedItem != 0) && int.TryParse(temp[indexItem],out statusItem );
 						if(resultItem == false){
 							for(int i = 0; i < cntUsedItem; i ++)
 							{
