@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Text;
+using System.Globalization;
 
 public partial class ConnectServer : MonoBehaviour
 {
@@ -142,7 +143,7 @@ public partial class ConnectServer : MonoBehaviour
 	{
 		isConnMissionGet = false;
 
-		string titleMission = Convert.ToBase64String(Encoding.UTF8.GetBytes(gameManager.instance._selectedMissionGet));
+		string titleMission = Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(gameManager.instance._selectedMissionGet)));
 		
 		string url = string.Empty;
 		if ( url_Main == string.Empty ) {
@@ -352,7 +353,7 @@ public partial class ConnectServer : MonoBehaviour
 								}
 								gameManager.instance._MyCurrentChar._active = false;
 								int nHP = Convert.ToInt32(temp[3]);
-								float fHPtime = (float)Convert.ToDouble(temp[4]);
+								float fHPtime = (float)Convert.ToDouble(temp[4], CultureInfo.InvariantCulture);
 								if ( gameManager.instance._MyCurrentChar._currentHP != nHP || fHPtime > 0.0f ) {
 									gameManager.instance._MyCurrentChar._active = true;
 								}
@@ -472,7 +473,7 @@ public partial class ConnectServer : MonoBehaviour
 								}
 								gameManager.instance._MyCurrentChar._active = false;
 								int nHP = Convert.ToInt32(temp[3]);
-								float fHPtime = (float)Convert.ToDouble(temp[4]);
+								float fHPtime = (float)Convert.ToDouble(temp[4], CultureInfo.InvariantCulture);
 								if ( gameManager.instance._MyCurrentChar._currentHP != nHP || fHPtime > 0.0f ) {
 									gameManager.instance._MyCurrentChar._active = true;
 								}
@@ -712,7 +713,7 @@ public partial class ConnectServer : MonoBehaviour
 				}
 
 				gameManager.instance._MyCurrentChar._currentHP = Convert.ToInt32(temp[3]);
-				gameManager.instance._MyCurrentChar._remainHPTime = (float)Convert.ToDouble(temp[4]);
+				gameManager.instance._MyCurrentChar._remainHPTime = (float)Convert.ToDouble(temp[4], CultureInfo.InvariantCulture);
 
 				GameObject.Find("Popup_UseHP").GetComponent<Script_PopupUseHP>().OffPopUseHPItem();
 
@@ -757,7 +758,7 @@ public partial class ConnectServer : MonoBehaviour
 				gameManager.instance._MyCurrentChar._using = false;
 			} else if ( tempLength == 3 ) {
 				gameManager.instance._MyCurrentChar._currentHP = Convert.ToInt32(temp[1]);
-				gameManager.instance._MyCurrentChar._remainHPTime = (float)Convert.ToDouble(temp[2]);
+				gameManager.instance._MyCurrentChar._remainHPTime = (float)Convert.ToDouble(temp[2], CultureInfo.InvariantCulture);
 			}
 		}
 		else 
@@ -806,7 +807,7 @@ public partial class ConnectServer : MonoBehaviour
 	{
 		isConnChangeNick = false;
 
-		string nick = Convert.ToBase64String(Encoding.UTF8.GetBytes(gameManager.instance._MyUserID));
+		string nick = Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(gameManager.instance._MyUserID)));
 		
 		string url = string.Empty;
 		if ( url_Main == string.Empty ) {

@@ -124,7 +124,7 @@ public class AchievementTests
 
 			run.Click(OkX, OkY);
 			run.Frames(60);
-			Assert.Contains("GET /google/missionget.php?AppCenterID=T-100001&GoogleID=g-100001&Title=" + Convert.ToBase64String(Encoding.UTF8.GetBytes("First game")), run.Output.ToString());
+			Assert.Contains("GET /google/missionget.php?AppCenterID=T-100001&GoogleID=g-100001&Title=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes("First game"))), run.Output.ToString());
 			Assert.Equal(2, run.Player.Missions[0].Status);
 			Assert.Equal(1100, run.Player.Coins);
 			Assert.Equal(1100, gameManager.instance._MyGoldCnt);

@@ -116,7 +116,7 @@ public class OptionTests
 			first.Click(669, 467);
 			first.Frames(3);
 			Assert.Contains("TextArea (370,449,202,37) JuiceMas", first.Screen());
-			Assert.Contains("GET /google/nickname.php?AppCenterID=T-100001&GoogleID=g-100001&NickName=SnVpY2VNYXM=&Lang=1", first.Output.ToString());
+			Assert.Contains("GET /google/nickname.php?AppCenterID=T-100001&GoogleID=g-100001&NickName=SnVpY2VNYXM%3D&Lang=1", first.Output.ToString());
 			Assert.Equal("JuiceMas", first.Player.NickName);
 			Assert.Empty(first.Errors);
 			first.KeepPrefs = true;
@@ -124,7 +124,7 @@ public class OptionTests
 		using (Run second = new Run(first))
 		{
 			second.LogIn();
-			Assert.Contains("NickName=SnVpY2VNYXM=", second.Output.ToString());
+			Assert.Contains("NickName=SnVpY2VNYXM%3D", second.Output.ToString());
 			OpenOptions(second);
 			Assert.Contains("TextArea (370,449,202,37) JuiceMas", second.Screen());
 		}
