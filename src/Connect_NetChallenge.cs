@@ -12,7 +12,8 @@ public class Connect_NetChallenge : MonoBehaviour
 	void FailedConnPop()
 	{
 		ResetFailedConnect();
-		GameObject.Find ("PopChallenge").GetComponent<Script_PopupChallenge>().PauseCountORButton();
+		if(GameObject.Find ("PopChallenge") != null)
+			GameObject.Find ("PopChallenge").GetComponent<Script_PopupChallenge>().PauseCountORButton();
 		GameObject.Find ("ResultPage_Mul").GetComponent<Script_Net_ResultPage>().PopOff();
 		GameObject.Find ("PopUpWindow").GetComponent<Script_PopupWindow>().PopUpMessageFailedConnect((int)gameManager.StatusWindow.STATUS_WINDOW_CONNECT, 
 																									  (int)gameManager.StatusScene.STATUS_SCENE_NET_CHALLENGE);
@@ -206,7 +207,8 @@ public class Connect_NetChallenge : MonoBehaviour
 		}
 		else
 		{
-			statusConn = 1;
+			if(bFailedConn)
+				statusConn = 1;
 		}
 	}
 	
@@ -316,7 +318,8 @@ public class Connect_NetChallenge : MonoBehaviour
 		}
 		else
 		{
-			statusConn = 3;
+			if(bFailedConn)
+				statusConn = 3;
 		}
 	}
 	
@@ -356,7 +359,8 @@ public class Connect_NetChallenge : MonoBehaviour
 		}
 		else
 		{
-			statusConn = 10;
+			if(bFailedConn)
+				statusConn = 10;
 		}
 	}
 }
