@@ -468,6 +468,7 @@ public class Connect_NetPlay : MonoBehaviour
 
 
 	IEnumerator		ConnectGameFinish(){
+		statusConn = 100;
 		string url = string.Empty;		
 		
 		
