@@ -181,6 +181,7 @@ public class Connect_NetWait : MonoBehaviour
 			if(countTryConnect > 5)
 			{
 				bConnectFirst = false;
+				FailedConnect();
 			}
 			else
 			{
@@ -234,6 +235,7 @@ public class Connect_NetWait : MonoBehaviour
 			if(countTryConnect > 5)
 			{
 				bConnectFirst = false;
+				FailedConnect();
 			}
 			else
 			{
@@ -330,6 +332,7 @@ public class Connect_NetWait : MonoBehaviour
 			if(countTryConnect > 5)
 			{
 				bConnectSecond_client2 = false;
+				FailedConnect();
 			}
 			else
 			{
@@ -585,6 +588,7 @@ public class Connect_NetWait : MonoBehaviour
 			if(countTryConnect > 5)
 			{
 				bDisconnect_Cancel = false;
+				FailedConnect();
 			}
 			else
 			{
@@ -632,6 +636,7 @@ public class Connect_NetWait : MonoBehaviour
 			if(countTryConnect > 5)
 			{
 				bDisconnect_Cancel = false;
+				FailedConnect();
 			}
 			else
 			{

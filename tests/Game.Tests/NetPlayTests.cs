@@ -116,6 +116,66 @@ public class NetPlayTests
 	}
 
 	[Fact]
+	public void AServerThatStopsAnsweringInTheWaitingRoomEndsInTheFailedConnectionMessage()
+	{
+		using (Run run = Run.Veteran())
+		{
+			ToNetTab(run);
+			Start(run);
+			// The room requests fail from the start: after six tries the wait stops and says so.
+			run.Server.Dispose();
+			run.Frames(400);
+			string screen = run.Screen();
+			Assert.Contains("Connection Failed", screen);
+			Assert.Contains("Could not connect to the match. Please try again.", screen);
+			Assert.Equal("SC_Game_Net_WaitingRoom", Engine.LoadedScene);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void OneVsThreesRetryAfterAFailedConnectionEndsInTheMessageAgain()
+	{
+		using (Run run = Run.Veteran(102))
+		{
+			ToNetTab(run);
+			Start(run);
+			run.Server.Dispose();
+			run.Frames(400);
+			Assert.Contains("Could not connect to the match. Please try again.", run.Screen());
+			// OK retries with a fresh room request; that fails too and says so again.
+			run.Click(600, 450);
+			run.Frames(5);
+			Assert.DoesNotContain("Could not connect to the match. Please try again.", run.Screen());
+			run.Frames(400);
+			Assert.Contains("Could not connect to the match. Please try again.", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
+	public void ARivalLostWithTheConnectionIsTakenOffTheWaitingRoomsCount()
+	{
+		using (Run run = Run.Veteran())
+		{
+			ToNetTab(run);
+			Start(run);
+			run.Frames(20);
+			Assert.Contains(" Rival", run.Screen());
+			Assert.Equal(2, gameManager.instance._CountNetPlayer);
+			// The hello polls fail from here: the failed-connection stop takes the rival off again.
+			run.Server.Dispose();
+			run.Frames(400);
+			string screen = run.Screen();
+			Assert.Contains("Could not connect to the match. Please try again.", screen);
+			Assert.DoesNotContain(" Rival", screen);
+			Assert.Equal(1, gameManager.instance._CountNetPlayer);
+			Assert.Equal("SC_Game_Net_WaitingRoom", Engine.LoadedScene);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
 	public void RivalLeavingMidMatchEndsItAsALossByDisconnection()
 	{
 		using (Run run = Run.Veteran())
