@@ -120,22 +120,22 @@ public class Script_PopPolicy : MonoBehaviour {
 	void Update () {
 		if(Input.GetMouseButtonDown(0)) {
 			// GUI rects count y from the top while Input.mousePosition counts from the bottom, so
-			// y is flipped against a 640-unit-high layout scaled by screenDY.
-			if(rectService.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y)))
+			// y is flipped against the screen height.
+			if(rectService.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)))
 				curMousePositionForService = Input.mousePosition;
-			if(rectPrivacy.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y)))
+			if(rectPrivacy.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)))
 				curMousePositionForPrivate = Input.mousePosition;
 		}
 		// A held drag zeroes scrollVelocity, so momentum never adds to a live drag.
 		if(Input.GetMouseButton(0)) {
-			if(rectService.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y))) {
+			if(rectService.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y))) {
 				scrollVelocity = 0f;
 				// Dragging up raises mousePosition.y and so raises the scroll offset;
 				// BeginScrollView clamps it to the content in OnGUI.
 				scrollPositionForService.y += Input.mousePosition.y - curMousePositionForService.y;
 				curMousePositionForService = Input.mousePosition;
 			}
-			if(rectPrivacy.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y))) {
+			if(rectPrivacy.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y))) {
 				scrollVelocity = 0f;
 				scrollPositionForPrivate.y += Input.mousePosition.y - curMousePositionForPrivate.y;
 				curMousePositionForPrivate = Input.mousePosition;
@@ -143,14 +143,14 @@ public class Script_PopPolicy : MonoBehaviour {
 		}
 		
 		if(Input.GetMouseButtonUp(0)) {
-			if(rectService.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y))) {
+			if(rectService.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y))) {
 				if(Mathf.Abs(Input.mousePosition.y-curMousePositionForService.y) >= 5f)
-					scrollVelocity = (int)(Input.mousePosition.y-curMousePositionForService.y/Input.accelerationEventCount);
+					scrollVelocity = (int)((Input.mousePosition.y-curMousePositionForService.y)/Time.deltaTime);
 				timeTouchPhaseEnded = Time.time;
 			}
-			if(rectPrivacy.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y))) {
+			if(rectPrivacy.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y))) {
 				if(Mathf.Abs(Input.mousePosition.y-curMousePositionForPrivate.y) >= 5f)
-					scrollVelocity = (int)(Input.mousePosition.y-curMousePositionForPrivate.y/Input.accelerationEventCount);
+					scrollVelocity = (int)((Input.mousePosition.y-curMousePositionForPrivate.y)/Time.deltaTime);
 				timeTouchPhaseEnded = Time.time;
 			}
 		}
