@@ -199,8 +199,8 @@ public class Script_Achievement : MonoBehaviour
 		if (!Input.GetMouseButtonDown(0))
 		{
 			// Input.mousePosition has its origin at the bottom left, but GUI rects start at the
-			// top left, so y is flipped against the 640-unit design height scaled by screenDY.
-			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, 640.0f * screenDY - Input.mousePosition.y)) == true )
+			// top left, so y is flipped against the screen height.
+			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) == true )
 			{
 				selected = -1;
 				if (scrollVelocity != 0.0f)
@@ -225,7 +225,7 @@ public class Script_Achievement : MonoBehaviour
 
 		if (Input.GetMouseButtonDown(0))
 		{
-			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, 640.0f * screenDY - Input.mousePosition.y)) == true )
+			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) == true )
 			{		
 				selected = TouchToRowIndex(Input.mousePosition);
 				
@@ -243,7 +243,7 @@ public class Script_Achievement : MonoBehaviour
 
 		if (Input.GetMouseButton(0))
 		{
-			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, 640.0f * screenDY - Input.mousePosition.y)) == true )
+			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) == true )
 			{
 				scrollVelocity = 0f;
 				// Adds the raw pixel delta of this frame's drag, and cancels any running inertia
@@ -255,7 +255,7 @@ public class Script_Achievement : MonoBehaviour
 		
 		if (Input.GetMouseButtonUp(0))
 		{
-			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, 640.0f * screenDY - Input.mousePosition.y)) == true )
+			if ( windowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) == true )
 			{
 				if (selected < 0)
 				{
@@ -263,7 +263,7 @@ public class Script_Achievement : MonoBehaviour
 					// no flick.
 					if (Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10)
 					{
-						scrollVelocity = (int)(Input.mousePosition.y - curMousePosition.y / Input.accelerationEventCount);
+						scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 					}
 					
 					timeTouchPhaseEnded = Time.time;
