@@ -381,9 +381,9 @@ public class Script_ComboPlus : MonoBehaviour
                 else
                     cntBurn = 0;
 
-                // Level 8 falls to the four-pan branch here, although Awake filled only the
-                // three-pan fields for it.
-                if (gameLevel == 1 || gameLevel == 3)
+                // Level 8 uses the three-pan branch here, matching the fields Awake filled for
+                // it.
+                if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
                 {
                     _UICamera.GetComponent<Script_Play_Sgl_UI>().ResetBurnGauge();
                     obj3Pan1.StopComboTime();
@@ -1058,7 +1058,7 @@ public class Script_ComboPlus : MonoBehaviour
             }
         }
         // FillGaugeFever is called even when num is 0.
-        if (gameLevel == 1 || gameLevel == 3)
+        if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
         {
             _UICamera.GetComponent<Script_Play_Sgl_UI>().FillGaugeFever(num);
         }
@@ -1509,7 +1509,7 @@ public class Script_ComboPlus : MonoBehaviour
         fScaleCombo = 1.0f;
         if (bAddTime)
         {
-            if (gameLevel == 1 || gameLevel == 3)
+            if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
             {
                 _UICamera.GetComponent<Script_Play_Sgl_UI>().UseItemAddTime();
             }
@@ -1522,7 +1522,7 @@ public class Script_ComboPlus : MonoBehaviour
         // leave them running.
         if (cntCombo <= 2)
         {
-            if (gameLevel == 1 || gameLevel == 3)
+            if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
             {
                 obj3Pan1.StartComboTime();
                 obj3Pan2.StartComboTime();
@@ -1665,7 +1665,7 @@ public class Script_ComboPlus : MonoBehaviour
         fScaleCombo = 1.0f;
         if (bAddTime)
         {
-            if (gameLevel == 1 || gameLevel == 3)
+            if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
             {
                 _UICamera.GetComponent<Script_Play_Sgl_UI>().UseItemAddTime();
             }
@@ -1676,7 +1676,7 @@ public class Script_ComboPlus : MonoBehaviour
         }
         if (cntCombo <= 2)
         {
-            if (gameLevel == 1 || gameLevel == 3)
+            if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
             {
                 obj3Pan1.StartComboTime();
                 obj3Pan2.StartComboTime();
@@ -1810,7 +1810,7 @@ public class Script_ComboPlus : MonoBehaviour
         fScaleCombo = 1.0f;
         if (bAddTime)
         {
-            // Unlike the other entry points, level 8 uses the three-pan UI here.
+            // Level 8 uses the three-pan UI, as in the other entry points.
             if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
             {
                 _UICamera.GetComponent<Script_Play_Sgl_UI>().UseItemAddTime();
@@ -1822,7 +1822,7 @@ public class Script_ComboPlus : MonoBehaviour
         }
         if (cntCombo <= 2)
         {
-            if (gameLevel == 1 || gameLevel == 3)
+            if (gameLevel == 1 || gameLevel == 3 || gameLevel == 8)
             {
                 obj3Pan1.StartComboTime();
                 obj3Pan2.StartComboTime();
@@ -1883,8 +1883,8 @@ public class Script_ComboPlus : MonoBehaviour
     //------------------------------------------------------------------
     public void SetTimeUseItem()
     {
-        // Does nothing when no chain is live. Update rebuilds the gauge from fTimeFlow, so this
-        // bump lasts only until the next frame.
+        // Does nothing when no chain is live. Update rebuilds the gauge from fTimeFlow, so
+        // fTimeFlow is moved back by the same amount.
         if (bReflesh == false)
         {
             return;
@@ -1893,6 +1893,9 @@ public class Script_ComboPlus : MonoBehaviour
         comboTimeflow += 0.8f;
         if(comboTimeflow > 1f)
             comboTimeflow = 1f;
+        fTimeFlow -= 0.8f / comboTimefactor;
+        if (fTimeFlow < 0f)
+            fTimeFlow = 0f;
     }
     //------------------------------------------------------------------
     //버닝 모드임을 알려주기
@@ -1928,12 +1931,11 @@ public class Script_ComboPlus : MonoBehaviour
     }
     /// <summary>
     /// Scores one colour match for mission levels. cnt 0 to 2 picks the tier, and timerFrame 0 and
-    /// 1 add the golden and silver bonus. scorePartMatch is cleared first, so it only ever holds
-    /// this match.
+    /// 1 add the golden and silver bonus. scorePartMatch keeps adding until SuccessMission or
+    /// MissMatchMission banks it.
     /// </summary>
     public void MatchColorMission(int cnt,int timerFrame)
     {
-        scorePartMatch = 0;
         if (gameLevel == 7)
         {
             switch (cnt)
