@@ -1025,12 +1025,13 @@ public class Script_ComboPlus_Net : MonoBehaviour
 		if (!bReflesh) {
 			return;
 		}
-		// The item only tops up the gauge; fTimeFlow is left unchanged, so the next Update
-		// recalculates comboTimeflow from it.
+		// The item tops up the gauge and winds fTimeFlow back to match, so the next Update
+		// keeps the added time.
 		comboTimeflow += 0.8f;
 		if (comboTimeflow > 1.0f) {
 			comboTimeflow = 1.0f;
 		}
+		fTimeFlow = (1.0f - comboTimeflow) / comboTimefactor;
 	}
 	
 	public void SetBurnningMode(bool bFever)
@@ -1058,7 +1059,6 @@ public class Script_ComboPlus_Net : MonoBehaviour
 	
 	public void MatchColorMission(int cnt, int timerFrame)
 	{
-		scorePartMatch = 0;
 		if (gameLevel == 7) {
 			switch (cnt) {
 			case 0:
