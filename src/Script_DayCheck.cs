@@ -510,6 +510,10 @@ public class Script_DayCheck : MonoBehaviour  {
                 bRewardOK = false;
                 return true;        
             }
+            if(gameManager.instance._bShowDayCheckFirst && gameManager.instance._IsNewAchieve[1])
+            {
+                GameObject.Find("SlidePopup").GetComponent<Script_SlidePopUp>().SetSlidePopup(3);
+            }
             PopupOff();
 	    return true;
         }
@@ -532,6 +536,7 @@ public class Script_DayCheck : MonoBehaviour  {
         AndroidManager.GetInstance().CallJavaFunc("showBanner", string.Empty);
         gameManager.instance._bShowDayCheckFirst = false;
         nothingBG.bBg = false;
+        gameManager.instance._nowOnPopup = false;
         bRewardOK = false;
         bDayCheck = false;
     }

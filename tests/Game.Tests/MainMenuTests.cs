@@ -230,6 +230,27 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void ClosingTheFirstDailyBoardWithTheBackKeyLeadsToTheGiftSlideAsItsCloseButtonDoes()
+	{
+		using (Run run = Run.Veteran())
+		{
+			run.LogIn(true);
+			run.CloseNotices();
+			run.Frames(90);
+			Assert.Contains("Day 1 reward received!", run.Screen());
+			run.Click(450, 510);          // OK
+			run.Host.Execute("back");     // close the board
+			run.Frames(20);
+			string screen = run.Screen();
+			Assert.DoesNotContain("Daily Check-in", screen);
+			Assert.DoesNotContain("quit the game", screen);
+			Assert.Contains("Check your gift box.", screen);
+			Assert.False(gameManager.instance._nowOnPopup);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
 	public void NoticesShowInTurnWithTheirImagesAndALaterTypeEndsTheRun()
 	{
 		using (Run run = Run.Veteran())
