@@ -299,9 +299,8 @@ public class Script_FriendForApp : MonoBehaviour
 			if(Input.GetMouseButtonDown(0))
 			{
 				// Input.mousePosition has its origin at the bottom, while the touch rect uses GUI
-				// coordinates from the top. The y value is flipped against the design height of
-				// 640 scaled by screen_dY.
-				if(rectTouchArea.Contains(new Vector2(Input.mousePosition.x, 640f * screen_dY - Input.mousePosition.y)))
+				// coordinates from the top. The y value is flipped against Screen.height.
+				if(rectTouchArea.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					selected = TouchToRowIndex((Vector2)Input.mousePosition);
 					curMousePosition = (Vector2)Input.mousePosition;
@@ -309,7 +308,7 @@ public class Script_FriendForApp : MonoBehaviour
 			}
 			if(Input.GetMouseButton(0))
 			{
-				if(rectTouchArea.Contains(new Vector2(Input.mousePosition.x, 640f * screen_dY - Input.mousePosition.y)))
+				if(rectTouchArea.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					scrollVelocity = 0.0f;
 					scrollPosition.y += Input.mousePosition.y - curMousePosition.y;
@@ -318,12 +317,12 @@ public class Script_FriendForApp : MonoBehaviour
 			}
 			if(Input.GetMouseButtonUp(0))
 			{
-				if(rectTouchArea.Contains(new Vector2(Input.mousePosition.x, 640f * screen_dY - Input.mousePosition.y)))
+				if(rectTouchArea.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					if( selected <= -1)
 					{
 						if(Mathf.Abs(Input.mousePosition.y - curMousePosition.y)  >= 5)
-							scrollVelocity = (int)(Input.mousePosition.y - curMousePosition.y/Input.accelerationEventCount);
+							scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 						timeTouchPhaseEnded = Time.time;
 					}
 				}
