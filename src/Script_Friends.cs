@@ -166,8 +166,8 @@ public class Script_Friends : MonoBehaviour {
 			}
 			else if(Input.GetMouseButtonDown(0)) {
 				// Mouse y runs bottom-up while GUI rects run top-down, so y is flipped against the
-				// 640-unit reference height before the hit test.
-				if( windowRect.Contains( new Vector2(Input.mousePosition.x, (640f*screenDY)-Input.mousePosition.y)) ){
+				// screen height before the hit test.
+				if( windowRect.Contains( new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)) ){
 					selected = TouchToRowIndex(Input.mousePosition);
 					curMousePosition = Input.mousePosition;
 				}
@@ -179,7 +179,7 @@ public class Script_Friends : MonoBehaviour {
 		if(!gameManager.instance._nowOnPopup) {
 			// tracking mouse for scroll 
 			if (Input.GetMouseButton(0)){
-				if( windowRect.Contains( new Vector2(Input.mousePosition.x, (640f*screenDY)-Input.mousePosition.y)) ){
+				if( windowRect.Contains( new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)) ){
 					scrollVelocity = 0.0f;
 					// Dragging moves the list by the raw pixel delta since the last frame; any
 					// running inertia is cancelled first.
@@ -188,12 +188,12 @@ public class Script_Friends : MonoBehaviour {
 				}
 			}
 			if (Input.GetMouseButtonUp(0)){
-				if( windowRect.Contains( new Vector2(Input.mousePosition.x, (640f*screenDY)-Input.mousePosition.y)) ){
+				if( windowRect.Contains( new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)) ){
 					// Inertia is only kept when the release was not on a selected row and the
 					// finger moved at least 10 pixels since the last frame.
 					if(selected <= -1) {
 						if(Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10.0f) {
-							scrollVelocity = (int)(Input.mousePosition.y - curMousePosition.y/Input.accelerationEventCount);
+							scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y)/Time.deltaTime);
 						}
 						timeTouchPhaseEnded = Time.time;
 					}
