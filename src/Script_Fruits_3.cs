@@ -205,6 +205,7 @@ public class Script_Fruits_3 : MonoBehaviour
 			base.renderer.material.mainTexture = this._MainTexture;
 		}
 		this.bGreyEvent = false;
+		this.timefactorGrey = 0f;
 	}
 	/// <summary>
 	/// Needs a child named "burntime" with a Script_FruitEffBurn component.
