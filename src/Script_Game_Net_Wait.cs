@@ -575,7 +575,8 @@ public class Script_Game_Net_Wait : MonoBehaviour
         // already sees 100 and no second countdown starts.
         this.bStart = 100;		// 이중 통과 방지
         yield return new WaitForSeconds(2.0f);			// 2초간 봉인 후
-        this.bCountdown = true;		// 3 2 1 Go! 카운트 시작
+        if(this.bStart == 100)
+            this.bCountdown = true;		// 3 2 1 Go! 카운트 시작
     }
 
     //
@@ -611,6 +612,7 @@ public class Script_Game_Net_Wait : MonoBehaviour
             }
         } else		// 취소된 경우 팁 팝업을 닫는다
         {
+            this.bStartGame = false;
             GameObject.Find("TipGame").GetComponent<Script_PopupTip>().PopupOFF();
         }
     }
@@ -846,7 +848,10 @@ public class Script_Game_Net_Wait : MonoBehaviour
         if(this.nTypeGame)
         {
             if(this.Gamers.Count > 0)
+            {
                 this.Gamers.RemoveAt(0);
+                gameManager.instance._CountNetPlayer--;
+            }
 
         } else
         {
@@ -863,6 +868,7 @@ public class Script_Game_Net_Wait : MonoBehaviour
                 info._isIn = false;
                 this.Gamers[i] = info;
             }
+            gameManager.instance._CountNetPlayer = 1;
         }
         GameObject.Find("Spinner").GetComponent<Script_Spinner>().WaitNetGamer(true);
     }
@@ -892,7 +898,10 @@ public class Script_Game_Net_Wait : MonoBehaviour
         if(this.nTypeGame)
         {
             if(this.Gamers.Count > 0)
+            {
                 this.Gamers.RemoveAt(0);
+                gameManager.instance._CountNetPlayer--;
+            }
 
         } else
         {
@@ -907,6 +916,7 @@ public class Script_Game_Net_Wait : MonoBehaviour
                 info._isIn = false;
                 this.Gamers[i] = info;
             }
+            gameManager.instance._CountNetPlayer = 1;
         }
 
         GameObject.Find("Spinner").GetComponent<Script_Spinner>().HideSpinner();
