@@ -198,8 +198,8 @@ public class Script_Gift : MonoBehaviour {
 		}
 		
 		nowIndexNotice = 0;
-		// Reads _noticeForGift by nowIndexNotice directly, not through nIndexNotice.
-		nowStrNotice = gameManager.instance._noticeForGift[nowIndexNotice]._strContents;
+		// Reads _noticeForGift through nIndexNotice at position nowIndexNotice.
+		nowStrNotice = gameManager.instance._noticeForGift[nIndexNotice[nowIndexNotice]]._strContents;
 		nowStrLength = 15 * nowStrNotice.Length;
 		
 		// 560 is about the notice group width of 562, so the text enters from the right edge.
@@ -214,14 +214,14 @@ public class Script_Gift : MonoBehaviour {
 		{
 			++nowIndexNotice;
 			
-			nowStrNotice = gameManager.instance._noticeForGift[nowIndexNotice]._strContents;
+			nowStrNotice = gameManager.instance._noticeForGift[nIndexNotice[nowIndexNotice]]._strContents;
 			nowStrLength = 15 * nowStrNotice.Length;
 		}
 		else
 		{
 			nowIndexNotice = 0;
 			
-			nowStrNotice = gameManager.instance._noticeForGift[nowIndexNotice]._strContents;
+			nowStrNotice = gameManager.instance._noticeForGift[nIndexNotice[nowIndexNotice]]._strContents;
 			nowStrLength = 15 * nowStrNotice.Length;
 		}
 	}
@@ -249,9 +249,8 @@ public class Script_Gift : MonoBehaviour {
 					
 					if (t >= inertiaDuration) scrollVelocity = 0;
 				}
-				// On frames without a new press, the method returns here, so the notice slide
-				// below only runs on frames that have a press or an open popup.
-				return;
+				// On frames without a new press, the glide is applied here and the notice slide
+				// below still runs.
 			}
 			else
 			{
@@ -299,7 +298,7 @@ public class Script_Gift : MonoBehaviour {
 				{
 					if (Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10)
 					{
-						scrollVelocity = (int)(Input.mousePosition.y - curMousePosition.y/Input.accelerationEventCount);
+						scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 					}
 					timeTouchPhaseEnded = Time.time;
 				}
