@@ -565,16 +565,16 @@ public class Script_Guest : MonoBehaviour {
 			// Rating rows are 0.2 apart in the shared sheet: >89, 76–89, 65–75 and <65. Row 0.8 is
 			// the miss.
 			if(nTimer > 89){
-				// sharedMaterial changes the material used by every renderer that shares it, not
-				// just this guest.
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.0f));
+				// material changes only this guest's own material instance, not every renderer
+				// that shares it.
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.0f));
 			}
 			else if(nTimer > 75 && nTimer < 90)
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.2f));
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.2f));
 			else if(nTimer > 64 && nTimer < 76)
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.4f));
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.4f));
 			else if(nTimer < 65)
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.6f));
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.6f));
 
 		}
 		else
@@ -591,7 +591,7 @@ public class Script_Guest : MonoBehaviour {
 			objEye.renderer.material.mainTexture = _MainTexture_WrongEye;
 			oldEye = transform.localPosition;
 			
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.8f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.8f));
 		}
 		
 		objGoodmiss.renderer.enabled = true;
@@ -619,7 +619,7 @@ public class Script_Guest : MonoBehaviour {
 		objPercent.renderer.enabled = false;
 		objMark.renderer.enabled = false;
 
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.6f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.6f));
 			
 		objGoodmiss.renderer.enabled = true;
 		
@@ -647,15 +647,15 @@ public class Script_Guest : MonoBehaviour {
 		}
 
 		if(nTimer > 89){
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.0f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.0f));
 
 		}
 		else if(nTimer > 75 && nTimer < 90)
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.2f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.2f));
 		else if(nTimer > 64 && nTimer < 76)
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.4f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.4f));
 		else if(nTimer < 65)
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.6f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f, 0.6f));
 		
 		objGoodmiss.renderer.enabled = true;
 
@@ -761,6 +761,7 @@ public class Script_Guest : MonoBehaviour {
 			objBaseJcy.renderer.material.mainTexture = _MainTexture_Juice;
 			objCase.renderer.material.mainTexture = _MainTexture_Man;
 			bGrey = false;
+			timefactorGrey = 0.0f;
 		}
 	}
 	public void TimerOff()
@@ -773,7 +774,7 @@ public class Script_Guest : MonoBehaviour {
 		_GuestStartColor = nCol;
 		InitGuest(_GuestStartColor);
 		Vector3 myPos = transform.localPosition;
-		myPos = new Vector3(myPos.x+0.1f, myPos.y+0.1f, myPos.z+0.1f);
+		myPos = new Vector3(0.1f, 0.1f, 0.1f);
 		// The second argument is the shake amount (0.1 on each axis) added to the current
 		// position. It is not a target position.
 		iTween.ShakePosition(gameObject, myPos,0.2f);
