@@ -73,6 +73,7 @@ public class Script_ItemAddSec : MonoBehaviour {
 		bOn = true; 
 		// alpha on
 		guiTexture.enabled = true;
+		this.enabled = true;
 		iTween.ShakePosition(gameObject, new Vector3(0.01f,0.01f,0.05f), 1.2f);
 	}
 }
