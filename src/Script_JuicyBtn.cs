@@ -643,6 +643,8 @@ public class Script_JuicyBtn : MonoBehaviour
 		//*************************************************
 		TypeJuicy = nCType;
 		SetJuiceColor( nLevel, TypeJuicy );
+		if ( nLevel == 1 || nLevel == 2 || nLevel == 6 )
+			return;
 		// The level starts with empty cups on screen, though nFillJuice itself is not reset here.
 		FillJuice( 0 );
 	}
