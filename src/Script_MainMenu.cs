@@ -969,7 +969,7 @@ public class Script_MainMenu : MonoBehaviour {
 			GameObject.Find("AppleJewelNum").GetComponent<Script_CountAppleJewel>().CheckPopupOnOff() ||
 			GameObject.Find("PopNotice").GetComponent<Script_Notice>().CheckPopupOn() ||
 			GameObject.Find("DailyCheck").GetComponent<Script_DayCheck>().CheckPopOn() ||
-			GameObject.Find("TutorStart").GetComponent<TutorStart>().CheckOnOff()){
+			(GameObject.Find("TutorStart").GetComponent<TutorStart>() != null && GameObject.Find("TutorStart").GetComponent<TutorStart>().CheckOnOff())){
 			
 			// hide banner
 			AndroidManager.GetInstance().CallJavaFunc("hideBanner");
