@@ -170,7 +170,8 @@ public class Script_MsgNoChoise : MonoBehaviour
 		bMsg = true;
 		fAlpha = 1.0f;
 
-		bMsgLevel = false;
+		bMsgLevel = true;
+		bMsgSelect = false;
 		
 		txMsg  = (Texture) Resources.Load("Popup_Pause/Msg_OpenLevelBg");
 		
