@@ -121,6 +121,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 	float		fRibbonEffTime = 0.0f;
 	int			nWhichSlot = -1;
 	int			nFruitBombRestTime = 100;
+	int			nLastBombRollTime = -1;
 	bool		bEarnRibbonBox = false;
 	bool		bRibbonBoxMode = false;
 	bool		bCharForFruitBomb = false;
@@ -154,8 +155,8 @@ public class Script_Play_Net_UI : MonoBehaviour
 		fBurnTimeFull = 30.0f;
 
 
-		// A character only contributes when it is both in use and active. Either bonus loads its
-		// icon into slot 0.
+		// A character only contributes when it is both in use and active. The bomb bonus loads its
+		// icon into slot 1 and the burn bonus into slot 0.
 		if (gameManager.instance._MyCurrentChar._using 
 			&& gameManager.instance._MyCurrentChar._active)
 		{
@@ -164,7 +165,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 				bCharForFruitBomb = true;
 				nAddBombForCharacter = gameManager.instance._MyCurrentChar._bombcount;
 				LoadCharacterIcon(gameManager.instance._MyCurrentChar._type,
-								  gameManager.instance._MyCurrentChar._level, 0);
+								  gameManager.instance._MyCurrentChar._level, 1);
 	        }
 	        if (gameManager.instance._MyCurrentChar._burntime != 0)
 	        {
@@ -451,13 +452,13 @@ public class Script_Play_Net_UI : MonoBehaviour
 		if (bStartingConnect) 
 		{
 			// Countdown by accumulated time: "Ready" shows for 0-1.3 s, "Go" for 1.3-2.3 s, and
-			// the match starts in the 2.3-2.5 s window.
+			// the match starts once 2.3 s is reached.
 			if ( startGame < 1.3f )
 			{
 				PlayReady.guiTexture.pixelInset = new Rect(-196 * screenDX, -30 * screenDY, 408 * screenDX, 100 * screenDY );
 				startGame += Time.deltaTime;
 			}
-			else if ( startGame > 1.3f && startGame < 2.3f )
+			else if ( startGame < 2.3f )
 			{
 				PlayGo.enabled = true;
 				PlayGo.guiTexture.pixelInset = new Rect(-175 * screenDX, -35 * screenDY, 380 * screenDX, 115 * screenDY );
@@ -470,7 +471,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 					PlayReady = null;
 				}
 			}
-			else if ( startGame > 2.3f && startGame < 2.5f )
+			else
 			{
 				startGame += Time.deltaTime;
 
@@ -882,12 +883,13 @@ public class Script_Play_Net_UI : MonoBehaviour
 			
 		}
 
-		// A bomb roll happens at elapsed 20, 25, 30 ... s, with a 15% chance on each frame of that
-		// second. For example, at timeGame 40: 60 - 15 - 40 = 5, and 5 % 5 = 0. Once a bomb
-		// starts, bFruitBombMode blocks further rolls, and this class never clears it.
+		// A bomb roll happens at elapsed 20, 25, 30 ... s, with a 15% chance once in that second.
+		// For example, at timeGame 40: 60 - 15 - 40 = 5, and 5 % 5 = 0. Once a bomb starts,
+		// bFruitBombMode blocks further rolls, and this class never clears it.
 		if (Time_GameMode - timeGame > 15 && (Time_GameMode - 15 - timeGame) % 5 == 0
-			&& curGameLV != 8 && !bFruitBombMode ) 
+			&& curGameLV != 8 && !bFruitBombMode && timeGame != nLastBombRollTime ) 
 		{
+			nLastBombRollTime = timeGame;
 			int val = UnityEngine.Random.Range( 0, 100 );
 			if ( val < 15 ) 
 			{
@@ -1893,6 +1895,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 				else
 				{
 					typeFever = 1;
+					statusFever = 1;
 					FillGaugeFever( 10 );
 			
 					GameObject obj = transform.FindChild("JuiceBtn1").gameObject;
@@ -1920,6 +1923,7 @@ public class Script_Play_Net_UI : MonoBehaviour
 				else
 				{
 			    	typeFever = 2;
+			    	statusFever = 1;
 			    	FillGaugeFever( 10 );
 				}
 			}
