@@ -142,6 +142,7 @@ public class Script_Play_Net_UI24 : MonoBehaviour
 
 	// 폭탄 지속시간 체크.
 	private int		nFruitBombRestTime = 100;		// 폭탄 진행 유효 시간.
+	private int		nBombCheckTime = -1;
 	private bool	bInterceptBox = false;			// Check for do not appy ribbon box. if it's intercept.
 
 	// for Fruit bomber year is over
@@ -391,8 +392,7 @@ public class Script_Play_Net_UI24 : MonoBehaviour
 					BtnJcy04.RestorePosition();
 					pressedJcyColor = 0;
 				}
-				
-				if(pressedJcyColor == 0)
+				else
 				{
 					Script_SoundManager.Instance.Effect_ServBad(0);			// 잘못주스 버튼 클릭 시 나는 효과음.
 				}
@@ -461,7 +461,7 @@ public class Script_Play_Net_UI24 : MonoBehaviour
 				PlayReady.guiTexture.pixelInset = new Rect(-196*screenDX, -30*screenDY, 408*screenDX, 100*screenDY);
 				startGame = startGame + Time.deltaTime;
 			
-			}else if(startGame > 1.3f && startGame < 2.3f){			// Play Go and off ready
+			}else if(startGame >= 1.3f && startGame < 2.3f){			// Play Go and off ready
 				PlayGo.enabled = true;
 				PlayGo.guiTexture.pixelInset = new Rect(-175*screenDX, -35*screenDY, 380*screenDX, 115*screenDY);
 				
@@ -471,7 +471,7 @@ public class Script_Play_Net_UI24 : MonoBehaviour
 					PlayReady.enabled = false;
 					PlayReady = null;
 				}
-			}else if(startGame > 2.3f && startGame < 2.5f){			// off go				
+			}else if(startGame >= 2.3f){			// off go				
 				startGame = startGame + Time.deltaTime;					// count time for show texture
 				
 				if(PlayGo != null){
@@ -862,8 +862,9 @@ public class Script_Play_Net_UI24 : MonoBehaviour
 		// 피버타임 이벤트 장착.
 		if(Time_GameMode - timeGame > 15 && (Time_GameMode - 15 - timeGame) % 5 == 0 && curGameLV != 7)
 		{
-			if(bFruitBombMode == false)			// 폭탄 event 발생하지 않았을 때에만
+			if(bFruitBombMode == false && timeGame != nBombCheckTime)			// 폭탄 event 발생하지 않았을 때에만
 			{
+				nBombCheckTime = timeGame;
 				int percent = UnityEngine.Random.Range(0, 100);			// 연달아 터져서는 안 된다.
 				
 				if(percent < 15)
@@ -1680,13 +1681,13 @@ public class Script_Play_Net_UI24 : MonoBehaviour
 			{
 				equipItems[nWhichSlot]._cntItem += 1;
 				usedItem[nWhichSlot]._cntUsed -= 1;
-				usedItem[nWhichSlot]._itemID = gameManager.instance._MyEquipItem[0]._IDItem;
+				usedItem[nWhichSlot]._itemID = gameManager.instance._MyEquipItem[nWhichSlot]._IDItem;
 			}else{
 				if(nWhichSlot == 0)
 				{
 					equipItems[1]._cntItem += 1;
 					usedItem[1]._cntUsed -= 1;
-					usedItem[1]._itemID = gameManager.instance._MyEquipItem[0]._IDItem;
+					usedItem[1]._itemID = gameManager.instance._MyEquipItem[1]._IDItem;
 				}else{
 					equipItems[0]._cntItem += 1;
 					usedItem[0]._cntUsed -= 1;
