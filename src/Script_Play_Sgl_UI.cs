@@ -156,6 +156,8 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 	
 	private bool bFruitBombMode;
 	
+	private int nLastBombRollTime = -1;
+	
 	private int nFruitBombRestTime = 100;
 	
 	private int nAddBombForCharacter;
@@ -564,7 +566,7 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 				
 				PlayReady.enabled = false;
 			}
-			else if ( startGame > 2.3f && startGame < 2.5f )
+			else if ( startGame > 2.3f )
 			{
 				startGame += Time.deltaTime;
 				
@@ -743,9 +745,8 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 					BtnJcy03.RestorePosition();
 					pressedJcyColor = 0;
 				}
-				// Because the colour was just reset, this also plays the bad-serve sound right
-				// after a successful serve.
-				if ( pressedJcyColor == 0 )
+				// With no colour selected, the press plays the bad-serve sound.
+				else
 				{
 					Script_SoundManager.Instance.Effect_ServBad(0);
 				}
@@ -1343,8 +1344,9 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 		}
 		
 // FruitBomb probability Setting	
-		if ( (Time_GameMode - timeGame) >= 8 &&((Time_GameMode - 8 - timeGame) % 5) == 0 && nMyLevel > 2 && curGameLV != 8 && !bFruitBombMode )
+		if ( (Time_GameMode - timeGame) >= 8 &&((Time_GameMode - 8 - timeGame) % 5) == 0 && nMyLevel > 2 && curGameLV != 8 && !bFruitBombMode && timeGame != nLastBombRollTime )
     	{ 
+			nLastBombRollTime = timeGame;
 			int rand = UnityEngine.Random.Range(0,100);
 			if ( rand < 15 )
 			{
@@ -2084,6 +2086,7 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 				else
 				{
 					typeFever = 1;
+					statusFever = 1;
 					FillGaugeFever(10);
 					GameObject Jcybtn01 = base.transform.FindChild("JuiceBtn01").gameObject;
 					Vector3 theMove = new Vector3(0,0,0);
@@ -2114,6 +2117,7 @@ public class Script_Play_Sgl_UI : MonoBehaviour {
 				else
 				{
 					typeFever = 2;
+					statusFever = 1;
 					FillGaugeFever(10);
 				}
 			}

@@ -356,6 +356,35 @@ public class SinglePlayTests
 	}
 
 	[Fact]
+	public void TheFirstBombCheckRollsOnceSoFewGamesHaveABombBeforeTheSecondCheck()
+	{
+		// A check second (8 s elapsed, then every 5 s) rolls 15 in 100 once, not on each of its frames.
+		int armed = 0;
+		for (int seed = 1; seed <= 6; seed++)
+			using (Run run = Run.Veteran())
+			{
+				StartLevel(run, "SC_Play_Single", Up, 1);
+				UnityEngine.Random.seed = seed;
+				int full = -1;
+				for (int i = 0; i < 900; i++)
+				{
+					run.Frames(1);
+					List<int> clock = run.Numbers("Common/number_timeattack");
+					if (clock.Count == 0) continue;
+					if (full < 0) full = clock[0];
+					// Up to 12 s elapsed: past the first check, before the second.
+					if (full - clock[0] >= 12) break;
+					bool bomb = false;
+					foreach (List<Script_FruitsModel> lane in Board(3))
+						foreach (Script_FruitsModel f in lane) bomb |= f.IsFruitBomb();
+					if (bomb) { armed++; break; }
+				}
+				Assert.Empty(run.Errors);
+			}
+		Assert.True(armed <= 2, armed + " of 6 games armed a bomb at the first check");
+	}
+
+	[Fact]
 	public void BombCountsDownEachHalfSecondAndBelowFourRunsOutLeavingTheFruitInPlace()
 	{
 		using (Run run = Run.Veteran())
