@@ -142,6 +142,7 @@ public class Script_Play_Sgl_UI24 : MonoBehaviour {
 	
 	private _UsedItem[] usedItem = new _UsedItem[3];
 	private int nFruitBombRestTime = 100;
+	private int nBombCheckTime = -1;
 	private bool bStartBombForChar = false;
 	private bool bCharForFruitBomb = false;
 	private bool bFruitBombMode = false;
@@ -466,7 +467,7 @@ public class Script_Play_Sgl_UI24 : MonoBehaviour {
 								BtnJcy04.RestorePosition();
 							pressedJcyColor = 0;
 						}						
-						if(pressedJcyColor == 0)
+						else
 						{
 							Script_SoundManager.Instance.Effect_ServBad(0);
 						}
@@ -859,7 +860,7 @@ public class Script_Play_Sgl_UI24 : MonoBehaviour {
 					PlayReady = null;
 				}
 			}
-			else if(startGame >= 2.3f && startGame < 2.5f)
+			else if(startGame >= 2.3f)
 			{
 				startGame += Time.deltaTime;
 				if(PlayGo != null)
@@ -1196,8 +1197,9 @@ public class Script_Play_Sgl_UI24 : MonoBehaviour {
 		// Fruit-bomb chance at 8, 13, 18 … seconds elapsed, for player levels above 2 and outside
 		// level 7. There is a 15% roll each time, and bFruitBombMode allows at most one bomb per
 		// round.
-		if(Time_GameMode - timeGame > 7 && (Time_GameMode-8-timeGame) % 5 == 0 && nMyLevel > 2 && curGameLV != 7 && !bFruitBombMode)
+		if(Time_GameMode - timeGame > 7 && (Time_GameMode-8-timeGame) % 5 == 0 && nMyLevel > 2 && curGameLV != 7 && !bFruitBombMode && timeGame != nBombCheckTime)
 		{
+			nBombCheckTime = timeGame;
 			int apert = UnityEngine.Random.Range(0,100);
 			
 			if(apert < 15)
@@ -2634,6 +2636,7 @@ public class Script_Play_Sgl_UI24 : MonoBehaviour {
 					// Switching from quick to double brings back the juice buttons that quick
 					// fever hid.
 					typeFever  = 1;
+					statusFever = 1;
 					FillGaugeFever(10);
 					
 					GameObject aButton01 = transform.FindChild("JuiceBtn01").gameObject;		// hideBtn
@@ -2663,6 +2666,7 @@ public class Script_Play_Sgl_UI24 : MonoBehaviour {
 				else
 				{
 					typeFever = 2;
+					statusFever = 1;
 					FillGaugeFever(10);
 				}
 			}

@@ -268,8 +268,8 @@ public class SinglePlayTests
 			run.Player.Slots[0] = "Item_2";
 			StartLevel(run, "SC_Play_Single24");
 			Assert.Equal(6, gameManager.instance._GameLevel);
-			// 23 frames on, the seeded game's gift box holds one more of the first slot's item.
-			run.Frames(23);
+			// 19 frames on, the seeded game's gift box holds one more of the first slot's item.
+			run.Frames(19);
 			Play(run, Lanes4);
 			run.Frames(200);
 			string end = Request(run, "singleend.php");
