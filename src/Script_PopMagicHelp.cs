@@ -343,6 +343,7 @@ public class Script_PopMagicHelp : MonoBehaviour
 		this.nFullHole = 0;
 		this.nFillHole = 0;
 		this.nHaveMagicBall = 0;
+		this.bBlankButton = false;
 	}
 	/// <summary>
 	/// Opens the main window for a friend. Textures load only the first time, checked by txInfoBg.
