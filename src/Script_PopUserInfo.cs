@@ -356,7 +356,7 @@ public class Script_PopUserInfo : MonoBehaviour {
 					if(level == nCharLevel) {
 						current = nodeLevel.InnerText;
 					}
-					else if(level == 25) {
+					if(level == 25) {
 						full = nodeLevel.InnerText;
 					}
 				}
