@@ -164,7 +164,7 @@ public class Script_PopupNextLevel : MonoBehaviour
 			}
 			else if(Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10.0f) 
 			{
-                scrollVelocity = (int)(Input.mousePosition.y - curMousePosition.y / Input.accelerationEventCount);
+                scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
             }
             
             // Inertia in Update measures time from here.
@@ -230,6 +230,8 @@ public class Script_PopupNextLevel : MonoBehaviour
 		
 		// Set on every open, because the screen ratios above are also worked out again each time.
 		rowSize = new Vector2(400f * screenDX, 170f * screenDY);
+		// The touch that opens the popup is the start of any drag, so its release flings nothing.
+		curMousePosition = Input.mousePosition;
 			
 		bPopNext = true;
 		nothingBG.bBg = true;
