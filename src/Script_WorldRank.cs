@@ -213,6 +213,9 @@ public class Script_WorldRank : MonoBehaviour
 	{
 		string[] param0 = result.Split(':');
 		int length = param0.Length / 4;
+		for(int i = 0 ; i < sNick.Length ; i++) {
+			sNick[i] = "";
+		}
 		for(int i = 0 ; i < length ; i++) {
 
 			// An empty rank falls back to the row position, so row 0 becomes rank 1.
