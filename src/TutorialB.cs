@@ -141,9 +141,10 @@ public class TutorialB : MonoBehaviour {
 		if(bEffNextOpen == true) {	
 			fFRate += 5.0f*Time.deltaTime;
 			effIndex = (int)fFRate;
-			// The burst advances five frames per second, so the effect plays for about 1.6 seconds
-			// before this branch ends it and hands control to the mission popups.
-			if(effIndex > 7) {
+			// The burst advances five frames per second through its seven frames, so the effect
+			// plays for about 1.4 seconds before this branch ends it and hands control to the
+			// mission popups.
+			if(effIndex > 6) {
 				fFRate = 0;
 				effIndex = 0;
 				bEffNextOpen = false;
@@ -197,10 +198,10 @@ public class TutorialB : MonoBehaviour {
 	}
 
 	void DrawEffectNextOpen(int step) {
-		if(stepStatus == 10013) {
+		if(step == 10013) {
 			Graphics.DrawTexture(new Rect(0*screenDX, 270*screenDY, 160*screenDX, 160*screenDY), effNextOpen[effIndex]);
 		}
-		else if(stepStatus == 10053) {
+		else if(step == 10053) {
 			Graphics.DrawTexture(new Rect(120*screenDX, 243*screenDY, 160*screenDX, 160*screenDY), effNextOpen[effIndex]);
 		}
 	}

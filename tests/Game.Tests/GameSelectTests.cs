@@ -493,6 +493,33 @@ public class GameSelectTests
 		}
 	}
 
+	[Fact]
+	public void ClosingLevel2sSecondFeaturePagePlaysTheLevelOpeningBurstOnce()
+	{
+		Run run = Run.Veteran(1);
+		run.Player.Exp = 990;
+		using (run)
+		{
+			SinglePlayTests.StartLevel(run, "SC_Play_Single24");
+			SinglePlayTests.Play(run, SinglePlayTests.Lanes4);
+			SinglePlayTests.Next(run);
+			run.Frames(90);
+			run.Click(639, 494);
+			run.Frames(2);
+			run.Click(490, 445);
+			run.Frames(300);
+			run.Click(920, 580);
+			run.Frames(5);
+			Assert.Contains("[TutorStep/newfeature02]", run.Screen());
+			run.Click(920, 580);
+			run.Frames(5);
+			Assert.Contains("Texture (120,243,160,160) [FruitEff/Cml_star_Lv2_1]", run.Screen());
+			run.Frames(60);
+			Assert.DoesNotContain("FruitEff/Cml_star_Lv2_", run.Screen());
+			Assert.Empty(run.Errors);
+		}
+	}
+
 	// PopXML_en / Message_en texts the scene shows.
 	const string OpensAtLevel = "Unlocks at level {0}.";
 	const string ComingSoon = "Not available yet.";
