@@ -199,11 +199,10 @@ public class Script_CountAppleJewel : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		// Touch coordinates come from Input.mousePosition, whose origin is bottom-left; each test
-		// flips y as 640*screenDY - y to match GUI rects, whose origin is top-left. 640*screenDY
-		// equals Screen.height only when the screen is 960x640 in shape.
+		// flips y as Screen.height - y to match GUI rects, whose origin is top-left.
 		if(Input.GetMouseButtonDown(0))
 		{
-			if(rectTouchApple.Contains(new Vector2(Input.mousePosition.x,640*screenDY-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
+			if(rectTouchApple.Contains(new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
 			{
 				Script_SoundManager.Instance.Effect_PopupWindow();
 				statusPop = 2;
@@ -212,7 +211,7 @@ public class Script_CountAppleJewel : MonoBehaviour
 				gameManager.instance._nowOnPopup = true;
 			}
 
-			if(rectTouchJewel.Contains(new Vector2(Input.mousePosition.x,640*screenDY-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
+			if(rectTouchJewel.Contains(new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
 			{
 				Script_SoundManager.Instance.Effect_PopupWindow();
 				statusPop = 0;
@@ -221,7 +220,7 @@ public class Script_CountAppleJewel : MonoBehaviour
 				gameManager.instance._nowOnPopup = true;
 			}
 
-			if(rectTouchGold.Contains(new Vector2(Input.mousePosition.x,640*screenDY-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
+			if(rectTouchGold.Contains(new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
 			{
 				Script_SoundManager.Instance.Effect_PopupWindow();
 				statusPop = 1;
@@ -230,7 +229,7 @@ public class Script_CountAppleJewel : MonoBehaviour
 				gameManager.instance._nowOnPopup = true;
 			}
 
-			if(rectTouchTicket.Contains(new Vector2(Input.mousePosition.x,640*screenDY-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
+			if(rectTouchTicket.Contains(new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y)) && !gameManager.instance._nowOnPopup)
 			{
 				Script_SoundManager.Instance.Effect_PopupWindow();
 

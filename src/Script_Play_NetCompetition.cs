@@ -243,8 +243,8 @@ public class Script_Play_NetCompetition : MonoBehaviour {
 
 		if(Input.GetMouseButtonDown(0))	{
 			// Input.mousePosition counts y from the bottom, while GUI rects count from the top.
-			// Subtracting from the reference height 640*screenDY flips it into rect space.
-			if(rectPineButtonOne.Contains(new Vector2(Input.mousePosition.x, 640f*screenDY-Input.mousePosition.y)) && bHavePineApple && !bFinalBonus)	{
+			// Subtracting from Screen.height flips it into rect space.
+			if(rectPineButtonOne.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)) && bHavePineApple && !bFinalBonus)	{
 				Script_SoundManager.Instance.Effect_MenuBtn();
 				
 				bHavePineApple = false;

@@ -361,9 +361,9 @@ public class Script_Shop : MonoBehaviour {
 			// pointer is over the list and returns early, so the press handling below is skipped.
 			if (!Input.GetMouseButtonDown(0) && !bCharBuynUpgrade && !gameManager.instance._nowTutorIng)
 			{
-				// Mouse y is flipped against the 640-unit layout height, not Screen.height, so the
-				// hit rects line up with the GUI rects scaled by screenDY.
-				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+				// Mouse y is flipped against Screen.height, so the hit rects line up with the GUI
+				// rects, which count from the top.
+				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					if (scrollVelocityForChar != 0.0f){
 						// slow down over time
@@ -378,7 +378,7 @@ public class Script_Shop : MonoBehaviour {
 			
 			if (Input.GetMouseButtonDown(0) && !bCharBuynUpgrade && !gameManager.instance._nowTutorIng)
 			{
-				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					selectedForChar = TouchToRowIndexCharacterList(Input.mousePosition);
 					curMousePosition = Input.mousePosition;
@@ -391,7 +391,7 @@ public class Script_Shop : MonoBehaviour {
 			{
 				if (!bPopupOn && !bPopHelloHave)
 				{
-					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						// Clearing the selection while only hovering keeps a row from staying
 						// picked as the list scrolls under a still pointer.
@@ -406,7 +406,7 @@ public class Script_Shop : MonoBehaviour {
 						}
 						return;
 					}
-					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						selected = -1;
 						if (scrollVelocity != 0.0f){
@@ -421,7 +421,7 @@ public class Script_Shop : MonoBehaviour {
 				}
 				if (bPopHelloHave)
 				{
-					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						selected = -1;
 						if (scrollVelocityForHavehello != 0.0f){
@@ -440,12 +440,12 @@ public class Script_Shop : MonoBehaviour {
 			{
 				if (!bPopupOn && !bPopHelloHave)
 				{
-					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						selectedForHavehello = TouchToRowIndexItemList(Input.mousePosition);
 						curMousePosition = Input.mousePosition;
 					}
-					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						selected = TouchToRowIndex(Input.mousePosition);
 						curMousePosition = Input.mousePosition;
@@ -453,7 +453,7 @@ public class Script_Shop : MonoBehaviour {
 				}
 				if (bPopHelloHave)
 				{
-					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						selectedForHavehello = TouchToRowIndexHaveHello(Input.mousePosition);
 						curMousePosition = Input.mousePosition;
@@ -469,7 +469,7 @@ public class Script_Shop : MonoBehaviour {
 		{
 			if (Input.GetMouseButton(0) && !bCharBuynUpgrade && !gameManager.instance._nowTutorIng)
 			{
-				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					scrollVelocityForChar = 0.0f;
 					// Dragging the finger up raises scroll y. Screen y grows upward while GUI
@@ -484,16 +484,15 @@ public class Script_Shop : MonoBehaviour {
 				// Inertia starts only when the press did not resolve to a row.
 				// TouchToRowIndexCharacterList returns values of 0 or more for touches that are
 				// not above the list top, so in practice this fires rarely.
-				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)) && selectedForChar < 0)
+				if (rectSelCharacter.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && selectedForChar < 0)
 				{
 					// Moves shorter than 10 units start no inertia, so a tap does not make the
 					// list drift.
 					if (Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10)
 					{
-						// Fling speed is the drag distance of the final frame divided by
-						// accelerationEventCount. When that count is zero the float division gives
-						// infinity or NaN before the int cast.
-						scrollVelocityForChar = (int)((Input.mousePosition.y - curMousePosition.y) / Input.accelerationEventCount);
+						// Fling speed is the drag distance of the final frame divided by the frame's
+						// time.
+						scrollVelocityForChar = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 					}
 					
 					timeTouchPhaseEnded = Time.time;
@@ -506,13 +505,13 @@ public class Script_Shop : MonoBehaviour {
 			{
 				if (!bPopupOn && !bPopHelloHave)
 				{
-					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						scrollVelocityForHavehello = 0.0f;
 						scrollItemPosition.y += Input.mousePosition.y - curMousePosition.y;
 						curMousePosition = Input.mousePosition;
 					}
-					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						scrollVelocity = 0.0f;
 						scrollPosition.y += Input.mousePosition.y - curMousePosition.y;
@@ -521,7 +520,7 @@ public class Script_Shop : MonoBehaviour {
 				}
 				if (bPopHelloHave)
 				{
-					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						scrollVelocityForHavehello = 0.0f;
 						scrollPositionHave.y += Input.mousePosition.y - curMousePosition.y;
@@ -534,23 +533,23 @@ public class Script_Shop : MonoBehaviour {
 			{
 				if (!bPopupOn && !bPopHelloHave)
 				{
-					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)))
+					if (rectItemListTouch.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
 						if (selectedForHavehello < 0)
 						{
 							if (Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10)
 							{
-								scrollVelocityForHavehello = (int)((Input.mousePosition.y - curMousePosition.y) / Input.accelerationEventCount);
+								scrollVelocityForHavehello = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 							}
 							
 							timeTouchPhaseEnded = Time.time;
 						}
 					}
-					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)) && selected < 0)
+					else if (rectCusHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && selected < 0)
 					{
 						if (Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10)
 						{
-							scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y) / Input.accelerationEventCount);
+							scrollVelocity = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 						}
 						
 						timeTouchPhaseEnded = Time.time;
@@ -559,11 +558,11 @@ public class Script_Shop : MonoBehaviour {
 				
 				if (bPopHelloHave)
 				{
-					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, (640*screenDY) - Input.mousePosition.y)) && selectedForHavehello < 0)
+					if (rectCusHaveHello.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && selectedForHavehello < 0)
 					{
 						if (Mathf.Abs(Input.mousePosition.y - curMousePosition.y) >= 10)
 						{
-							scrollVelocityForHavehello = (int)((Input.mousePosition.y - curMousePosition.y) / Input.accelerationEventCount);
+							scrollVelocityForHavehello = (int)((Input.mousePosition.y - curMousePosition.y) / Time.deltaTime);
 						}
 						
 						timeTouchPhaseEnded = Time.time;
