@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 
 public partial class ConnectServer : MonoBehaviour
 {
@@ -422,7 +423,7 @@ public partial class ConnectServer : MonoBehaviour
 							// Set 24time
 							float fHPtime = 0.0f;
 							if(temp[3] != string.Empty){
-								fHPtime = (float)(Convert.ToDouble(temp[3]));
+								fHPtime = (float)(Convert.ToDouble(temp[3], CultureInfo.InvariantCulture));
 							}
 							
 							if(gameManager.instance._MyCurrentChar._currentHP != nHP || fHPtime > 0.0f){

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System; // for convert..
+using System.Globalization;
 
 
 public partial class ConnectServer : MonoBehaviour {
@@ -139,7 +140,7 @@ public partial class ConnectServer : MonoBehaviour {
 					}
 					else
 					{					
-						gameManager.instance._MyHaveCharacter[i]._expPercent = (float)(Convert.ToDouble(temp[ind]));
+						gameManager.instance._MyHaveCharacter[i]._expPercent = (float)(Convert.ToDouble(temp[ind], CultureInfo.InvariantCulture));
 					}
 					ind++;
 					if(temp[ind] == string.Empty)
@@ -153,7 +154,7 @@ public partial class ConnectServer : MonoBehaviour {
 					ind++;
 					gameManager.instance._MyHaveCharacter[i]._currentHP = Convert.ToInt32(temp[ind]);
 					ind++;
-					gameManager.instance._MyHaveCharacter[i]._remainHPTime =(float)(Convert.ToDouble(temp[ind])); 
+					gameManager.instance._MyHaveCharacter[i]._remainHPTime =(float)(Convert.ToDouble(temp[ind], CultureInfo.InvariantCulture)); 
 					ind++;
 				}
 				else
