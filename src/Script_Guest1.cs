@@ -400,21 +400,20 @@ public class Script_Guest1 : MonoBehaviour {
 			// the second, 65 to 75 the third, and below 65 the fourth. A miss uses row 0.8.
 			if(nTimer>89)
 			{
-				// sharedMaterial changes the offset for every renderer sharing this material, not
-				// just this guest.
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f)); 
+				// material changes the offset for this guest's own material instance only.
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f)); 
 			}
 			else if(nTimer>75 && nTimer<90)
 			{
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f)); 
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f)); 
 			}
 			else if(nTimer>64 && nTimer<76)
 			{
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f)); 
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f)); 
 			}
 			else if(nTimer<65)
 			{
-				objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f)); 
+				objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f)); 
 			}
 		}
 		else//miss
@@ -424,7 +423,7 @@ public class Script_Guest1 : MonoBehaviour {
 			objJcyColor.renderer.enabled=false;
 			objCaseIdle.renderer.enabled =false;
 			objCaseBad.renderer.enabled = true;
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.8f)); 
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.8f)); 
 			
 		}
 		objGoodmiss.renderer.enabled = true;
@@ -449,7 +448,7 @@ public class Script_Guest1 : MonoBehaviour {
 		objPercent.renderer.enabled = false;
 		objMark.renderer.enabled = false;
 
-		objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f));
+		objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f));
 		objGoodmiss.renderer.enabled = true;
 	}
 
@@ -473,19 +472,19 @@ public class Script_Guest1 : MonoBehaviour {
 			
 		if(nTimer>89)
 		{
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f)); 
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f)); 
 		}
 		else if(nTimer>75 && nTimer<90)
 		{
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f)); 
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f)); 
 		}
 		else if(nTimer>64 && nTimer<76)
 		{
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f)); 
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f)); 
 		}
 		else if(nTimer<65)
 		{
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f)); 
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f)); 
 		}
 		objGoodmiss.renderer.enabled = true;
 	}
@@ -636,9 +635,9 @@ public class Script_Guest1 : MonoBehaviour {
 		}
 		InitGuest(_GuestStartColor);
 
-		// The shake amount is built from the current local position, each axis plus 0.1.
+		// The shake amount is 0.1 on each axis.
 		Vector3 offset= this.transform.localPosition;
-		offset=new Vector3(offset.x+0.1f,offset.y+0.1f,offset.z+0.1f);
+		offset=new Vector3(0.1f,0.1f,0.1f);
 		iTween.ShakePosition(this.gameObject,offset,0.2f);
 	}
 

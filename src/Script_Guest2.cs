@@ -577,19 +577,19 @@ public class Script_Guest2 : MonoBehaviour
 				// 76..89 the next, 65..75 the third, and 64 or less the last row.
 				if ( nTimer > 89 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f));
 				}
 				else if ( nTimer > 75 && nTimer < 90 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f));
 				}
 				else if ( nTimer > 64 && nTimer < 76 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f));
 				}
 				else if ( nTimer < 65 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f));
 				}
 
 				objGoodmiss.renderer.enabled = true;
@@ -633,19 +633,19 @@ public class Script_Guest2 : MonoBehaviour
 
 				if ( nTimer > 89 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.0f));
 				}
 				else if ( nTimer > 75 && nTimer < 90 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.2f));
 				}
 				else if ( nTimer > 64 && nTimer < 76 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.4f));
 				}
 				else if ( nTimer < 65 )
 				{
-					objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f));
+					objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.6f));
 				}
 
 				objGoodmiss.renderer.enabled = true;											
@@ -678,7 +678,7 @@ public class Script_Guest2 : MonoBehaviour
 			objCaseEye[0].renderer.material.mainTexture = _MainTexture_FailedEye;
 			objCaseEye[1].renderer.material.mainTexture = _MainTexture_FailedEye;
 
-			objGoodmiss.renderer.sharedMaterial.SetTextureOffset("_MainTex",new Vector2(0.0f,0.8f));
+			objGoodmiss.renderer.material.SetTextureOffset("_MainTex",new Vector2(0.0f,0.8f));
 
 			objGoodmiss.renderer.enabled = true;
 		}
@@ -855,9 +855,8 @@ objCaseHead[1].renderer.material.mainTexture = _GreyTexture_Head;
 		InitGuest(_GuestStartColor[0]);
 
 		Vector3 changePos = transform.localPosition;
-		changePos = new Vector3(changePos.x+0.1f,changePos.y+0.1f,changePos.z+0.1f);
-		// The shake is given a vector built from the current position plus 0.1 on each axis, not a
-		// plain 0.1 offset.
+		changePos = new Vector3(0.1f,0.1f,0.1f);
+		// The shake is given a plain 0.1 offset on each axis.
 		iTween.ShakePosition(gameObject,changePos,0.2f);
 	}
 
