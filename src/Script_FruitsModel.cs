@@ -571,6 +571,7 @@ public class Script_FruitsModel : MonoBehaviour
 			}
 			
 			bGreyEvent = false;
+			timefactorGrey = 0;
 		}	
 	}
 	//---texture for character's skill

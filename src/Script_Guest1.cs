@@ -580,6 +580,7 @@ public class Script_Guest1 : MonoBehaviour {
 		{
 			objJcyColor.renderer.material.mainTexture = _MainTexture_Juice;
 			bGrey=false;
+			timefactorGrey = 0;
 		}
 	}
 

@@ -798,6 +798,7 @@ objCaseHead[1].renderer.material.mainTexture = _GreyTexture_Head;
 			objCaseHead[0].renderer.material.mainTexture = _MainTexture_Head[0];
 			objCaseHead[1].renderer.material.mainTexture = _MainTexture_Head[1];
 			bGrey = false;
+			timefactorGrey = 0;
 		}
 	}
 
