@@ -53,10 +53,6 @@ public class Connect_NetPlay : MonoBehaviour
 
 	private bool		bFailedCompetition = false;
 
-	private static Dictionary<string, int> gx;
-
-	private static Dictionary<string, int> gy;
-
 	void		Awake (){
 		strClient2ID = gameManager.instance._connGamerID;
 	}

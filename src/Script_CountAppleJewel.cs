@@ -135,10 +135,6 @@ public class Script_CountAppleJewel : MonoBehaviour
 	private Vector2[] uvIdleItem = new Vector2[12];
 
 
-
-	static Dictionary<string,int> hq;
-	static Dictionary<string,int> hr;
-	static Dictionary<string,int> hs;
 	
 	// Use this for initialization
 	void Awake () {

@@ -53,8 +53,6 @@ public class Script_Game_Net_Wait : MonoBehaviour
 
     private int				nIndexCount;				// 카운트 내부적 인덱스
 
-    private static Dictionary<string,int> hv;
-
     void Awake ()
     {
         this.nTypeGame = gameManager.instance._TypeMulGame;

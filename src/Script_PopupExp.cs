@@ -113,9 +113,6 @@ public class Script_PopupExp : MonoBehaviour
     private Texture txCharIcon;
 
     private Vector2 uvCharIcon = Vector2.zero;
-
-    private static Dictionary<string, int> jt;
-    private static Dictionary<string, int> ju;
     
     /// <summary>
     /// Awake only reads the state and loads assets. The popup stays disabled until OnPopupExp runs,

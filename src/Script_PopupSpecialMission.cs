@@ -26,7 +26,7 @@ public class Script_PopupSpecialMission : MonoBehaviour
 	private string[] strMsg = new string[10];
 		
 	/// <summary>
-	/// Declared but not read in the code shown.
+	/// Declared but not read.
 	/// </summary>
 	private static Dictionary<string, int> dicReward;
 	

@@ -81,8 +81,6 @@ public class Script_Sgl_ResultPage : MonoBehaviour
 	
 	bool bCharBonus		= false;
 	
-	static Dictionary<string, int> jw;
-	
 	void Awake() 
 	{
 		nowGameLevel = gameManager.instance._GameLevel;
