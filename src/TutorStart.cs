@@ -107,7 +107,7 @@ public class TutorStart : MonoBehaviour
     {
 
 		// stepStatus reaches 2 only after two presses of the next button. isBtn is false in every
-		// ViewMsgBox call shown here, so that button is never drawn and this branch stays
+		// ViewMsgBox call in this class, so that button is never drawn and this branch stays
 		// unreached. The increment afterwards makes sure it runs only once.
 		if (stepStatus == 2)
         {

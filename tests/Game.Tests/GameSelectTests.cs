@@ -394,7 +394,7 @@ public class GameSelectTests
 		}
 	}
 
-	// ---- after a single game (issue 5) ----
+	// ---- after a single game ----
 
 	/// <summary>A whole game on three pans from the start (the arrows step from game level 6), then the result page's Next back to game select.</summary>
 	static int PlayAGame(Run run, float arrow, int clicks)

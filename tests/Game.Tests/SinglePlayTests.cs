@@ -162,7 +162,7 @@ public class SinglePlayTests
 		run.Frames(60);
 	}
 
-	// ---- issue 6: three pans ----
+	// ---- three pans ----
 
 	[Fact]
 	public void WholeGameOnThreePansServesGuestsAndSendsTheScoreTheResultPageShows()
@@ -257,7 +257,7 @@ public class SinglePlayTests
 		return colours;
 	}
 
-	// ---- issue 7: four pans ----
+	// ---- four pans ----
 
 	[Fact]
 	public void WholeGameOnFourPansSendsItsScoreAndReturnsToGameSelect()
@@ -303,7 +303,7 @@ public class SinglePlayTests
 		}
 	}
 
-	// ---- the rules the jobs rest on ----
+	// ---- single-play rules ----
 
 	[Fact]
 	public void WrongColourServeSendsTheGuestAwayAndTheQueueStepsForward()

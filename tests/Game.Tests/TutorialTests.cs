@@ -46,7 +46,7 @@ public class TutorialTests
 		run.Frames(60);
 	}
 
-	// ---- job 1: the first run ----
+	// ---- the first run ----
 
 	[Fact]
 	public void FirstRunLeadsThroughTheTutorialPlayTheFirstGameAndTheEndMovieAndASecondStartSkipsThem()
@@ -96,7 +96,7 @@ public class TutorialTests
 		}
 	}
 
-	// ---- job 2: the guest tutorial ----
+	// ---- the guest tutorial ----
 
 	/// <summary>The guests served so far (Script_Guest.CheckJuiceColorForTutorial puts them in state 10).</summary>
 	static int Served()
@@ -147,7 +147,7 @@ public class TutorialTests
 		}
 	}
 
-	// ---- job 3: an in-game tutorial stop ----
+	// ---- an in-game tutorial stop ----
 
 	[Fact]
 	public void GiftTutorialStopPausesTheGameAtTheFirstGiftBoxAndItsButtonResumesIt()
@@ -207,7 +207,7 @@ public class TutorialTests
 		}
 	}
 
-	// ---- job 4: the shop's character tutorial, a new-feature page from the next-level goals ----
+	// ---- the shop's character tutorial, a new-feature page from the next-level goals ----
 
 	[Fact]
 	public void CharacterTutorialAtStep900LeadsFromGameSelectThroughTheShopAndEquipsTheCharacter()
@@ -261,7 +261,7 @@ public class TutorialTests
 		}
 	}
 
-	// ---- the rules the jobs rest on ----
+	// ---- tutorial rules ----
 
 	[Fact]
 	public void LevelUpToFourChainsTheFeaturePagesFriendsApplesAndRankingIntoTheCharacterTutorial()
