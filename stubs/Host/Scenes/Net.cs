@@ -77,10 +77,7 @@ public static partial class Scenes
 		for (int i = 1; i <= 4; i++) Add<Script_PLAY2_Pan2>(Obj("Pan4_sel_" + i));
 		NetPlayCommon();
 	}
-}
 
-public static partial class Scenes
-{
 	/// <summary>After a net match: play again or stop. The match's result page comes along from the
 	/// play scene.</summary>
 	static void SC_Challenge()
