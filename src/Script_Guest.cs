@@ -773,8 +773,7 @@ public class Script_Guest : MonoBehaviour {
 	{
 		_GuestStartColor = nCol;
 		InitGuest(_GuestStartColor);
-		Vector3 myPos = transform.localPosition;
-		myPos = new Vector3(0.1f, 0.1f, 0.1f);
+		Vector3 myPos = new Vector3(0.1f, 0.1f, 0.1f);
 		// The second argument is the shake amount (0.1 on each axis) added to the current
 		// position. It is not a target position.
 		iTween.ShakePosition(gameObject, myPos,0.2f);

@@ -637,8 +637,7 @@ public class Script_Guest1 : MonoBehaviour {
 		InitGuest(_GuestStartColor);
 
 		// The shake amount is 0.1 on each axis.
-		Vector3 offset= this.transform.localPosition;
-		offset=new Vector3(0.1f,0.1f,0.1f);
+		Vector3 offset=new Vector3(0.1f,0.1f,0.1f);
 		iTween.ShakePosition(this.gameObject,offset,0.2f);
 	}
 

@@ -855,8 +855,7 @@ objCaseHead[1].renderer.material.mainTexture = _GreyTexture_Head;
 
 		InitGuest(_GuestStartColor[0]);
 
-		Vector3 changePos = transform.localPosition;
-		changePos = new Vector3(0.1f,0.1f,0.1f);
+		Vector3 changePos = new Vector3(0.1f,0.1f,0.1f);
 		// The shake is given a plain 0.1 offset on each axis.
 		iTween.ShakePosition(gameObject,changePos,0.2f);
 	}
