@@ -567,7 +567,9 @@ public partial class ConnectServer : MonoBehaviour
         {
             string[] s = www.text.Split(':');
             int recieveLength = s.Length;
-            int statusConn = Convert.ToInt32(s[0]);
+            int statusConn;
+            if (!int.TryParse(s[0], out statusConn))
+                statusConn = -1; // 숫자가 아닌 응답(오류 페이지)도 오류로 처리
             if (statusConn != -1) // 오류체크
             {
                 string faceState = s[0]; // 페이스북문의 될 수 있는 상태

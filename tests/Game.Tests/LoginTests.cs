@@ -1,4 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -90,6 +95,44 @@ public class LoginTests
 			run.Frames(90);
 			Assert.Equal("SC_Title", Engine.LoadedScene);
 			Assert.Contains(LoginFailedText, run.Screen());
+		}
+	}
+
+	[Fact]
+	public void AnErrorPageInPlaceOfTheLoginReplyShowsTheLoginError()
+	{
+		using (Run run = new Run())
+		using (HttpListener page = new HttpListener())
+		{
+			// A server that answers every request with an HTML error page.
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			page.Prefixes.Add("http://" + address + "/");
+			page.Start();
+			new Thread(() =>
+			{
+				byte[] body = Encoding.UTF8.GetBytes("<html><body>Internal Server Error</body></html>");
+				try
+				{
+					while (true)
+					{
+						HttpListenerContext context = page.GetContext();
+						context.Response.OutputStream.Write(body, 0, body.Length);
+						context.Response.Close();
+					}
+				}
+				catch (Exception) { }
+			}) { IsBackground = true }.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER", address);
+
+			run.Frames(40);
+			AcceptTerms(run);
+			run.Frames(90);
+			Assert.Equal("SC_Title", Engine.LoadedScene);
+			Assert.Contains(LoginFailedText, run.Screen());
+			Assert.Empty(run.Errors);
 		}
 	}
 
