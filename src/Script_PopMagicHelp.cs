@@ -384,7 +384,7 @@ public class Script_PopMagicHelp : MonoBehaviour
 		}
 		if (this.txUserThomb == null)
 		{
-			this.txUserThomb = (Texture)Resources.Load("ProfileThumb/profile_A_03 ");
+			this.txUserThomb = (Texture)Resources.Load("ProfileThumb/profile_A_03");
 		}
 		this.nFriendLevel = nUserLv;
 		this.nFullHole = nHole;

@@ -171,7 +171,7 @@ public class Script_PopUserInfo : MonoBehaviour {
 		// When the friend is not in the list, a placeholder name and thumbnail are used, so the
 		// draw calls always get a value.
 		if(infoName == string.Empty)		infoName = "UNKOWN USER";
-		if(txUserThomb == null)			txUserThomb = (Texture)Resources.Load("ProfileThumb/profile_A_03 ");
+		if(txUserThomb == null)			txUserThomb = (Texture)Resources.Load("ProfileThumb/profile_A_03");
 		
 		bPopOn = true;
 		nothingBG.bBg = true;
@@ -240,7 +240,7 @@ public class Script_PopUserInfo : MonoBehaviour {
 		}
 
 		if(infoName == string.Empty)		infoName = "UNKOWN USER";
-		if(txUserThomb == null)			txUserThomb = (Texture)Resources.Load("ProfileThumb/profile_A_03 ");
+		if(txUserThomb == null)			txUserThomb = (Texture)Resources.Load("ProfileThumb/profile_A_03");
 		
 		bPopOn = true;
 		nothingBG.bBg = true;
