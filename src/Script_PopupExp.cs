@@ -302,6 +302,7 @@ public class Script_PopupExp : MonoBehaviour
                      }
                      else
                      {
+                         gameManager.instance.SetStatusScene(7);
                          // Any missions completed during the game are announced through the slide
                          // popup before the score view is shown.
                          if (gameManager.instance._completedMissionAfterGame.Count > 0)
@@ -366,6 +367,7 @@ public class Script_PopupExp : MonoBehaviour
                     }
                     else
                     {
+                        gameManager.instance.SetStatusScene(7);
                         if (gameManager.instance._completedMissionAfterGame.Count > 0)
                         {
                             gameManager.instance._nowOnPopup = false;
@@ -583,7 +585,7 @@ public class Script_PopupExp : MonoBehaviour
             this.CheckCurrentLevel();
             this.LoadXmlUnlock();
         }
-        // SetStatusScene(13) while open. EndPopupExp and PopupOFF restore it to 7.
+        // SetStatusScene(13) while open. Every close outside the tutorial restores it to 7.
         gameManager.instance.SetStatusScene(13);
         enabled = true;
     }

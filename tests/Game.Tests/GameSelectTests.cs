@@ -426,6 +426,32 @@ public class GameSelectTests
 		}
 	}
 
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void OnceTheExpPopupIsClosedTheBackKeyLeadsToTheMainMenu(bool newRecord)
+	{
+		Run run = Run.Veteran();
+		// A best that the game cannot beat: no new record, so the popup's close leaves at once.
+		if (!newRecord) run.Player.LevelScores[0] = 1000000;
+		using (run)
+		{
+			PlayAGame(run, SinglePlayTests.Up, 1);
+			run.Frames(90);
+			run.Click(639, 494);
+			run.Frames(2);
+			if (newRecord)
+			{
+				// The new record's OK, then its effect.
+				run.Click(490, 445);
+				run.Frames(300);
+			}
+			run.Host.Execute("back");
+			Assert.True(run.Until("SC_MainMenu"));
+			Assert.Empty(run.Errors);
+		}
+	}
+
 	[Fact]
 	public void AfterAGameTheScoreBoardShowsTheLevelsBestAndTotalOnItsRowAndNextGoalsTheComingOnes()
 	{
