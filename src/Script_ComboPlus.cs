@@ -1355,13 +1355,13 @@ public class Script_ComboPlus : MonoBehaviour
                 break;
         }
 
-        // Band edges: 36 to 45 use level/3, 46 to 65 and anything up to 35 use level/2.5, and 66
+        // Band edges: 35 or fewer add nothing, 36 to 45 use level/3, 46 to 65 use level/2.5, and 66
         // or more use level/2. For example, 50 fruit at level 25 gives 17 × 10 = 170.
         if (this.cntTotal_fruit > 35 && cntTotal_fruit < 46)
         {
             num2 = (int)(((float)this.cntTotal_fruit - 33f) * ((float)this.nMyLevel / 3f));
         }
-        else if (this.cntTotal_fruit < 66)
+        else if (this.cntTotal_fruit > 45 && this.cntTotal_fruit < 66)
         {
             num2 = (int)(((float)this.cntTotal_fruit - 33f) * ((float)this.nMyLevel / 2.5f));
         }

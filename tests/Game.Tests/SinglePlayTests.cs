@@ -218,6 +218,21 @@ public class SinglePlayTests
 	}
 
 	[Fact]
+	public void AGameWithNoFruitDeliveredEndsWithNoBonusAndAScoreOfNothing()
+	{
+		using (Run run = Run.Veteran())
+		{
+			StartLevel(run, "SC_Play_Single", Up, 3);
+			// No move at all: 35 fruits or fewer add no bonus, so nothing takes the score below 0.
+			for (int i = 0; i < 100 && !run.Output.ToString().Contains("singleend.php"); i++) run.Frames(60);
+			string end = Request(run, "singleend.php");
+			Assert.Contains("&GameScore=0&", end);
+			Assert.Contains("&BonusScore=0&", end);
+			Assert.Empty(run.Errors);
+		}
+	}
+
+	[Fact]
 	public void ShuffleItemGivesEveryWaitingGuestTheColourWithJuiceReady()
 	{
 		using (Run run = Run.Veteran())
